@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using System.Threading;
+
+namespace Core.Localization
+{
+    public class Localize : ILocalize
+    {
+        public CultureInfo GetCurrentCultureInfo()
+        {
+            // This default is always overwritten by the device locale on the next line.
+            var netLanguage = "en";
+            var androidLocale = Java.Util.Locale.Default;
+            // Java locales use an underscore, for example en_US, while .NET cultures expect en-US.
+            // The CultureInfo constructor throws for names .NET does not recognise.
+            netLanguage = androidLocale.ToString().Replace("_", "-"); // turns pt_BR into pt-BR
+            System.Console.WriteLine("android:" + androidLocale.ToString());
+            System.Console.WriteLine("net:" + netLanguage);
+            System.Console.WriteLine(Thread.CurrentThread.CurrentCulture);
+            System.Console.WriteLine(Thread.CurrentThread.CurrentUICulture);
+
+            return new CultureInfo(netLanguage);
+        }
+        public void SetLocale()
+        {
+            var androidLocale = Java.Util.Locale.Default;
+            var netLanguage = "en";
+            netLanguage = androidLocale.ToString().Replace("_", "-");
+            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(netLanguage);
+            // This changes only the calling thread's cultures; threads created later keep their
+            // own defaults.
+            Thread.CurrentThread.CurrentCulture = ci;
+            Thread.CurrentThread.CurrentUICulture = ci;
+        }
+    }
+}

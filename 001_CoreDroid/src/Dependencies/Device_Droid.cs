@@ -1,0 +1,16 @@
+using Android.OS;
+using Core.Services;
+
+namespace Core.Droid.Dependencies
+{
+    public class Device_Droid : IDevice
+    {
+        /// <summary>
+        /// Returns the hardware model string reported by the OS.
+        /// </summary>
+        public string DeviceName()
+        {
+            return Build.Model;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Android.App;
+using Android.Provider;
+using Core.Services;
+
+namespace Core.Droid.Services
+{
+    public class DeviceIdService : IDeviceIdService
+    {
+        /// <summary>
+        /// Resets on factory reset; from API 26 it is scoped per app signing key.
+        /// </summary>
+        public string GetUniqueDeviceId()
+        {
+            string deviceId = Settings.Secure.GetString(Application.Context.ContentResolver, Settings.Secure.AndroidId);
+            return deviceId;
+        }
+    }
+}

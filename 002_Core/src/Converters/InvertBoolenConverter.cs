@@ -1,0 +1,27 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace Core.Converters
+{
+    public class InvertBoolenConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Values that are not bool pass through unchanged.
+            if (value is bool)
+            {
+                return !((bool)value);
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Returns the value unchanged, so a two-way binding writes back the un-inverted value.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter,  CultureInfo culture)
+        {
+            return value;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Android.App;
+using AndroidX.Core.App;
+using GarnoVel.LoanTracker.Interfaces;
+using GarnoVel.LoanTracker.Droid.Notifications;
+
+namespace GarnoVel.LoanTracker.Droid.Notifications
+{
+    public class NotificationsInterface : INotificationsInterface
+    {
+        public bool registeredForNotifications()
+        {
+            // Reads the user's current notification setting each call, so changes in system
+            // settings show up.
+            return NotificationManagerCompat.From(Application.Context).AreNotificationsEnabled();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GarnoVel.LoanTracker.Models
+{
+    /// <summary>
+    /// Only reports whether the reset succeeded.
+    /// </summary>
+    public class ResetPasswordResponse
+    {
+        public bool Success { get; set; }
+    }
+}

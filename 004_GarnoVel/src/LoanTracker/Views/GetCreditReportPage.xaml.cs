@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GarnoVel.LoanTracker.Views
+{
+    [XamlFilePath("Views/GetCreditReportPage.xaml")]
+    public partial class GetCreditReportPage
+    {
+        /// <summary>
+        /// Base type comes from the XAML root, ExtendedContentPage.
+        /// </summary>
+        public GetCreditReportPage()
+        {
+            // Builds the static content defined in the XAML.
+            InitializeComponent();
+
+        }
+    }
+}

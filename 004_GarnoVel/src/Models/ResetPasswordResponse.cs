@@ -1,0 +1,10 @@
+namespace GarnoVel.Models
+{
+	/// <summary>
+	/// Reply to a password reset request.
+	/// </summary>
+	public class ResetPasswordResponse
+    {
+        public bool Success { get; set; }
+	}
+}
