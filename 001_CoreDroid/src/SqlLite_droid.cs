@@ -4,6 +4,7 @@ using Core.Droid;
 using Core.Services;
 using SQLite;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.SqlLite_droid))]
 namespace Core.Droid
 {
     public class SqlLite_droid : ISQLite

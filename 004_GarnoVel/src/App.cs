@@ -5,13 +5,15 @@ using Core.Logging;
 using Core.Models;
 using Core.Services;
 using Plugin.GoogleAnalytics;
-using GarnoVel.i18n;
-using GarnoVel.ViewModels;
-using GarnoVel.Views;
+using GarnoVel.LoanTracker.Enums;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Services;
+using GarnoVel.LoanTracker.ViewModels;
+using GarnoVel.LoanTracker.Views;
 using Xam.Forms.Labs.Mvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using GarnoVel.Models;
+using GarnoVel.LoanTracker.Models;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -45,7 +47,36 @@ namespace GarnoVel
 
 		public BranchInformation BranchLocation { get; internal set; }
 
+		public UserInformationMobileModel UserInformationMobile { get; set; }
+
+		public UserLoanFeaturesResponse UserLoanFeatures { get; set; }
+
+		/// <summary>
+		/// Loaded before the login page is shown; guests and signed-in users read it.
+		/// </summary>
+		public AppFeaturesResponse AppFeatures { get; set; }
+
+		public LoginChangedModel LoginChanged { get; private set; } = new LoginChangedModel ();
+
+		public LoanSummaryModel CurrentLoan { get; private set; }
+
+		public List<BranchModel> MyBranches { get; set; }
+
+		public ELoanOfferModel ELoanOffer { get; set; }
+
+		public List<DocumentTypeResponse> DocumentTypes { get; set; }
+
+		public LoanApplicationModel LoanApplication { get; set; }
+
+		public TermsResponse UserTermsResponse { get; set; }
+
+		public UserType UserType { get; set; }
+
+		public long Id => ELoanOffer?.Id ?? 0;
+
 		#endregion
+
+		public Config AppConfig => (Config)BaseConfig.Instance;
 
 		public bool IsGuest { get; set; }
 
@@ -149,6 +180,17 @@ namespace GarnoVel
 			}
 		}
 
+		/// <summary>
+		/// Sets CurrentLoan to the given loan, else keeps the current one while it is still in
+		/// LoanSummary, else takes the first loan; MyBranch follows the loan's branch.
+		/// </summary>
+		public LoanSummaryModel GetOrSetCurrentLoanAndMyBranch (LoanSummaryModel loan = null)
+		{
+			CurrentLoan = loan ?? LoanSummary?.FirstOrDefault (l => l.AccountId == CurrentLoan?.AccountId) ?? LoanSummary?.FirstOrDefault ();
+			MyBranch = MyBranches?.FirstOrDefault (b => b.BranchId == CurrentLoan?.BranchId) ?? MyBranches?.FirstOrDefault ();
+			return CurrentLoan;
+		}
+
 		internal void LogOut ()
 		{
 			Analytics.SendEvent ("Application", "Log Out");
@@ -171,6 +213,16 @@ namespace GarnoVel
 			Payments  = null;
 			MyBranch  = null;
 			BranchLocation  = null;
+			UserInformationMobile = null;
+			UserLoanFeatures = null;
+			CurrentLoan = null;
+			MyBranches = null;
+			ELoanOffer = null;
+			LoanApplication = null;
+			UserTermsResponse = null;
+			UserType = default (UserType);
+			Messages = null;
+			BannerMessage = null;
 
 			SetMainStartupPage ();
 
@@ -182,13 +234,28 @@ namespace GarnoVel
 		/// </summary>
 		internal void AfterLogin (string user, string pass, AuthResponse authResponse)
 		{
-			IsGuest = user == null;
-			if (IsGuest) {
-				SetMenuPage (Pages.Community);
-				this.ToggleMenu ();
+			if (user == null) {
+				GuestLogin ();
 				return;
 			}
 
+			AfterLoginSetIdentity (user, pass, authResponse);
+
+			SetMenuPage (Pages.MyAccount);
+
+			AfterLoginRegisterForPush ();
+		}
+
+		public void GuestLogin ()
+		{
+			IsGuest = true;
+			SetMenuPage (Pages.Community);
+			this.ToggleMenu ();
+		}
+
+		public void AfterLoginSetIdentity (string user, string pass, AuthResponse authResponse)
+		{
+			IsGuest = false;
 			Identity.UserName = user;
 			Identity.Password = pass;
 
@@ -198,13 +265,23 @@ namespace GarnoVel
 			Identity.TokenExpires = DateTime.UtcNow.AddSeconds (authResponse.expires_in);
 
 			AccountStore.Save (BaseConfig.Instance.UserCredsKey, Identity, BaseConfig.Instance.ServiceId);
+		}
 
-			SetMenuPage (Pages.MyAccount);
+		/// <summary>
+		/// Stores the identity under the user's e-mail, the name later logins use.
+		/// </summary>
+		public void SetAccountStore (string email)
+		{
+			Identity.UserName = email;
+			AccountStore.Save (BaseConfig.Instance.UserCredsKey, Identity, BaseConfig.Instance.ServiceId);
+		}
 
+		public void AfterLoginRegisterForPush ()
+		{
 			// Register for push notifications for this device & user
 			var tags = new List<string>();
-			tags.Add (UserInformation.PersonId);
-			tags.Add ("User:" + UserInformation.UserId);
+			tags.Add (UserInformationMobile.PersonId);
+			tags.Add ("User:" + UserInformationMobile.UserId);
 			tags.Add (Styles.IsIOS ? "IOS" : "DROID");
 			tags.Add ("All");
 			tags.Add ("BranchId:" + MyBranch.BranchId);
@@ -222,31 +299,50 @@ namespace GarnoVel
 		{
 
 			ViewFactory.Register<MenuPage, MenuViewModel> ();
-			ViewFactory.Register<Views.LoginPage, LoginViewModel> ();
-			ViewFactory.Register<Views.RegisterUserPage, RegisterUserViewModel> ();
-			ViewFactory.Register<Views.RegisterLoanPage, RegisterLoanViewModel> ();
-			ViewFactory.Register<Views.ResetPasswordPage, ResetPasswordViewModel> ();
+			ViewFactory.Register<LoginPage, LoginViewModel> ();
+			ViewFactory.Register<RegisterUserPage, RegisterUserViewModel> ();
+			ViewFactory.Register<ResetPasswordPage, ResetPasswordViewModel> ();
 			ViewFactory.Register<MyAccountPage, MyAccountViewModel> ();
 			ViewFactory.Register<AccountDetailPage, AccountDetailViewModel> ();
-			ViewFactory.Register<Views.BranchPage, BranchViewModel> ();
-			ViewFactory.Register<Views.FindABranchPage, FindABranchViewModel> ();
-			ViewFactory.Register<NotificationsPage, NotificationsViewModel> ();
+			ViewFactory.Register<BranchPage, BranchViewModel> ();
+			ViewFactory.Register<FindABranchPage, FindABranchViewModel> ();
 			ViewFactory.Register<NotificationDetailPage, NotificationDetailViewModel> ();
 			ViewFactory.Register<CommunityPage, CommunityViewModel> ();
 			ViewFactory.Register<EducationPage, EducationViewModel> ();
 			ViewFactory.Register<GetCreditReportPage, GetCreditReportViewModel> ();
 			ViewFactory.Register<ContactUsPage, ContactUsViewModel> ();
 			ViewFactory.Register<ProfilePage, ProfileViewModel> ();
-			ViewFactory.Register<Views.ChangePasswordPage, ChangePasswordViewModel> ();
-			ViewFactory.Register<Views.ChangeEmailPage, ChangeEmailViewModel> ();
+			ViewFactory.Register<ChangePasswordPage, ChangePasswordViewModel> ();
+			ViewFactory.Register<ChangeEmailPage, ChangeEmailViewModel> ();
 			ViewFactory.Register<PrivacyPage, PrivacyViewModel> ();
 			ViewFactory.Register<StateDisclosuresPage, StateDisclosuresViewModel> ();
-			ViewFactory.Register<WebViewPage, WebBrowserViewModel> ();
-			ViewFactory.Register<Views.AccountNotFoundPage, AccountNotFoundViewModel> ();
-			ViewFactory.Register<Views.HelpBranchNumberPage, HelpBranchNumberViewModel> ();
-			ViewFactory.Register<Views.HelpAccountNumberPage, HelpAccountNumberViewModel> ();
-			ViewFactory.Register<MessageDetailPage,MessageDetailViewModel>();
-			ViewFactory.Register<MessagesPage,MessagesViewModel>();
+			ViewFactory.Register<WebBrowserPage, WebBrowserViewModel> ();
+			ViewFactory.Register<HelpBranchNumberPage, HelpBranchNumberViewModel> ();
+			ViewFactory.Register<HelpAccountNumberPage, HelpAccountNumberViewModel> ();
+			ViewFactory.Register<MessageDetailPage, MessageDetailViewModel> ();
+			ViewFactory.Register<AssociateApplicationPage, AssociateApplicationViewModel> ();
+			ViewFactory.Register<AssociateLoanMessagePage, AssociateLoanMessageViewModel> ();
+			ViewFactory.Register<AssociateLoanPage, AssociateLoanViewModel> ();
+			ViewFactory.Register<ChooseDisbursementPage, ChooseDisbursementViewModel> ();
+			ViewFactory.Register<DocumentUploadPage, DocumentUploadViewModel> ();
+			ViewFactory.Register<DocusignWebViewPage, DocusignWebViewViewModel> ();
+			ViewFactory.Register<ELoanDisbursementErrorPage, ELoanDisbursementErrorViewModel> ();
+			ViewFactory.Register<ELoanOfferPage, ELoanOfferViewModel> ();
+			ViewFactory.Register<ELoanSignPage, ELoanSignViewModel> ();
+			ViewFactory.Register<ELoanThankYouPage, ELoanThankYouViewModel> ();
+			ViewFactory.Register<FormPostPage, FormPostViewModel> ();
+			ViewFactory.Register<HtmlPopupPage, HtmlPopupViewModel> ();
+			ViewFactory.Register<LoginMessagesPage, LoginMessagesViewModel> ();
+			ViewFactory.Register<MyDocumentsPage, MyDocumentsViewModel> ();
+			ViewFactory.Register<PendingApplicationsPage, PendingApplicationsViewModel> ();
+			ViewFactory.Register<SettingsPage, SettingsViewModel> ();
+			ViewFactory.Register<ShowDisbursementTextPage, ShowDisbursementTextViewModel> ();
+			ViewFactory.Register<TaxesWebView, TaxesViewModel> ();
+			ViewFactory.Register<TermsOfUsePage, TermsOfUseViewModel> ();
+			ViewFactory.Register<TextAlertDetailsPage, TextAlertDetailsViewModel> ();
+			ViewFactory.Register<TextSetupPage, TextSetupViewModel> ();
+			ViewFactory.Register<UserLoanOptionsPage, UserLoanOptionsViewModel> ();
+			ViewFactory.Register<WebErrorPage, WebErrorViewModel> ();
 
 		}
 
@@ -360,10 +456,19 @@ namespace GarnoVel
 		public PushNotification LastPushNotification{ get; set; }
 
 
-		void SetMainStartupPage ()
+		async void SetMainStartupPage ()
 		{
+			// The login page reads the app features and the login-changed state as it is built, so
+			// both are loaded first behind the splash page.
+			MainPage = new LoadingPage ();
+			AppFeatures = await SecurityAPI.Instance.GetAppFeatures ();
+			LoginChanged = await SecurityAPI.Instance.DidLoginChanged (Identity.UserName);
 			SetRootPage<LoginViewModel> ();
 		}
+
+		public void CallSleep () => OnSleep ();
+
+		public void CallResume () => OnResume ();
 
 		public void GoToNotification ()
 		{

@@ -14,6 +14,7 @@ namespace GarnoVel
         public static Color LightGreenBackgroundColor = Color.FromHex("#009FA2");
         public static Color LightGrayBackgroundColor = Color.FromHex("#F6F6F6");
         public static Color GoldBackgroundColor = Color.FromHex("#F4C407");
+        public static Color LightGrayBorderColor = Color.FromHex("#E0E0E0");
         /// <summary>
         /// Static fields initialise in textual order, so LightGreenBackgroundColor must be declared
         /// above this line. Color is a struct, so this copies the value and a later change to the

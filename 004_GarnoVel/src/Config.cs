@@ -12,6 +12,11 @@ namespace GarnoVel
         public static String GarnoVelWeb = "http://www.lender.example";
         public static String GoogleSearchType = "finance";
         public static String GAKey = "YOUR_GOOGLE_ANALYTICS_ID";
+        public string AvailabilityCheckUrl => AvailibilityCheckUrl;
+        public string SupportPhoneNumber = "555-555-0100";
+        public bool EnableWebviewDebugging;
+        public string NotificationHubPath = "YOUR_NOTIFICATION_HUB_PATH";
+        public string NotificationHubConnectionString = "YOUR_NOTIFICATION_HUB_CONNECTION_STRING";
         public Config()
         {
         }
@@ -78,11 +83,26 @@ namespace GarnoVel
                 // The {0}, {1} and {2} placeholders stay in the string and are filled by whoever
                 // formats this URL.
                 AvailibilityCheckUrl = "https://availability-func" + srvSubFix + ".example/api/availability/v{0}/{1}/{2}?code=YOUR_FUNCTION_CODE";
+                // GARNOVEL_SERVER (e.g. http://127.0.0.1:5080) replaces scheme and host of the three
+                // service addresses; their paths stay.
+                var server = System.Environment.GetEnvironmentVariable("GARNOVEL_SERVER");
+                if (!string.IsNullOrEmpty(server))
+                {
+                    BaseUrl = OnServer(server, BaseUrl);
+                    RepayUrl = OnServer(server, RepayUrl);
+                    AvailibilityCheckUrl = OnServer(server, AvailibilityCheckUrl);
+                }
                 Logger.Trace("Environment set to : " + env, "SetEnvironment");
             }
             catch (Exception ex)
             {
             }
+        }
+
+        static string OnServer(string server, string url)
+        {
+            var path = url?.IndexOf('/', url.IndexOf("://") + 3) ?? -1;
+            return url == null ? null : server.TrimEnd('/') + (path < 0 ? "" : url.Substring(path));
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 
-using GarnoVel.i18n;
+using GarnoVel.LoanTracker.i18n;
 
 namespace GarnoVel
 {

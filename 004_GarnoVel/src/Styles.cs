@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using GarnoVel.i18n;
+using GarnoVel.LoanTracker.i18n;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 
@@ -148,16 +148,36 @@ namespace GarnoVel {
 		public static Style ChangePasswordLabelStyle;
 		public static Style YellowBannerStyle;
 		public static Style DisclaimerStyle;
-		public static Style BannerLableStyle;
+		public static Style BannerLabelStyle;
 		public static Style MessageDetailTitleLabelStyle;
 		public static Style MessageDetailDateLabelStyle;
 		public static Style MessageDetailDescriptionLabelStyle;
 		public static Style MessagesSummaryNoMessagesLabelStyle;
 		public static Style MessagesSummarySubjectLabelStyle;
-		public static Style RightArrowLableStyle;
+		public static Style RightArrowLabelStyle;
 		public static Style MessageHeaderLabelStyle;
-		public static Style MessagePopUpLableStyle;
+		public static Style MessagePopUpLabelStyle;
 		public static Style Superscript;
+		public static Style AlertConfirmButtonStyle, AwesomeBackArrowButtonStyle, AwesomeButtonRegularStyle, UploadDocAwesomeButtonStyle;
+		public static Style GoldButtonNormalTextStyle, GrayButtonNormalTextStyle, PreviousButtonStyle, AwesomeRegularStyle;
+		public static Style AwesomeSolidStyle, MyAccountIconRegularStyle, MyAccountIconSolidStyle, SettingsIconStyle;
+		public static Style MyDocumentsExpanderArrowLabelStyle, UploadDocAwesomeLabelStyle, MenuArrowStyle, PasswordRequirementCheckIconValidStyle;
+		public static Style PasswordRequirementCheckIconInvalidStyle, PasswordRequirementTitleStyle, PasswordRequirementLabelValidStyle, PasswordRequirementLabelInvalidStyle;
+		public static Style BoldBasicLabelStyle, SmallHeaderLabelStyle, AcceptanceCheckboxLabel, BannerLabelBlackStyle;
+		public static Style CenteredBannerLabelStyle, CustomNavigationHeaderLabelStyle, ELoanTextLabelStyle, ELoanShowDisbursementDefaultLabelStyle;
+		public static Style ELoanHeaderParagraphLabelStyle, ELoanBranchInfoLabelStyle, ELoanDisclaimerLabelStyle, ELoanLoanAndPaymentTermsHeaderLabelStyle;
+		public static Style ELoanMilitaryLendingHeaderLabelStyle, ELoanLoanAndPaymentTermsBodyLabelStyle, ELoanMilitaryLendingBodyLabelStyle, ELoanOfferHeaderLabelStyle;
+		public static Style ELoanCenteredLabelStyle, ELoanBranchNameLabelStyle, ELoanThisIsAnOfferLabelStyle, ELoanGridLabelStyle;
+		public static Style ELoanStatusKeyLabelStyle, ELoanValueLabelStyle, ELoanStatusValueLabelStyle, LoginBiometricLabelStyle;
+		public static Style LoginBiometricLabelSignUpStyle, WebErrorAppVersionLabelStyle, ShowAppVersionLabelStyle, LoginMessagesHeaderLabelStyle;
+		public static Style LoginMessagesLabelStyle, SubMenuLabelStyle, MyDocumentsEmptyLabelStyle, MyDocumentsViewDocLabelStyle;
+		public static Style MyDocumentsExpanderLabelStyle, StCardLogoLabelStyle, UploadDocDisclaimerLabelStyle, UserLoanOptionsButtonHeaderLabel;
+		public static Style UserLoanOptionsButtonLabel, WebErrorLabelStyle, WebErrorApologyLabelStyle, WebErrorContactUsLabelStyle;
+		public static Style NoActiveLoansGridStyle, UserLoanOptionsOneButtonGridStyle, UserLoanOptionsTwoButtonGridStyle, UserLoanOptionsImageGridStyle;
+		public static Style UploadDocStagingAreaGridStyle, LoginMessagesStackPanelStyle, LoginMessagesButtonsStackPanelStyle, StCardStackPanelStyle;
+		public static Style BoxViewLineStyle, IconBackgroundStyle, ExpanderBodyFrameStyle, ExpanderContainerStyle;
+		public static Style AlreBexLogoImage, WebErrorImage, AcceptanceCheckboxStyle, EnableBiometricCheckbox;
+		public static Style DefaultRadioButtonStyle, DateEntryStyle;
 
         /// <summary>
         /// Static field initializers run in text order before this constructor body, so the fonts,
@@ -316,6 +336,20 @@ namespace GarnoVel {
 			// The single value 3 is meant as a uniform margin on all four sides.
 			closeButtonStyle.Add (View.MarginProperty, 3);
 			ButtonCloseStyle = CreateStyle<Button> (closeButtonStyle);
+
+			AlertConfirmButtonStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ VisualElement.BackgroundColorProperty, Color.Transparent }, { Button.TextColorProperty, Colors.LinkBlue } }, LinkButtonStyle);
+			AwesomeBackArrowButtonStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Start } }, AwesomeButtonStyle);
+			AwesomeButtonRegularStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ Button.TextColorProperty, Colors.DarkGreenTextColor }, { Button.FontSizeProperty, 20.0 } }, AwesomeButtonStyle);
+			UploadDocAwesomeButtonStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ Button.TextColorProperty, Colors.DarkGreenTextColor }, { Button.FontSizeProperty, 40.0 }, { VisualElement.WidthRequestProperty, 60.0 } }, AwesomeButtonStyle);
+			GoldButtonNormalTextStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ Button.FontFamilyProperty, RegualarFont } }, GoldButtonStyle);
+			GrayButtonNormalTextStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object> {
+				{ Button.FontFamilyProperty, RegualarFont } }, GrayButtonStyle);
+			PreviousButtonStyle = CreateStyle<Button>(new Dictionary<BindableProperty, object>(), GrayButtonStyle);
 		}
 
         /// <summary>
@@ -548,6 +582,31 @@ namespace GarnoVel {
 			// space to the content.
 			messageListItemFrameStyle.Add (Frame.HeightRequestProperty, 48);
 			MessageListItemFrameStyle = CreateStyle<Frame>(messageListItemFrameStyle);
+
+			NoActiveLoansGridStyle = CreateStyle<Grid>(new Dictionary<BindableProperty, object> {
+				{ VisualElement.BackgroundColorProperty, Colors.DarkGreenBackgroundColor } }, BaseGridStyle);
+			UserLoanOptionsOneButtonGridStyle = CreateStyle<Grid>(new Dictionary<BindableProperty, object> {
+				{ Grid.PaddingProperty, new Thickness(15, 10) } }, BaseGridStyle);
+			UserLoanOptionsTwoButtonGridStyle = CreateStyle<Grid>(new Dictionary<BindableProperty, object> {
+				{ Grid.ColumnSpacingProperty, 15.0 } }, UserLoanOptionsOneButtonGridStyle);
+			UserLoanOptionsImageGridStyle = CreateStyle<Grid>(new Dictionary<BindableProperty, object> {
+				{ Grid.VerticalOptionsProperty, LayoutOptions.FillAndExpand } }, SimpleGridStyle);
+			UploadDocStagingAreaGridStyle = CreateStyle<Grid>(new Dictionary<BindableProperty, object> {
+				{ VisualElement.BackgroundColorProperty, Colors.LightGrayBackgroundColor }, { Grid.MarginProperty, new Thickness(10) } }, BaseGridStyle);
+			LoginMessagesStackPanelStyle = CreateStyle<StackLayout>(new Dictionary<BindableProperty, object> {
+				{ StackLayout.MarginProperty, new Thickness(15) }, { StackLayout.SpacingProperty, 10.0 } }, BaseStackLayoutStyle);
+			LoginMessagesButtonsStackPanelStyle = CreateStyle<StackLayout>(new Dictionary<BindableProperty, object> {
+				{ StackLayout.PaddingProperty, new Thickness(15) }, { StackLayout.SpacingProperty, 15.0 } }, BaseStackLayoutStyle);
+			StCardStackPanelStyle = CreateStyle<StackLayout>(new Dictionary<BindableProperty, object> {
+				{ VisualElement.BackgroundColorProperty, Colors.WhiteBackgroundColor }, { StackLayout.SpacingProperty, 10.0 } }, BaseStackLayoutStyle);
+			BoxViewLineStyle = CreateStyle<BoxView>(new Dictionary<BindableProperty, object> {
+				{ VisualElement.HeightRequestProperty, 1.0 }, { BoxView.ColorProperty, Colors.LightGrayBorderColor } });
+			IconBackgroundStyle = CreateStyle<BoxView>(new Dictionary<BindableProperty, object> {
+				{ BoxView.ColorProperty, Colors.DarkGreenBackgroundColor }, { BoxView.CornerRadiusProperty, new CornerRadius(5) } });
+			ExpanderBodyFrameStyle = CreateStyle<Frame>(new Dictionary<BindableProperty, object> {
+				{ Frame.BorderColorProperty, Colors.LightGrayBorderColor }, { Frame.HasShadowProperty, false }, { Frame.MarginProperty, new Thickness(15, 5) } });
+			ExpanderContainerStyle = CreateStyle<Xamarin.CommunityToolkit.UI.Views.Expander>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(15, 10) } });
 		}
 
 		/// <summary>
@@ -682,6 +741,14 @@ namespace GarnoVel {
 			mapSearchBarStyle.Add(SearchBar.PlaceholderProperty, LabelResources.SearchLocation);
 			mapSearchBarStyle.Add(VisualElement.BackgroundColorProperty, Color.White);
 			MapSearchBarStyle = CreateStyle<SearchBar>(mapSearchBarStyle);
+
+			AcceptanceCheckboxStyle = CreateStyle<CheckBox>(new Dictionary<BindableProperty, object> {
+				{ CheckBox.ColorProperty, Colors.DarkGreenBackgroundColor }, { View.VerticalOptionsProperty, LayoutOptions.Center } });
+			EnableBiometricCheckbox = CreateStyle<CheckBox>(new Dictionary<BindableProperty, object>(), AcceptanceCheckboxStyle);
+			DefaultRadioButtonStyle = CreateStyle<RadioButton>(new Dictionary<BindableProperty, object> {
+				{ RadioButton.TextColorProperty, Colors.TextColor }, { RadioButton.FontFamilyProperty, RegualarFont }, { RadioButton.FontSizeProperty, FontNormalSize } });
+			DateEntryStyle = CreateStyle<DatePicker>(new Dictionary<BindableProperty, object> {
+				{ DatePicker.FontFamilyProperty, RegualarFont }, { DatePicker.FontSizeProperty, FontNormalSize }, { DatePicker.TextColorProperty, Colors.TextColor }, { VisualElement.BackgroundColorProperty, Color.White } });
 		}
 
 		/// <summary>
@@ -795,6 +862,11 @@ namespace GarnoVel {
 			// An empty map, so this style looks the same as NotificationsNewImage but is a
 			// separate Style object.
 			MessagesNewImage = CreateStyle<Image>(new Dictionary<BindableProperty, object>(), NotificationsNewImage);
+
+			AlreBexLogoImage = CreateStyle<Image>(new Dictionary<BindableProperty, object> {
+				{ Image.SourceProperty, "alrebex_logo.png" }, { Image.AspectProperty, Aspect.AspectFit }, { VisualElement.HeightRequestProperty, 60.0 } });
+			WebErrorImage = CreateStyle<Image>(new Dictionary<BindableProperty, object> {
+				{ Image.SourceProperty, "img_web_error.png" }, { View.HorizontalOptionsProperty, LayoutOptions.Center }, { View.MarginProperty, new Thickness(30) } });
 		}
 
 
@@ -1180,7 +1252,7 @@ namespace GarnoVel {
 			bannerStyle.Add(Label.TextColorProperty, Color.White);
 			bannerStyle.Add(Label.FontSizeProperty, FontLargeSize);
 			bannerStyle.Add(Label.FontFamilyProperty, BoldFont);
-			BannerLableStyle = CreateStyle<Label>(bannerStyle, BasicLabelStyle);
+			BannerLabelStyle = CreateStyle<Label>(bannerStyle, BasicLabelStyle);
 
 			Dictionary<BindableProperty, object> messageDetailTitleLabelStyle = new Dictionary<BindableProperty, object>();
 			messageDetailTitleLabelStyle.Add(Label.FontSizeProperty, FontLargeSize);
@@ -1207,14 +1279,14 @@ namespace GarnoVel {
 			MessagesSummarySubjectLabelStyle = CreateStyle<Label>(messagesSummarySubjectLabelStyle, NotificationsSummarySubjectLabelStyle);
 
 			Dictionary<BindableProperty, object> rightArrowStyle = new Dictionary<BindableProperty, object>();
-			// Size 25 overrides FontLargeSize from BannerLableStyle. The color, bold font and
+			// Size 25 overrides FontLargeSize from BannerLabelStyle. The color, bold font and
 			// centering are inherited.
 			rightArrowStyle.Add(Label.FontSizeProperty, 25);
 			// The width request of 15 is less than a glyph of size 25 normally needs, so the arrow
 			// may overflow or be cut off depending on the platform.
 			rightArrowStyle.Add(VisualElement.WidthRequestProperty, 15);
 			rightArrowStyle.Add(View.HorizontalOptionsProperty, LayoutOptions.EndAndExpand);
-			RightArrowLableStyle = CreateStyle<Label>(rightArrowStyle, BannerLableStyle);
+			RightArrowLabelStyle = CreateStyle<Label>(rightArrowStyle, BannerLabelStyle);
 
 			Dictionary<BindableProperty, object> messageHeaderLabelStyle = new Dictionary<BindableProperty, object>();
 			messageHeaderLabelStyle.Add(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
@@ -1230,7 +1302,7 @@ namespace GarnoVel {
 			Dictionary<BindableProperty, object> messagePopUpLableStyle = new Dictionary<BindableProperty, object>();
 			messagePopUpLableStyle.Add(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
 			messagePopUpLableStyle.Add(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-			MessagePopUpLableStyle = CreateStyle<Label>(messagePopUpLableStyle, BasicLabelStyle);
+			MessagePopUpLabelStyle = CreateStyle<Label>(messagePopUpLableStyle, BasicLabelStyle);
 
 
 			Dictionary<BindableProperty, object> SuperscriptStyle = new Dictionary<BindableProperty, object>();
@@ -1243,6 +1315,106 @@ namespace GarnoVel {
 			SuperscriptStyle.Add(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
 			SuperscriptStyle.Add(View.HorizontalOptionsProperty, LayoutOptions.Start);
 			Superscript = CreateStyle<Label>(SuperscriptStyle);
+
+			AwesomeRegularStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), AwesomeStyle);
+			AwesomeSolidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, FontAwesome.SolidFontName } }, AwesomeStyle);
+			MyAccountIconRegularStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor } }, AwesomeStyle);
+			MyAccountIconSolidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor } }, AwesomeSolidStyle);
+			SettingsIconStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor } }, AwesomeSolidStyle);
+			MyDocumentsExpanderArrowLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor }, { View.HorizontalOptionsProperty, LayoutOptions.EndAndExpand } }, AwesomeSolidStyle);
+			UploadDocAwesomeLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor }, { Label.FontSizeProperty, 40.0 } }, AwesomeSolidStyle);
+			MenuArrowStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.ButtonTextColor }, { View.HorizontalOptionsProperty, LayoutOptions.EndAndExpand } }, AwesomeStyle);
+			PasswordRequirementCheckIconValidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.DarkGreenTextColor }, { Label.FontSizeProperty, FontSmallSize } }, AwesomeSolidStyle);
+			PasswordRequirementCheckIconInvalidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.GrayTextColor }, { Label.FontSizeProperty, FontSmallSize } }, AwesomeSolidStyle);
+			PasswordRequirementTitleStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize }, { Label.FontFamilyProperty, BoldFont } }, BasicLabelStyle);
+			PasswordRequirementLabelValidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize }, { Label.TextColorProperty, Colors.DarkGreenTextColor } }, BasicLabelStyle);
+			PasswordRequirementLabelInvalidStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize }, { Label.TextColorProperty, Colors.GrayTextColor } }, BasicLabelStyle);
+			BoldBasicLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, BoldFont } }, BasicLabelStyle);
+			SmallHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontNormalSize } }, HeaderLabelStyle);
+			AcceptanceCheckboxLabel = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize } }, TextBlockStyle);
+			BannerLabelBlackStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.TextColor } }, BannerLabelStyle);
+			CenteredBannerLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center }, { Label.HorizontalTextAlignmentProperty, TextAlignment.Center } }, BannerLabelStyle);
+			CustomNavigationHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), CenteredBannerLabelStyle);
+			ELoanTextLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(10, 5) } }, TextBlockStyle);
+			ELoanShowDisbursementDefaultLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), ELoanTextLabelStyle);
+			ELoanHeaderParagraphLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), ELoanTextLabelStyle);
+			ELoanBranchInfoLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.HorizontalTextAlignmentProperty, TextAlignment.Center } }, ELoanTextLabelStyle);
+			ELoanDisclaimerLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallTiny }, { Label.TextColorProperty, Colors.GrayTextColor } }, ELoanTextLabelStyle);
+			ELoanLoanAndPaymentTermsHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, BoldFont }, { Label.TextColorProperty, Colors.DarkGreenTextColor } }, ELoanTextLabelStyle);
+			ELoanMilitaryLendingHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), ELoanLoanAndPaymentTermsHeaderLabelStyle);
+			ELoanLoanAndPaymentTermsBodyLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize } }, ELoanTextLabelStyle);
+			ELoanMilitaryLendingBodyLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), ELoanLoanAndPaymentTermsBodyLabelStyle);
+			ELoanOfferHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(10) } }, HeaderLabelStyle);
+			ELoanCenteredLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center }, { Label.HorizontalTextAlignmentProperty, TextAlignment.Center } }, BasicLabelStyle);
+			ELoanBranchNameLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, BoldFont } }, ELoanCenteredLabelStyle);
+			ELoanThisIsAnOfferLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, BoldFont }, { Label.TextColorProperty, Colors.DarkGreenTextColor } }, ELoanCenteredLabelStyle);
+			ELoanGridLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize }, { View.MarginProperty, new Thickness(10, 2) } }, BasicLabelStyle);
+			ELoanStatusKeyLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.TextColorProperty, Colors.GrayTextColor } }, ELoanGridLabelStyle);
+			ELoanValueLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontFamilyProperty, BoldFont }, { Label.HorizontalTextAlignmentProperty, TextAlignment.End } }, ELoanGridLabelStyle);
+			ELoanStatusValueLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object>(), ELoanValueLabelStyle);
+			LoginBiometricLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center } }, LinkLabelStyle);
+			LoginBiometricLabelSignUpStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize } }, BasicLabelStyle);
+			WebErrorAppVersionLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallTiny }, { Label.TextColorProperty, Colors.GrayTextColor } }, BasicLabelStyle);
+			ShowAppVersionLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center } }, WebErrorAppVersionLabelStyle);
+			LoginMessagesHeaderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(0, 10) } }, HeaderLabelStyle);
+			LoginMessagesLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.HorizontalTextAlignmentProperty, TextAlignment.Center } }, TextBlockStyle);
+			SubMenuLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontNormalSize }, { View.MarginProperty, new Thickness(20, 0, 0, 0) } }, MenuLabelStyle);
+			MyDocumentsEmptyLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center }, { View.MarginProperty, new Thickness(15) } }, BasicLabelStyle);
+			MyDocumentsViewDocLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand } }, HeaderLabelStyle);
+			MyDocumentsExpanderLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize } }, BasicLabelStyle);
+			StCardLogoLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.HorizontalTextAlignmentProperty, TextAlignment.Center }, { View.MarginProperty, new Thickness(10) } }, TextBlockStyle);
+			UploadDocDisclaimerLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(10) } }, DisclaimerStyle);
+			UserLoanOptionsButtonHeaderLabel = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center }, { Label.TextColorProperty, Colors.DarkGreenTextColor }, { VisualElement.InputTransparentProperty, true } }, BasicLabelStyle);
+			UserLoanOptionsButtonLabel = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.FontSizeProperty, FontSmallSize } }, UserLoanOptionsButtonHeaderLabel);
+			WebErrorLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.MarginProperty, new Thickness(15) } }, HeaderLabelStyle);
+			WebErrorApologyLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ Label.HorizontalTextAlignmentProperty, TextAlignment.Center } }, TextBlockStyle);
+			WebErrorContactUsLabelStyle = CreateStyle<Label>(new Dictionary<BindableProperty, object> {
+				{ View.HorizontalOptionsProperty, LayoutOptions.Center } }, LinkLabelStyle);
 		}
 	}
 }

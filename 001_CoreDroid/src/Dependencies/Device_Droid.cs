@@ -1,6 +1,7 @@
 using Android.OS;
 using Core.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Dependencies.Device_Droid))]
 namespace Core.Droid.Dependencies
 {
     public class Device_Droid : IDevice

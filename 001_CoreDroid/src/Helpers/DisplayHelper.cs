@@ -5,7 +5,7 @@ namespace Core.Droid.Helpers
 {
     public static class DisplayHelper
     {
-        private static Resources res;
+        private static Android.Content.Res.Resources res;
 
         public static float Density { get; private set; }
 
@@ -14,7 +14,7 @@ namespace Core.Droid.Helpers
             Density = 1;
         }
 
-        public static void Initialize(Resources resources)
+        public static void Initialize(Android.Content.Res.Resources resources)
         {
             res = resources;
             Density = res.DisplayMetrics.Density;

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Core.Logging;
 using Core.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.AppPropertyStore))]
 namespace Core.Droid.Services
 {
     /// <summary>

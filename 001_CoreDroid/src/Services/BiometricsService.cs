@@ -20,6 +20,7 @@ using Core.Logging;
 using Core.Helpers;
 using AndroidX.Core.Graphics;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.Biometrics))]
 namespace Core.Droid.Services
 {
     /// <summary>

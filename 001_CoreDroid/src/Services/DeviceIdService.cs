@@ -2,6 +2,7 @@ using Android.App;
 using Android.Provider;
 using Core.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.DeviceIdService))]
 namespace Core.Droid.Services
 {
     public class DeviceIdService : IDeviceIdService

@@ -2,6 +2,7 @@ using Xam.Forms.Labs;
 using Android.OS;
 using Core.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.DeviceInfoService))]
 namespace Core.Droid.Services
 {
     public class DeviceInfoService : IDeviceInformation

@@ -4,6 +4,7 @@ using Core.Logging;
 using System.Collections.Generic;
 using Android.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.FirebaseAnalyticsService))]
 namespace Core.Droid.Services
 {
     /// <summary>
@@ -47,6 +48,25 @@ namespace Core.Droid.Services
             // "Action" or is read-only.
             parameters.Add(actionProperty, actionName);
             SendEvent(category, parameters);
+        }
+
+        /// <summary>
+        /// The label travels as a "Label" parameter, with the four-argument overload's placeholders.
+        /// </summary>
+        public void SendEvent(string category, string actionName, string label)
+        {
+            SendEvent(category, actionName, "Label", label);
+        }
+
+        /// <summary>
+        /// Firebase tracks sessions by itself, so there is nothing to start or end here.
+        /// </summary>
+        public void SetStartSession(bool value)
+        {
+        }
+
+        public void SetEndSession(bool value)
+        {
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using Android.Graphics;
 using Core.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.ImageCompressionService))]
 namespace Core.Droid.Services
 {
     public class ImageCompressionService : IImageCompressionService

@@ -7,6 +7,7 @@ using Core;
 using Core.Logging;
 using Core.Helpers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.LocationService))]
 namespace Core.Droid.Services
 {
     /// <summary>

@@ -10,6 +10,7 @@ using Logger = Core.Logging.Logger;
 using Core.Helpers;
 using AndroidX.Core.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Services.PermissionService))]
 namespace Core.Droid.Services
 {
     public class PermissionService : IPermissionService

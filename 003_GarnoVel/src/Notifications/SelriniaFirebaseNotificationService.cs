@@ -69,7 +69,7 @@ namespace Notifications
 			// With no service instance or the app in the background, a system notification is
 			// shown; otherwise the push is queued for the listener loop to hand to the running
 			// app.
-			if(NotificationService.Instance == null || NotificationService.Instance.AppIsInBackground )
+			if(Core.Droid.Notifications.NotificationService.Instance == null || Core.Droid.Notifications.NotificationService.Instance.AppIsInBackground )
 			{
 				new LocalNotification().SendLocalNotification(push);
 			}

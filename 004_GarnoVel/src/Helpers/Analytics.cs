@@ -66,6 +66,26 @@ namespace GarnoVel.Helpers
 			}
 		}
 
+		/// <summary>
+		/// The parameter value goes to the tracker as the label; the key is not sent.
+		/// </summary>
+		public void SendEvent(string category, string action, string parameterKey, string parameterValue)
+		{
+			SendEvent(category, action, parameterValue);
+		}
+
+		public void SetCurrentScreen(string screenName, string screenClassOverride)
+		{
+			SendView(screenName);
+		}
+
+		/// <summary>
+		/// The tracker keeps no user id.
+		/// </summary>
+		public void SetUserId(string id)
+		{
+		}
+
 		public void SendException(string description, bool isFatal)
 		{
 			try

@@ -29,13 +29,13 @@ namespace GarnoVel.Helpers
                     return null;
                 }
 
-                var status = await Core.Services.Permissions.CheckStatusAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+                var status = await Xamarin.Essentials.Permissions.CheckStatusAsync<Xamarin.Essentials.Permissions.StorageWrite>();
                 if (status != PermissionStatus.Granted)
                 {
                     Logger.Trace("Do not have permissions. requesting!!", nameof(DownloadFile));
                     // The permission is requested only when the initial check did not return
                     // Granted.
-                    status = await Core.Services.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
+                    status = await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.StorageWrite>();
                 }
 
                 if (status != PermissionStatus.Granted)

@@ -4,14 +4,14 @@ using System.Linq;
 using Acr.UserDialogs;
 using Core;
 using Plugin.GoogleAnalytics;
-using GarnoVel.i18n;
-using GarnoVel.Models;
+using GarnoVel.LoanTracker.Enums;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Models;
 using Xam.Forms.Labs.Mvvm;
 using Xamarin.Forms;
-using GarnoVel.Services;
 using System.Windows.Input;
 
-namespace GarnoVel.ViewModels
+namespace GarnoVel.LoanTracker.ViewModels
 {
     /// <summary>
     /// Builds the side menu and swaps the detail page of the MasterDetailPage. Pages are cached per
@@ -24,6 +24,8 @@ namespace GarnoVel.ViewModels
             get;
             set;
         }
+
+		public bool ShowSettingsItem { get { return GetProperty<bool>(); } set { SetProperty(value); } }
 
 		public List<MenuItemModel> MenuItems { get { return GetProperty<List<MenuItemModel>>(); } set { SetProperty(value); } }
 
@@ -304,7 +306,7 @@ namespace GarnoVel.ViewModels
 		{
 			// The saved value and the in-memory flag are both set to the opposite of the current
 			// flag. The save must happen first, because it reads the flag before it is flipped.
-			App.Instance.PropertyStore.Save<bool>(Constants.BiometricEnabled, !App.Instance.IsBiometricEnabled);
+			App.Instance.PropertyStore.Save<bool>(GarnoVel.Constants.BiometricEnabled, !App.Instance.IsBiometricEnabled);
 			App.Instance.IsBiometricEnabled = !App.Instance.IsBiometricEnabled;
 		}
 

@@ -5,10 +5,11 @@ using System.Windows.Input;
 using Core;
 using System.Linq;
 
-using GarnoVel.i18n;
-using GarnoVel.Models;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Models;
+using GarnoVel.LoanTracker.Services;
 
-namespace GarnoVel.ViewModels
+namespace GarnoVel.LoanTracker.ViewModels
 {
 	/// <summary>
 	/// Shows one lender message; used from the message list and after a payment.

@@ -6,10 +6,10 @@ using Xamarin.Forms;
 
 using Core.Logging;
 
-using GarnoVel.i18n;
-using GarnoVel.Models;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Services;
 
-namespace GarnoVel.ViewModels
+namespace GarnoVel.LoanTracker.ViewModels
 {
     /// <summary>
     /// Shows App.Instance.Messages and keeps the menu badge at the count of unread messages.
@@ -124,7 +124,7 @@ namespace GarnoVel.ViewModels
                 return;
             }
 
-            Analytics.SendEvent(Constants.Category_Message, Constants.Message_MenuItem, Constants.Viewed);
+            Analytics.SendEvent(GarnoVel.Constants.Category_Message, GarnoVel.Constants.Message_MenuItem, GarnoVel.Constants.Viewed);
 
             await Navigation.PushAsync(item, isModal: true);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Threading;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Localization.Localize))]
 namespace Core.Localization
 {
     public class Localize : ILocalize

@@ -1,7 +1,5 @@
 using Core;
-using GarnoVel.LoanTracker.Models.Internal;
 using System.Windows.Input;
-using static GarnoVel.LoanTracker.i18n.ErrorMessageResources;
 
 namespace GarnoVel.LoanTracker.Models
 {

@@ -1,4 +1,3 @@
-using GarnoVel.LoanTracker.Models.Internal;
 using System;
 using System.Collections.Generic;
 

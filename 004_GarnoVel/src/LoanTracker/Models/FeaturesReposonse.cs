@@ -1,4 +1,3 @@
-using GarnoVel.Models;
 
 namespace GarnoVel.LoanTracker.Models
 {

@@ -29,6 +29,8 @@ namespace GarnoVel.LoanTracker.Models
         /// Flag sent with the alert settings.
         /// </summary>
         public bool FormInOnBase { get; set; }
+
+        public TextAlertOptions Copy() => (TextAlertOptions)MemberwiseClone();
     }
 
     public class LoanOwnerInformation : UserInformationModel

@@ -24,7 +24,7 @@ namespace GarnoVel.LoanTracker.Models
         /// <summary>
         /// PayNow binds to a type that is not declared among these models.
         /// </summary>
-        public PayNow PayNow { get; set; }
+        public Enums.PayNow PayNow { get; set; }
         public TermsOfUse TermsOfUse { get; set; }
     }
 

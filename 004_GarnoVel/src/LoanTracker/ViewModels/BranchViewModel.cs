@@ -1,6 +1,5 @@
 using Core.Models;
 using Core.Services;
-using GarnoVel.LoanTracker.Helpers;
 using GarnoVel.LoanTracker.Enums;
 using GarnoVel.LoanTracker.Models;
 using System;
@@ -12,6 +11,7 @@ using Core.Views;
 using Core.Logging;
 using Xamarin.Forms;
 using Xamarin.Essentials;
+using Location = Core.Services.Location;
 
 namespace GarnoVel.LoanTracker.ViewModels
 {

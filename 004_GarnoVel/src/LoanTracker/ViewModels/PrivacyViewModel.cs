@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using Core;
 using Core.Logging;
 using System;
 using System.IO;

@@ -3,7 +3,7 @@ using Core;
 using Core.Logging;
 using Core.Services;
 using Core.Views;
-using i18n;
+using GarnoVel.LoanTracker.i18n;
 using GarnoVel.LoanTracker.Models;
 using GarnoVel.LoanTracker.Services;
 using Xamarin.Forms;

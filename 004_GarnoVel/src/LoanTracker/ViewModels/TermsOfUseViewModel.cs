@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Core;
-using i18n;
-using Models;
-using Services;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Models;
+using GarnoVel.LoanTracker.Services;
 using Xamarin.Forms;
 
 namespace GarnoVel.LoanTracker.ViewModels

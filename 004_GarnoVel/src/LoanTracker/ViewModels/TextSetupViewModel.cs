@@ -3,9 +3,9 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Core;
-using i18n;
-using Models;
-using Services;
+using GarnoVel.LoanTracker.i18n;
+using GarnoVel.LoanTracker.Models;
+using GarnoVel.LoanTracker.Services;
 
 namespace GarnoVel.LoanTracker.ViewModels
 {

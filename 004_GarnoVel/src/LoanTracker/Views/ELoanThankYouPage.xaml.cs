@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GarnoVel.LoanTracker.ViewModels;
 using GarnoVel.LoanTracker.i18n;
-using GarnoVel.LoanTracker.Helpers;
 using Acr.UserDialogs;
 using GarnoVel.LoanTracker.Enums;
 using Core.Domain;

@@ -34,6 +34,7 @@ namespace GarnoVel.LoanTracker.Views
            returnType: typeof(Core.Services.Location),
            declaringType: typeof(FindABranchPage),
            defaultValue: default(Core.Services.Location),
+           defaultBindingMode: BindingMode.TwoWay,
             propertyChanged: (bindable, oldVal, newVal) => (bindable as FindABranchPage).GotoLocation(newVal as Core.Services.Location)
         );
 

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GarnoVel.LoanTracker.Views
 {
-    [XamlFilePath("Views/GetCreditReportPage.xaml")]
     public partial class GetCreditReportPage
     {
         /// <summary>

@@ -5,10 +5,8 @@ using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Colors = GarnoVel.LoanTracker.Utilities.Colors;
 using FontAwesome = Core.Views.FontAwesome;
 using LabelResources = GarnoVel.LoanTracker.i18n.LabelResources;
-using Styles = GarnoVel.LoanTracker.Utilities.Styles;
 
 namespace GarnoVel.LoanTracker.Views
 {

@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GarnoVel.LoanTracker.Views {
-	[XamlFilePath("Views/WebBrowserPage.xaml")]
 	public partial class WebBrowserPage : ExtendedContentPage {
 		#region Constructors
 

@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace GarnoVel.LoanTracker.Views {
-	[XamlFilePath("Views/WebErrorPage.xaml")]
 	public partial class WebErrorPage : ExtendedContentPage {
 		#region Constructors
 		/// <summary>

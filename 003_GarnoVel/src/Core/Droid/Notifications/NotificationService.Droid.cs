@@ -10,6 +10,7 @@ using Android.OS;
 using Plugin.CurrentActivity;
 using ObnoLin.Droid.Notifications;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Core.Droid.Notifications.NotificationService))]
 namespace Core.Droid.Notifications
 {
     /// <summary>

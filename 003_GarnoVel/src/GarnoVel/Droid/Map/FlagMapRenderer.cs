@@ -14,6 +14,7 @@ using Android.Content;
 using Core;
 using AndroidX.Fragment.App;
 using Core.Logging;
+using GarnoVel.LoanTracker.Droid;
 
 namespace GarnoVel.Droid.Map
 {

@@ -3,6 +3,7 @@ using AndroidX.Core.App;
 using GarnoVel.LoanTracker.Interfaces;
 using GarnoVel.LoanTracker.Droid.Notifications;
 
+[assembly: Xamarin.Forms.Dependency(typeof(GarnoVel.LoanTracker.Droid.Notifications.NotificationsInterface))]
 namespace GarnoVel.LoanTracker.Droid.Notifications
 {
     public class NotificationsInterface : INotificationsInterface

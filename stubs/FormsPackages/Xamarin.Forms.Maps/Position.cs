@@ -1,0 +1,15 @@
+// Stand-in for Xamarin.Forms.Maps' Position: a latitude/longitude pair (a struct, so equal values are equal).
+namespace Xamarin.Forms.Maps
+{
+    public struct Position
+    {
+        public Position(double latitude, double longitude)
+        {
+            Latitude = latitude;
+            Longitude = longitude;
+        }
+
+        public double Latitude { get; }
+        public double Longitude { get; }
+    }
+}
