@@ -15,7 +15,7 @@ namespace Android.Content
         public string PackageName => "com.garnovel.loantracker";
         public Context ApplicationContext => Android.App.Application.Context;
         public AssetManager Assets { get; } = new AssetManager();
-        public virtual Resources Resources { get; } = new Resources();
+        public Resources Resources { get; } = new Resources();
         public Java.Util.Concurrent.IExecutor MainExecutor => AndroidX.Core.Content.ContextCompat.GetMainExecutor(this);
 
         public Java.IO.File FilesDir => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "garnovel-device", "files")).FullName);

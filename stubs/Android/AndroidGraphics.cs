@@ -26,8 +26,7 @@ namespace Android.Graphics
 
     public class Typeface : Java.Lang.Object
     {
-        public string Name { get; private set; }
-        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface { Name = path };
+        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface();
     }
 
     [Flags] public enum PaintFlags { SubpixelText = 128 }
@@ -36,8 +35,7 @@ namespace Android.Graphics
 
     public class Rect : Java.Lang.Object
     {
-        public int Left, Top, Right, Bottom;
-        public int Width() => Right - Left;
+        public int Width() => 0;
     }
 
     public class ColorFilter : Java.Lang.Object { }
@@ -61,11 +59,8 @@ namespace Android.Graphics
     {
         public enum CompressFormat { Jpeg = 0 }
         internal byte[] Data { get; set; }
-        public int Width { get; internal set; }
-        public int Height { get; internal set; }
 
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
-            new Bitmap { Data = src.Data, Width = dstWidth, Height = dstHeight };
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap { Data = src.Data };
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

@@ -51,8 +51,7 @@ namespace Android.OS
 
     public class Bundle : Java.Lang.Object
     {
-        internal readonly Dictionary<string, string> Values = new Dictionary<string, string>();
-        public void PutString(string key, string value) => Values[key] = value;
+        public void PutString(string key, string value) { }
     }
 }
 

@@ -73,7 +73,7 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-    public class InputMethodManager : Java.Lang.Object { }
+    internal static class NamespaceHolder { }
 }
 
 namespace Android.Widget
@@ -93,13 +93,9 @@ namespace Android.Widget
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Typeface Typeface { get; set; }
         public ITransformationMethod TransformationMethod { get; set; }
-        public Color TextColor { get; private set; }
-        public bool AllCaps { get; private set; } = true;
-        public IInputFilter[] Filters { get; private set; } = new IInputFilter[0];
-
-        public void SetTextColor(Color color) => TextColor = color;
-        public void SetAllCaps(bool allCaps) => AllCaps = allCaps;
-        public void SetFilters(IInputFilter[] filters) => Filters = filters;
+        public void SetTextColor(Color color) { }
+        public void SetAllCaps(bool allCaps) { }
+        public void SetFilters(IInputFilter[] filters) { }
         public void SetCompoundDrawablesRelativeWithIntrinsicBounds(int start, int top, int end, int bottom) =>
             new[] { start, top, end, bottom }.CopyTo(drawables, 0);
         public Drawable[] GetCompoundDrawables() => Array.ConvertAll(drawables, id => id == 0 ? null : new Drawable());
@@ -108,8 +104,7 @@ namespace Android.Widget
     public class EditText : TextView
     {
         public EditText(Context context) : base(context) { }
-        public int Selection { get; private set; }
-        public void SetSelection(int index) => Selection = index;
+        public void SetSelection(int index) { }
     }
 
     public class Button : TextView
@@ -126,14 +121,10 @@ namespace Android.Widget
         public bool Checked
         {
             get => isChecked;
-            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); }
+            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs()); }
         }
 
-        public class CheckedChangeEventArgs : EventArgs
-        {
-            public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
-            public bool IsChecked { get; }
-        }
+        public class CheckedChangeEventArgs : EventArgs { }
     }
 
     public class Switch : CompoundButton
@@ -160,8 +151,7 @@ namespace Android.Widget
     public class SearchView : Android.Views.ViewGroup
     {
         public SearchView(Context context) : base(context) { }
-        public InputTypes InputType { get; private set; } = InputTypes.ClassText;
-        public void SetInputType(InputTypes type) => InputType = type;
+        public void SetInputType(InputTypes type) { }
     }
 }
 
@@ -175,15 +165,13 @@ namespace Android.Text
 
     public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
     {
-        public InputFilterLengthFilter(int max) { Max = max; }
-        public int Max { get; }
+        public InputFilterLengthFilter(int max) { }
     }
 
     public class TextPaint : Java.Lang.Object
     {
-        public Typeface Typeface { get; private set; }
         public Android.Graphics.PaintFlags Flags { get; set; }
-        public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;
+        public Typeface SetTypeface(Typeface typeface) => typeface;
     }
 }
 

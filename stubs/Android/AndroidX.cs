@@ -73,22 +73,20 @@ namespace AndroidX.AppCompat.App
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity { }
 }
 
+// Namespaces the code imports without using: internal placeholders, so their names cannot clash.
 namespace AndroidX.AppCompat.Widget
 {
-    public class AppCompatEditText : Android.Widget.EditText
-    {
-        public AppCompatEditText(Context context) : base(context) { }
-    }
+    internal static class NamespaceHolder { }
 }
 
 namespace AndroidX.Core.Graphics
 {
-    public static class TypefaceCompat { }
+    internal static class NamespaceHolder { }
 }
 
 namespace AndroidX.Core.Graphics.Drawable
 {
-    public static class DrawableCompat { }
+    internal static class NamespaceHolder { }
 }
 
 namespace AndroidX.Core.Hardware.Fingerprint

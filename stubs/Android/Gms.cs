@@ -65,19 +65,13 @@ namespace Android.Gms.Maps
 
     public class GoogleMap : Java.Lang.Object
     {
-        internal List<Marker> Markers { get; } = new List<Marker>();
         public CameraPosition CameraPosition { get; private set; } = new CameraPosition(new LatLng(0, 0));
         public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick;
 
         public void AnimateCamera(CameraUpdate update) => CameraPosition = new CameraPosition(update.Target);
         public void SetOnInfoWindowClickListener(IOnInfoWindowClickListener listener) { }
-        public void Clear() => Markers.Clear();
-        public Marker AddMarker(MarkerOptions options)
-        {
-            var m = new Marker { Position = options.Position, Title = options.Title };
-            Markers.Add(m);
-            return m;
-        }
+        public void Clear() { }
+        public Marker AddMarker(MarkerOptions options) => new Marker { Position = options.Position, Title = options.Title };
 
         public class InfoWindowClickEventArgs : EventArgs
         {

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android's start-up: ExportRenderer, Forms.SetFlags/Init and the platform services Forms runs on.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -22,17 +23,20 @@ namespace Xamarin.Forms
     {
         public static void SetFlags(params string[] flags) => Device.SetFlags(flags);
 
-        /// <summary>Makes the calling thread the main thread, loads the app's assemblies and registers their
-        /// [assembly: Dependency] types with DependencyService, and sets up Device as the Android platform does.</summary>
+        /// <summary>Makes the calling thread the main thread, gives every thread the device's locale, loads the app's assemblies and registers their
+        /// [assembly: Dependency] types afresh for each interface they implement (as a new process would find them),
+        /// and sets up Device as the Android platform does.</summary>
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             global::Android.App.DeviceScreen.BindMainThread();
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(Java.Util.Locale.Default.ToString().Replace('_', '-'));
             foreach (var name in activity.GetType().Assembly.GetReferencedAssemblies())
                 Assembly.Load(name);
-            var register = typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 1);
+            var register = typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 2);
             foreach (var a in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
                 foreach (var d in a.GetCustomAttributesData().Where(d => d.AttributeType == typeof(DependencyAttribute)))
-                    register.MakeGenericMethod((Type)d.ConstructorArguments[0].Value).Invoke(null, null);
+                    foreach (var type in ((Type)d.ConstructorArguments[0].Value).GetInterfaces())
+                        register.MakeGenericMethod(type, (Type)d.ConstructorArguments[0].Value).Invoke(null, null);
             Device.PlatformServices = new PlatformServices();
             Device.Info = new ScreenInfo();
             Device.SetIdiom(TargetIdiom.Phone);

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using GarnoVel.LoanTracker.Models;
 using Xunit;
 
-namespace GarnoVel.Tests.App
+namespace GarnoVel.Tests
 {
     public class AppTests
     {

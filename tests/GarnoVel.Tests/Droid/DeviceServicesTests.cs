@@ -7,26 +7,30 @@ using Xunit;
 
 namespace GarnoVel.Tests.Droid
 {
-    /// <summary>Rules of the Android device services, on the stand-in device.</summary>
-    [Collection("Device")]
-    public class DeviceServicesTests
+    /// <summary>An activity of this assembly: Forms.Init then finds the Android projects' services.</summary>
+    class TestActivity : Activity
     {
-        class TestActivity : Activity
-        {
-            protected override void OnCreate(Bundle savedInstanceState)
-            {
-                base.OnCreate(savedInstanceState);
-                Xamarin.Forms.Forms.Init(this, savedInstanceState);
-            }
-        }
-
-        class Identity { public string UserName { get; set; } public string Token { get; set; } }
-
-        public DeviceServicesTests()
+        public static void Start()
         {
             DeviceScreen.Reset();
             new TestActivity().PerformCreate();
         }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            Xamarin.Forms.Forms.Init(this, savedInstanceState);
+        }
+    }
+
+    /// <summary>Rules of the Android device services, on the stand-in device.</summary>
+    [Collection("Device")]
+    public class DeviceServicesTests
+    {
+
+        class Identity { public string UserName { get; set; } public string Token { get; set; } }
+
+        public DeviceServicesTests() => TestActivity.Start();
 
         [Fact]
         public void PropertyStoreKeepsObjectsAndReadsAnotherTypeAsTheDefault()

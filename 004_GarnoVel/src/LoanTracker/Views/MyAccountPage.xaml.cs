@@ -19,11 +19,11 @@ namespace GarnoVel.LoanTracker.Views
             {
                 // The labels are created here, so the animations must start after this call.
                 InitializeComponent();
+                MessagesStack.ItemTemplate = CreateMessageItemTemplate();
                 // Not awaited, so both 6000 ms slides run together toward zero offset while the
                 // constructor returns.
                 lbl_RenewalOffer.TranslateTo(0, 0, 6000);
                 lbl_ELoanOffer.TranslateTo(0, 0, 6000);
-                MessagesStack.ItemTemplate = CreateMessageItemTemplate();
             }
             catch (Exception ex)
             {

@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using GarnoVel.LoanTracker.Interfaces;
 using GarnoVel.LoanTracker.Droid.ServicesDroid;
 
-[assembly: Xamarin.Forms.Dependency(typeof(GarnoVel.LoanTracker.Droid.ServicesDroid.WebCoockieService))]
 namespace GarnoVel.LoanTracker.Droid.ServicesDroid
 {
     public class WebCoockieService : IWebCoockieService
