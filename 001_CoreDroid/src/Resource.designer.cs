@@ -1,9 +1,9 @@
+// Stand-in for Core.Droid's generated Resource designer: the IDs its renderers use, with the app's values where it has them.
 #pragma warning disable 1591
 
 namespace Core.Droid {
     
     
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.99")]
     public partial class Resource {
         
         public partial class Drawable {

@@ -19,7 +19,7 @@ namespace GarnoVel.Tests.Droid
                 DeviceScreen.Reset();
                 DeviceScreen.Launch<MainActivity>();
 
-                Assert.IsType<LoginPage>(DeviceScreen.CurrentPage);
+                Assert.True(DeviceScreen.RunUntil(() => DeviceScreen.CurrentPage is LoginPage));
                 Assert.Same(App.Instance, Xamarin.Forms.Application.Current);
                 DeviceScreen.Background();
             }
