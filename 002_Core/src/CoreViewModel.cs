@@ -125,8 +125,12 @@ namespace Core
         public static Task<bool> DisplayYesNoQuestion(string title, string message, string answerYes = null, string answerNo = null)
             => DisplayAlertPrompt(title, message, answerYes, answerNo);
 
-        public static Task<string> DisplayActions(string title, string cancel, string destruction, params string[] buttons)
-            => MainPage.DisplayActionSheet(L(title), L(cancel), L(destruction), buttons);
+        /// <summary>Shows the texts translated and returns the chosen one as the caller passed it (e.g. "cancel").</summary>
+        public static async Task<string> DisplayActions(string title, string cancel, string destruction, params string[] buttons)
+        {
+            var chosen = await MainPage.DisplayActionSheet(L(title), L(cancel), L(destruction), buttons.Select(L).ToArray());
+            return new[] { cancel, destruction }.Concat(buttons).FirstOrDefault(text => text != null && L(text) == chosen) ?? chosen;
+        }
 
         public static Task<string> DisplayCustomActions(string title, string cancel, string[] buttons)
             => DisplayActions(title, cancel, null, buttons);

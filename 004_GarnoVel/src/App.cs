@@ -306,7 +306,9 @@ namespace GarnoVel
 			ViewFactory.Register<AccountDetailPage, AccountDetailViewModel> ();
 			ViewFactory.Register<BranchPage, BranchViewModel> ();
 			ViewFactory.Register<FindABranchPage, FindABranchViewModel> ();
+			ViewFactory.Register<NotificationsPage, NotificationsViewModel> ();
 			ViewFactory.Register<NotificationDetailPage, NotificationDetailViewModel> ();
+			ViewFactory.Register<MessagesPage, MessagesViewModel> ();
 			ViewFactory.Register<CommunityPage, CommunityViewModel> ();
 			ViewFactory.Register<EducationPage, EducationViewModel> ();
 			ViewFactory.Register<GetCreditReportPage, GetCreditReportViewModel> ();

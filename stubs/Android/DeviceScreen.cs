@@ -18,31 +18,45 @@ namespace Android.App
         public static bool HasBiometrics = true, BiometricsEnrolled = true, PlayServices = true, NotificationsEnabled = true;
         public static bool GrantPermissions = true, LocationOn = true;
         public static string PushToken = "fcm-token-0001";
+        /// <summary>The file the user picks in the file or photo picker (a path); null: the user cancels.</summary>
+        public static string PickedFile;
         public static readonly HashSet<string> Granted = new HashSet<string>(), Denied = new HashSet<string>();
 
         // What the app did on the device: read by the host or a test.
         public static readonly List<Uri> OpenedUris = new List<Uri>();
         public static readonly List<Notification> Notifications = new List<Notification>();
         public static readonly List<KeyValuePair<string, string[]>> PushRegistrations = new List<KeyValuePair<string, string[]>>();
+        /// <summary>Texts the app shared (Essentials' Share): title, text.</summary>
+        public static readonly List<KeyValuePair<string, string>> Shares = new List<KeyValuePair<string, string>>();
 
         /// <summary>Clears the device's stored data, records and pending main-thread work, and sets its answers back to the defaults.</summary>
         public static void Reset()
         {
             lock (AndroidX.Preference.PreferenceManager.Default.Values) AndroidX.Preference.PreferenceManager.Default.Values.Clear();
             HasBiometrics = BiometricsEnrolled = PlayServices = NotificationsEnabled = GrantPermissions = LocationOn = true;
-            Granted.Clear(); Denied.Clear(); OpenedUris.Clear(); Notifications.Clear(); PushRegistrations.Clear(); dialogs.Clear();
+            Granted.Clear(); Denied.Clear(); OpenedUris.Clear(); Notifications.Clear(); PushRegistrations.Clear(); dialogs.Clear(); Shares.Clear();
             Xam.Forms.Labs.Droid.Services.Geolocation.Geolocator.Current = null;
             Biometric = null;
+            PickedFile = null;
+            tokenGiven = null;
             looper.Clear();
         }
 
         // ---- Lifecycle: the host starts the activity and sends it to the background and back, as Android does.
         public static Activity Activity => Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity;
+        static string tokenGiven;
 
+        /// <summary>Starts the app as Android does: OnCreate, OnStart, OnResume; a push token the app has not had yet reaches
+        /// its messaging service, as Firebase does at start. Then runs the main thread until idle.</summary>
         public static T Launch<T>() where T : Activity, new()
         {
             var activity = new T();
             activity.PerformCreate();
+            if (tokenGiven != PushToken)
+            {
+                tokenGiven = PushToken;
+                Post(() => Firebase.Messaging.FirebaseMessagingService.DeliverNewToken(typeof(T).Assembly, tokenGiven));
+            }
             activity.PerformStart();
             activity.PerformResume();
             RunUntilIdle();

@@ -1,6 +1,7 @@
 // Stand-in for Google Play services (Android.Gms.Common, .Tasks, .Maps), Firebase (Messaging, Analytics) and the Azure notification hub (WindowsAzure.Messaging).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -148,6 +149,13 @@ namespace Firebase.Messaging
     {
         public virtual void OnMessageReceived(RemoteMessage p0) { }
         public virtual void OnNewToken(string p0) { }
+
+        /// <summary>As Firebase does at start, gives a token the app has not had yet to the app's messaging services.</summary>
+        internal static void DeliverNewToken(System.Reflection.Assembly app, string token)
+        {
+            foreach (var type in app.GetTypes().Where(t => t.IsSubclassOf(typeof(FirebaseMessagingService)) && !t.IsAbstract))
+                ((FirebaseMessagingService)Activator.CreateInstance(type)).OnNewToken(token);
+        }
     }
 
     public class FirebaseMessaging : Java.Lang.Object

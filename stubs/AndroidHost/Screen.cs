@@ -232,6 +232,8 @@ namespace GarnoVel.AndroidHost
                 var spans = label.FormattedText.Spans.SelectMany(s => s.GestureRecognizers).OfType<TapGestureRecognizer>().ToList();
                 if (spans.Count > 0) { spans.ForEach(g => g.SendTapped(label)); return; }
             }
+            // A finger on a label lands on a button laid over the label's grid cell (a button added after it)
+            if (spot.View is Label over && over.Parent is Grid grid && grid.Children.Skip(grid.Children.IndexOf(over) + 1).OfType<Button>().FirstOrDefault(b => b.IsVisible && Covers(b, over)) is Button cover) { cover.SendClicked(); return; }
             for (var e = spot.View; e != null && !(e is Page); e = e.Parent)
             {
                 if (e is VisualElement v && !v.IsEnabled) throw new InvalidOperationException($"'{spot.Text}' is disabled");
@@ -250,6 +252,9 @@ namespace GarnoVel.AndroidHost
             }
             throw new InvalidOperationException($"'{spot.Text}' does not answer a tap");
         }
+
+        static bool Covers(View b, View v) => Grid.GetColumn(b) <= Grid.GetColumn(v) && Grid.GetColumn(v) < Grid.GetColumn(b) + Grid.GetColumnSpan(b)
+                                              && Grid.GetRow(b) <= Grid.GetRow(v) && Grid.GetRow(v) < Grid.GetRow(b) + Grid.GetRowSpan(b);
 
         static bool IsInput(Element e) => e is InputView || e is DatePicker;
 

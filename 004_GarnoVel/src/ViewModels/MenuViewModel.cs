@@ -27,7 +27,52 @@ namespace GarnoVel.LoanTracker.ViewModels
 
 		public bool ShowSettingsItem { get { return GetProperty<bool>(); } set { SetProperty(value); } }
 
-		public List<MenuItemModel> MenuItems { get { return GetProperty<List<MenuItemModel>>(); } set { SetProperty(value); } }
+		public bool DocumentsMenuExpanded { get { return GetProperty<bool>(); } set { SetProperty(value); } }
+
+		public bool CommunicationsMenuExpanded { get { return GetProperty<bool>(); } set { SetProperty(value); } }
+
+		public bool AdditionalInformationMenuExpanded { get { return GetProperty<bool>(); } set { SetProperty(value); } }
+
+		public bool UserIsGuest => App.Instance.UserType == UserType.Guest;
+
+		public bool UserWithLoan => App.Instance.UserType == UserType.UserWithLoan;
+
+		public bool UserWithoutLoan => !UserIsGuest && !UserWithLoan;
+
+		public bool ShowDocumentUploadItem => App.Instance.AppFeatures?.DocumentUploadFeature?.IsAvailable == true && App.Instance.CurrentLoan?.IsDocumentUploadAvailableForBranch == true;
+
+		public bool ShowELoanItem => App.Instance.AppFeatures?.ELoansFeature?.IsAvailable == true && App.Instance.ELoanOffer != null;
+
+		public bool ShowTaxesItem => App.Instance.AppFeatures?.TaxesFeature?.IsAvailable == true;
+
+		public int NotificationsCount { get; private set; }
+
+		public int MessagesCount { get; private set; }
+
+		public int CommunicationsCount => NotificationsCount + MessagesCount;
+
+		public bool ShowNotificationsBadge => NotificationsCount > 0;
+
+		public bool ShowMessagesBadge => MessagesCount > 0;
+
+		public bool ShowCommunicationsBadge => CommunicationsCount > 0;
+
+		public string BiometricText => DependencyService.Get<Core.Services.IBiometrics>()?.GetBiometricName();
+
+		/// <summary>
+		/// The biometric row's switch: a change turns biometric login on or off.
+		/// </summary>
+		public bool ToggleStatus
+		{
+			get => App.Instance.IsBiometricEnabled;
+			set { if (value != App.Instance.IsBiometricEnabled) OnToggled(); }
+		}
+
+		public ICommand TapCommand => GetCommand<Pages>(SetMainPage);
+
+		public ICommand ToggleSubMenuCommand => GetCommand<string>(ToggleSubMenu);
+
+		public ICommand OpenCareerPageCommand => GetCommand(() => { Device.OpenUri(new Uri(App.Instance.AppFeatures.AppProperties.CareerPageUrl)); CloseMenu(); });
 
         MasterDetailPage master;
 
@@ -40,7 +85,7 @@ namespace GarnoVel.LoanTracker.ViewModels
             Title = "Main Menu";
 		}
 
-		public ICommand OpenSFWebsiteCommand
+		public ICommand OpenSfWebsiteCommand
 		{
 			get
 			{
@@ -69,181 +114,16 @@ namespace GarnoVel.LoanTracker.ViewModels
 			// name.
 			if (IsRegisteredUser)
 			{
-				firstName = App.Instance.UserInformation.FirstName;
+				firstName = App.Instance.UserInformation?.FirstName;
 			}
 
 			WelcomeMessage = string.Format(LabelResources.WelcomeMessageFormat, firstName);
 
-			MenuItems = BuildMenuItems();
+			// Counts are taken when the menu is built; UpdateNotificationCount and
+			// UpdateMessageCount adjust them later. A null list counts as zero.
+			NotificationsCount = App.Instance.Notifications?.Count(n => !n.Read) ?? 0;
+			MessagesCount = App.Instance.Messages?.Count(n => !n.HasRead) ?? 0;
 		}
-
-		/// <summary>
-		/// Builds the menu items.
-		/// </summary>
-		List<MenuItemModel> BuildMenuItems()
-		{
-			// Guests get only the public pages. The menu is built once in the constructor, so a
-			// change between guest and registered user needs a new instance.
-			if (IsGuestUser)
-			{
-				return new List<MenuItemModel>
-				{
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuFindABranch,
-						TapCommand = OnTapCommand(Pages.FindABranch),
-						Badge = 0
-                    },
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuEducation,
-						TapCommand = OnTapCommand(Pages.Education),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuCommunity,
-						TapCommand = OnTapCommand(Pages.Community),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuPrivacyAndTerms,
-						TapCommand = OnTapCommand(Pages.PrivacyAndTerms),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuStateDisclosures,
-						TapCommand = OnTapCommand(Pages.StateDisclosures),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuWebsite,
-						TapCommand = OpenSFWebsiteCommand,
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuContactUs,
-						TapCommand = OnTapCommand(Pages.ContactUs),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuLogOut,
-						TapCommand = OnTapCommand(Pages.LogOut),
-						Badge = 0
-					}
-				};
-			}
-			else
-			{
-					// Counts are taken when the menu is built; UpdateNotificationCount and
-					// UpdateMessageCount adjust them later. A null list counts as zero.
-					int badgeCount = App.Instance.Notifications?.Count(n => !n.Read) ?? 0;
-					int messageCount = App.Instance.Messages?.Count(n => !n.HasRead) ?? 0;
-
-				var biometricsSrv = DependencyService.Get<Core.Services.IBiometrics>();
-
-				return new List<MenuItemModel>
-				{
-					new MenuItemModel()
-					{
-						// The biometric toggle row also opens My Account when tapped. Its label
-						// comes from the device service, so it cannot be found by name the way the
-						// badge rows are.
-						Name = biometricsSrv.GetBiometricName(),
-						TapCommand = OnTapCommand(Pages.MyAccount),
-						ToggleCommand = GetCommand(OnToggled),
-						ShowToggle = biometricsSrv.IsBiometricsOnDevice(),
-						ToggleStatus= App.Instance.IsBiometricEnabled,
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuMyAccount,
-						TapCommand = OnTapCommand(Pages.MyAccount),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuNotifications,
-						TapCommand = OnTapCommand(Pages.Notifications),
-						Badge = badgeCount
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuMessages,
-						TapCommand = OnTapCommand(Pages.Messages),
-						Badge = messageCount
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuMyBranch,
-						TapCommand = OnTapCommand(Pages.MyBranch),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuFindABranch,
-						TapCommand = OnTapCommand(Pages.FindABranch),
-						Badge = 0
-                    },
-					new MenuItemModel()
-					 {
-						Name = LabelResources.MenuEducation,
-						TapCommand = OnTapCommand(Pages.Education),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuCommunity,
-						TapCommand = OnTapCommand(Pages.Community),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuPrivacyAndTerms,
-						TapCommand = OnTapCommand(Pages.PrivacyAndTerms),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuStateDisclosures,
-						TapCommand = OnTapCommand(Pages.StateDisclosures),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuContactUs,
-						TapCommand = OnTapCommand(Pages.ContactUs),
-						Badge = 0
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuWebsite,
-						TapCommand = OpenSFWebsiteCommand,
-						Badge = 0
-
-					},
-					new MenuItemModel()
-					{
-						Name = LabelResources.MenuProfile,
-						TapCommand = OnTapCommand(Pages.Profile),
-						Badge = 0
-					},
-					new MenuItemModel()
-
-					{
-						Name = LabelResources.MenuLogOut,
-						TapCommand = OnTapCommand(Pages.LogOut),
-						Badge = 0
-					}
-				};
-			}
-		}
-
 
 		public bool IsRegisteredUser { get => !App.Instance.IsGuest; }
 
@@ -251,56 +131,22 @@ namespace GarnoVel.LoanTracker.ViewModels
 
         public void UpdateNotificationCount(int count)
         {
-			// The row is found by its localized label, so it must match the Name used in
-			// BuildMenuItems. Guests have no such row, and the call does nothing for them.
-			var notificationMenuItem = MenuItems.FirstOrDefault(x => x.Name == LabelResources.MenuNotifications);
-			if (notificationMenuItem != null)
-            {
-                notificationMenuItem.Badge = count;
-            }
+			NotificationsCount = count;
+			raisePropertyChanged(string.Empty);
         }
 
         public void UpdateMessageCount(int count)
 		{
-            var messageMenuItem = MenuItems.FirstOrDefault(x => x.Name == LabelResources.MenuMessages);
-            if (messageMenuItem != null)
-			{
-				messageMenuItem.Badge = count;
-			}
+			MessagesCount = count;
+			raisePropertyChanged(string.Empty);
 		}
 
-		MenuItemModel selectedItem;
-		public MenuItemModel SelectedItem
+		void ToggleSubMenu(string menu)
 		{
-			get
-			{
-				return selectedItem;
-			}
-			set
-			{
-				// Selecting an item runs its command and then clears the selection. This lets the
-				// same item be tapped again, because a ListView does not fire again for an item
-				// that is already selected.
-				if (value != null)
-				{
-					value.TapCommand.Execute(value);
-				}
-					 
-				selectedItem = null;
-				raisePropertyChanged("SelectedItem");
-			}
+			if (menu == LabelResources.MenuDocuments) DocumentsMenuExpanded = !DocumentsMenuExpanded;
+			else if (menu == LabelResources.MenuCommunication) CommunicationsMenuExpanded = !CommunicationsMenuExpanded;
+			else if (menu == LabelResources.MenuAdditionalInformation) AdditionalInformationMenuExpanded = !AdditionalInformationMenuExpanded;
 		}
-
-
-		ICommand OnTapCommand(Pages page)
-		{
-			Action openPageAction = () => SetMainPage(page);
-
-			// The page name is passed with the command, presumably so each menu entry gets its own
-			// command instance.
-			return GetCommand(openPageAction, page.ToString());
-		}
-
 
 		void OnToggled()
 		{
@@ -325,6 +171,10 @@ namespace GarnoVel.LoanTracker.ViewModels
 
         public void SetMainPage(Pages menupage)
         {
+			// The user type, loan and features may have changed since the menu was built.
+			raisePropertyChanged(string.Empty);
+			// Without a loan, My Account is the page of loan options.
+			if (menupage == Pages.MyAccount && UserWithoutLoan) menupage = Pages.UserLoanOptions;
 			// A cached page is shown again as it was left, and only its top page's view model is
 			// refreshed.
 			if(cachedPages.ContainsKey(menupage))
@@ -377,6 +227,17 @@ namespace GarnoVel.LoanTracker.ViewModels
 					case Pages.FindABranch:
 						page = ViewFactory.CreatePage<FindABranchViewModel>(null);
                         break;
+					case Pages.PaymentMethods: page = ViewFactory.CreatePage<FormPostViewModel>(new FormPostViewModel(FormPostTargets.PaymentMethods)); break;
+					case Pages.Settings: page = ViewFactory.CreatePage<SettingsViewModel>(null); break;
+					case Pages.AssociateLoanMessage: page = ViewFactory.CreatePage<AssociateLoanMessageViewModel>(null); break;
+					case Pages.AssociateLoan: page = ViewFactory.CreatePage<AssociateLoanViewModel>(null); break;
+					case Pages.DocumentUpload: page = ViewFactory.CreatePage<DocumentUploadViewModel>(null); break;
+					case Pages.UserLoanOptions: page = ViewFactory.CreatePage<UserLoanOptionsViewModel>(null); break;
+					case Pages.PendingApplications: page = ViewFactory.CreatePage<PendingApplicationsViewModel>(null); break;
+					case Pages.AssociateApplication: page = ViewFactory.CreatePage<AssociateApplicationViewModel>(null); break;
+					case Pages.ELoanOffer: page = ViewFactory.CreatePage<ELoanOfferViewModel>(null); break;
+					case Pages.MyDocuments: page = ViewFactory.CreatePage<MyDocumentsViewModel>(null); break;
+					case Pages.Taxes: page = ViewFactory.CreatePage<TaxesViewModel>(null); break;
 					case Pages.LogOut:
 						// LogOut clears biometrics and builds no page. It is never cached, so the
 						// menu only closes afterward.

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using Core;
 using System.Linq;
+using System.Threading.Tasks;
 
 using GarnoVel.LoanTracker.i18n;
 using GarnoVel.LoanTracker.Models;
@@ -125,15 +126,7 @@ namespace GarnoVel.LoanTracker.ViewModels
 				return;
 			}
 
-			if (!HasRead)
-			{
-				// Marked read locally before the server call so the badge count below already
-				// excludes this message.
-				HasRead = true;
-				await SecurityAPI.Instance.MarkMessageRead(Model.MessageUserId);
-				var count = App.Instance.Messages.Count(x => !x.HasRead);
-				App.Instance.Menu.UpdateMessageCount(count);
-			}
+			await MarkRead();
 
 			// Display type 2 is count-limited: each opening uses one view, e.g. 3 becomes 2; at 0
 			// or null the count becomes -1 and nothing is sent.
@@ -151,6 +144,29 @@ namespace GarnoVel.LoanTracker.ViewModels
 			}
 			OnSelected?.Invoke(this, new EventArgs());
 		}
+
+		/// <summary>
+		/// The detail page marks its message read when it first shows (opened from the banner or
+		/// after a payment, no row tap did it).
+		/// </summary>
+		public override async void Init() => await MarkRead();
+
+		async Task MarkRead()
+		{
+			if (!HasRead)
+			{
+				// Marked read locally before the server call so the badge count below already
+				// excludes this message.
+				HasRead = true;
+				await SecurityAPI.Instance.MarkMessageRead(Model.MessageUserId);
+				var count = App.Instance.Messages.Count(x => !x.HasRead);
+				App.Instance.Menu.UpdateMessageCount(count);
+			}
+		}
+
+		public ICommand BackCommand => GetCommand(async () => { if (!HandleBackPressed(null)) await Navigation.PopAsync(); });
+
+		public GridLength ImageRowHeight => IsImageAvailable ? GridLength.Auto : new GridLength(0);
 
 		public override bool HandleBackPressed(Page page)
 		{

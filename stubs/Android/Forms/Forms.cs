@@ -23,13 +23,15 @@ namespace Xamarin.Forms
     {
         public static void SetFlags(params string[] flags) => Device.SetFlags(flags);
 
-        /// <summary>Makes the calling thread the main thread, gives every thread the device's locale, loads the app's assemblies and registers their
+        /// <summary>Makes the calling thread the main thread, gives every thread the device's locale, makes the app's
+        /// files folder its Personal folder (as Android does), loads the app's assemblies and registers their
         /// [assembly: Dependency] types afresh for each interface they implement (as a new process would find them),
         /// and sets up Device as the Android platform does.</summary>
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             global::Android.App.DeviceScreen.BindMainThread();
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(Java.Util.Locale.Default.ToString().Replace('_', '-'));
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", activity.FilesDir.AbsolutePath);
             foreach (var name in activity.GetType().Assembly.GetReferencedAssemblies())
                 Assembly.Load(name);
             var register = typeof(DependencyService).GetMethods().First(m => m.Name == "Register" && m.GetGenericArguments().Length == 2);
@@ -76,7 +78,19 @@ namespace Xamarin.Forms
             public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
             public Color GetNamedColor(string name) => Color.Default;
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new Storage();
+
+            // The app's own storage (UriImageSource keeps its image cache there): a folder in the temp directory.
+            sealed class Storage : IIsolatedStorageFile
+            {
+                static string At(string path) => Path.Combine(Path.GetTempPath(), "garnovel-app", path);
+                public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(At(path)));
+                public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(At(path)));
+                public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(At(path)));
+                public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)File.GetLastWriteTimeUtc(At(path)));
+                public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(At(path), mode, access));
+                public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(At(path), mode, access, share));
+            }
             public void OpenUriAction(Uri uri) { lock (global::Android.App.DeviceScreen.OpenedUris) global::Android.App.DeviceScreen.OpenedUris.Add(uri); }
             public void QuitApplication() => Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity?.Finish();
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>

@@ -1,5 +1,7 @@
+using System.Linq;
 using Android.App;
 using GarnoVel.AndroidHost;
+using GarnoVel.LoanTracker.ViewModels;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -7,6 +9,30 @@ namespace GarnoVel.Tests.Jobs
     [Collection("Device")]
     public class LoginJobsTests
     {
+        static void Enter(string user, string password) { Screen.Type("Email Address", user); Screen.Type("Password", password); Screen.Tap("Log In"); }
+
+        [Fact]
+        public void LaunchRefillsSavedUserName()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Stop();
+            Screen.Start();
+            Phone.Shows("[LoginPage]", "[Email Address: ann.borrower@example.com]", "[Password: ]", "(Associate by Application ID)");
+        }
+
+        [Fact]
+        public void AvailabilityGateOffersOptionalUpgrade()
+        {
+            Phone.Start();
+            Phone.Store.Availability.LatestVersion = 99;
+            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Shows("*** Upgrade Notice", "A new version of the app is available.");
+            Screen.Answer("Cancel");
+            Screen.Answer("No");
+            Phone.Shows("My Account", "Loan #1001001");
+        }
+
         [Fact]
         public void LogInShowsMyAccount()
         {
@@ -14,6 +40,181 @@ namespace GarnoVel.Tests.Jobs
             Phone.Shows("Log In");
             Phone.LogInAnn();
             Phone.Shows("My Account", "Loan #1001001");
+        }
+
+        [Fact]
+        public void BiometricLogInAfterAcceptingTheOffer()
+        {
+            Phone.Start();
+            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Shows("*** Biometric Login", "Do you want to enable Biometric for your next login?");
+            Screen.Answer("Yes");
+            Screen.Stop();
+            Screen.Start();
+            Phone.Shows("Sign in with Biometric", "*** Biometric Sign-in");
+            Screen.Biometric(true);
+            Phone.Shows("My Account", "Loan #1001001");
+        }
+
+        [Fact]
+        public void BiometricSetUpLaterFromTheLoginPage()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Stop();
+            Screen.Start();
+            Assert.Null(DeviceScreen.Biometric);
+            Screen.Check("Set up Biometric");
+            Enter("ann.borrower@example.com", "Passw0rd!");
+            Screen.Stop();
+            Screen.Start();
+            Phone.Shows("*** Biometric Sign-in");
+        }
+
+        [Fact]
+        public void TermsOfUseAcceptedDuringLogIn()
+        {
+            Phone.Start();
+            Phone.LogIn("bob.single@example.com", "Secr3t#Pass");
+            Screen.Check("I have read and accept the Terms of Use.");
+            Screen.Tap("I Agree");
+            Phone.Shows("My Account", "Loan #2001001");
+            Assert.Equal(2, Phone.Store.AcceptedTerms.Single(t => t.UserId == 2).TermId);
+        }
+
+        [Fact]
+        public void LoginMessagesMovePhoneUserNameToEmailAndSendConfirmation()
+        {
+            Phone.Start();
+            Phone.LogIn("5555550104", "Dan#2024pw");
+            Phone.Shows("[LoginMessagesPage]", "From now on, please log in with your email address dan.unconfirmed@example.com");
+            Screen.Tap("Confirm");
+            Phone.Shows("[LoginPage]", "*** Email Confirmation Pending");
+            Assert.Equal("dan.unconfirmed@example.com", Phone.Store.Users[3].UserName);
+            Assert.Contains(Phone.Store.Mails, m => m.To == "dan.unconfirmed@example.com" && m.Subject == "Confirm your e-mail");
+        }
+
+        [Fact]
+        public void CredentialsChangedElsewhereNotice()
+        {
+            Phone.Start();
+            Enter("ann.borrower@example.com", "Passw0rd!");
+            Screen.Answer("Yes");
+            Screen.Stop();
+            Phone.Store.Users[0].PasswordChanged = true;
+            Screen.Start();
+            Phone.Shows("*** Login has been updated.", "[Email Address: ann.borrower@example.com]", "[Password: ]");
+            Assert.Null(DeviceScreen.Biometric);
+        }
+
+        [Fact]
+        public void ContinueAsGuestShowsGuestMenu()
+        {
+            Phone.Start();
+            Screen.Tap("Continue as Guest");
+            Phone.Shows("[CommunityPage]", "== menu ==", "Find a Branch", "Careers", "Log Out");
+            Assert.DoesNotContain("Profile", Screen.Text());
+        }
+
+        [Fact]
+        public void RegisterNewUserWhoCanThenLogIn()
+        {
+            Phone.Start();
+            Screen.Tap("Create New Account");
+            Screen.Type("Email Address", "new.user@example.com");
+            Screen.Type("Phone #", "5555550199");
+            Screen.Type("Password", "N3w#Passw");
+            Screen.Type("Confirm Password", "N3w#Passw");
+            Screen.Tap("Register");
+            Phone.Shows("[LoginPage]", "*** Registration Pending");
+            Screen.Answer("Ok");
+            Phone.LogIn("new.user@example.com", "N3w#Passw");
+            Phone.Shows("[TermsOfUsePage]");
+            Assert.Contains(Phone.Store.Mails, m => m.To == "new.user@example.com");
+        }
+
+        static void OpenAssociateLoan()
+        {
+            Phone.Start();
+            Phone.Store.AppFeatures["LoginWithoutLoanFeature"]["IsAvailable"] = false;
+            Screen.Stop();
+            Screen.Start();
+            Phone.LogIn("cara.noloan@example.com", "N0Loan$yet");
+            Phone.Shows("[AssociateLoanMessagePage]", "Associate Your Loan");
+            Screen.Tap("I Have My Information, Proceed");
+        }
+
+        [Fact]
+        public void HelpPagesForBranchAndAccountNumber()
+        {
+            OpenAssociateLoan();
+            var vm = (AssociateLoanViewModel)DeviceScreen.CurrentPage.BindingContext; // the "?" buttons show only an icon glyph
+            vm.ShowBranchHelpCommand.Execute(null);
+            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[HelpBranchNumberPage]", "- Swipe Left to see more examples.");
+            Screen.Tap("Close");
+            vm.ShowAccountHelpCommand.Execute(null);
+            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[HelpAccountNumberPage]");
+            Screen.Tap("Close");
+            Phone.Shows("[AssociateLoanPage]");
+        }
+
+        [Fact]
+        public void LinkExistingLoanShowsItsAccount()
+        {
+            OpenAssociateLoan();
+            Screen.Type("Branch Number", "102");
+            Screen.Type("Loan Number", "3001001");
+            Screen.Type("Last 4 Digits of SSN", "4321");
+            Screen.Type("Date of Birth", "1985-03-12");
+            Screen.Tap("Submit");
+            Phone.Shows("My Account", "Loan #3001001");
+            Assert.Equal(3, Phone.Store.Loans.Single(l => l.LoanNumber == "3001001").OwnerId);
+        }
+
+        [Fact]
+        public void NoLoanLandingPage()
+        {
+            Phone.Start();
+            Phone.LogIn("cara.noloan@example.com", "N0Loan$yet");
+            Phone.Shows("[UserLoanOptionsPage]", "You have no active loans.", "(Apply for a Loan)", "(Link an Existing Loan)");
+            Assert.Contains(Phone.Store.DeviceInfos, d => d.UserId == 3);
+        }
+
+        [Fact]
+        public void PendingApplicationsFromLandingPage()
+        {
+            Phone.Start();
+            Phone.LogIn("cara.noloan@example.com", "N0Loan$yet");
+            Screen.Tap("Pending Applications");
+            Phone.Shows("[PendingApplicationsPage]", "Coming Soon...");
+        }
+
+        [Fact]
+        public void ResetPasswordMailsTemporaryPassword()
+        {
+            Phone.Start();
+            Screen.Tap("Forgot your password?");
+            Screen.Type("Email Address", "bob.single@example.com");
+            Screen.Tap("Submit");
+            Phone.Shows("*** New Account Created.", "An Email with your temporary password will be sent to you shortly.");
+            Screen.Answer("Ok");
+            Phone.Shows("[LoginPage]");
+            Assert.Contains(Phone.Store.Mails, m => m.To == "bob.single@example.com" && m.Subject == "Password reset");
+        }
+
+        [Fact]
+        public void ContinueWithApplicationIdOpensDocumentUpload()
+        {
+            Phone.Start();
+            Screen.Tap("Associate by Application ID");
+            Screen.Type("Branch Number", "101");
+            Screen.Type("Application Number", "7001");
+            Screen.Type("Last 4 Digits of SSN", "5678");
+            Screen.Type("Date of Birth", "1990-07-04");
+            Screen.Tap("Submit");
+            Phone.Shows("[DocumentUploadPage]", "- ( ) Proof of Income", "(Upload and Send) disabled");
         }
     }
 }

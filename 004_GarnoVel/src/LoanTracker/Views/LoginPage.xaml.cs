@@ -26,6 +26,7 @@ namespace GarnoVel.LoanTracker.Views
             // Calls the base first, then forwards to the view model; the cast throws if
             // BindingContext is not a LoginViewModel, and a null BindingContext fails on the call.
             base.OnAppearing();
+            ((LoginViewModel)BindingContext).InitPage();
             ((LoginViewModel)BindingContext).OnAppearing();
         }
         #endregion

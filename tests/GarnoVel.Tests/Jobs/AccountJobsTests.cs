@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Android.App;
+using Core.Views;
+using GarnoVel.AndroidHost;
+using GarnoVel.LoanApi;
+using GarnoVel.LoanTracker.ViewModels;
+using Xunit;
+
+namespace GarnoVel.Tests.Jobs
+{
+    [Collection("Device")]
+    public class AccountJobsTests
+    {
+        static readonly HttpClient browser = new HttpClient();
+
+        // What the in-app browser does with a hosted form: posts its fields (hidden ones as given) back to the server.
+        static string Submit(string url, string html, params (string, string)[] typed) =>
+            browser.PostAsync(url, new FormUrlEncodedContent(Regex.Matches(html, "type=\"hidden\" name=\"(\\w+)\" value=\"([^\"]*)\"").Select(m => KeyValuePair.Create(m.Groups[1].Value, m.Groups[2].Value))
+                .Concat(typed.Select(t => KeyValuePair.Create(t.Item1, t.Item2))))).Result.Content.ReadAsStringAsync().Result;
+
+        [Fact]
+        public void MyAccountShowsLoanSummaryAndMessages()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Phone.Shows("Welcome, Ann", "Loan #1001001", "$1,250.75", "12/20/2026", "$1,275.40", "Active", "11/10/2026", "- Welcome back", "You are eligible for renewal");
+            Assert.Equal(2, Phone.Store.Messages.Single(m => m.MessageUserId == 101).DisplayCount);
+        }
+
+        [Fact]
+        public void SwitchLoanShowsTheOtherLoan()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Loan #1001001");
+            Screen.Answer("1002002");
+            Phone.Shows("Loan #1002002", "$480.00", "Due Now", "$80.00", "You have a loan offer for $1,000.00!");
+            Assert.DoesNotContain("Welcome back", Screen.Text());
+        }
+
+        [Fact]
+        public void AccountDetailShowsPaymentHistory()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Current Loan Balance");
+            Phone.Shows("Account Detail", "Date Loan Opened", "3/10/2026", "$2,000.00", "$750.00", "- 11/10/2026 | $150.00 | Posted", "- 9/10/2026 | $150.00 | Posted");
+        }
+
+        [Fact]
+        public void PayNowWithSavedCardThroughRepayCheckout()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Pay Now");
+            Screen.Answer("Visa ending in 4242");
+            var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
+            Assert.Contains("Visa ending in 4242", browser.GetStringAsync(url).Result);
+            Assert.Contains("Payment received", Submit(url, "", ("amount", "150.00")));
+            Screen.Back();
+            Phone.Shows("My Account", "Loan #1001001");
+            var paid = Phone.Store.Payments.Single();
+            Assert.Equal(("repay", "1001001", 150.00m, "4242"), (paid.Source, paid.LoanNumber, paid.Amount, paid.CardLast4));
+        }
+
+        [Fact]
+        public void PayNowWithNewCardThroughRepayCheckout()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Pay Now");
+            Screen.Answer("New Card");
+            var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
+            Assert.Contains("between 10.00 and 1275.40", Submit(url, "", ("amount", "2000"), ("card_number", "5555 4444 3333 1111")));
+            Submit(url, "", ("amount", "75.25"), ("card_number", "5555 4444 3333 1111"));
+            Assert.Equal(("1001001", 75.25m, "1111"), (Phone.Store.Payments.Single().LoanNumber, Phone.Store.Payments.Single().Amount, Phone.Store.Payments.Single().CardLast4));
+        }
+
+        [Fact]
+        public void PayNowThroughHostedFormShowsAfterPaymentMessage()
+        {
+            Phone.Start();
+            var loans = Phone.Store.Loans;
+            loans.Insert(0, loans.Single(l => l.LoanNumber == "1002002"));
+            loans.RemoveAt(loans.FindLastIndex(l => l.LoanNumber == "1002002"));
+            Phone.LogInAnn();
+            Screen.Tap("Pay Now");
+            var page = DeviceScreen.CurrentPage;
+            var form = (FormPostViewModel)page.BindingContext;
+            var html = browser.PostAsync(form.SourceUrl, new StringContent(form.PostData, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("PAYMENT_SUCCESS", Submit(Phone.Url + "/hpg/checkout/pay", html, ("Amount", "160.00"), ("CardNumber", "4111111111111111")));
+            ((FormPostWebView)page.FindByName("formPostWebView")).InvokeAction("PAYMENT_SUCCESS");
+            Screen.Back();
+            Phone.Shows("Thank you for your payment");
+            Assert.Equal(("hpg", "1002002", 160.00m), (Phone.Store.Payments.Single().Source, Phone.Store.Payments.Single().LoanNumber, Phone.Store.Payments.Single().Amount));
+        }
+
+        [Fact]
+        public void CallBranchOpensTheDiallerAfterConfirming()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Call to get branch number");
+            Screen.Answer("No");
+            Assert.Empty(DeviceScreen.OpenedUris);
+            Screen.Tap("Call to get branch number");
+            Screen.Answer("Yes");
+            Assert.Equal("tel:555-555-0111", DeviceScreen.OpenedUris.Single().ToString());
+        }
+
+        [Fact]
+        public void StCardPopupYesMarksTheCardDefault()
+        {
+            Phone.Start();
+            Phone.Store.Users.Single(u => u.Id == 4).EmailConfirmed = true;
+            Phone.LogIn("5555550104", "Dan#2024pw");
+            Screen.Tap("OK");
+            Phone.Shows("Loan #4001001", "Use your Safe Card as your default card");
+            Screen.Tap("Set Safe Card as Default");
+            Assert.DoesNotContain("Set Safe Card as Default", Screen.Text());
+            var dan = Phone.Store.Users.Single(u => u.Id == 4);
+            Assert.True(dan.StCardDefault && dan.StCardDisplayCount > 0);
+        }
+
+        [Fact]
+        public void CallToPayShowsForAHardshipLoan()
+        {
+            Phone.Start();
+            Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").Status = 2;
+            Phone.LogInAnn();
+            Phone.Shows("Hardship");
+            Assert.DoesNotContain("(Pay Now)", Screen.Text());
+            Screen.Tap("Call to Pay Over the Phone");
+            Screen.Answer("Yes");
+            Assert.Equal("tel:555-555-0111", DeviceScreen.OpenedUris.Single().ToString());
+        }
+
+        [Fact]
+        public void PayNowWarnsOfAPendingPaymentAndRefusesWhenNothingIsLeftToPay()
+        {
+            foreach (var pending in new[] { 200m, 1275.40m })
+            {
+                Phone.Start();
+                Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").History.Add(new PaymentHistory { Date = System.DateTime.Today, Amount = pending, Status = "Pending" });
+                Phone.LogInAnn();
+                Phone.Shows("Call Branch");
+                Screen.Tap("Pay Now");
+                Phone.Shows(pending == 200m ? "pending payment(s) of $200.00" : "Unable to Accept Payment");
+                Screen.Answer(pending == 200m ? "Cancel" : "Ok");
+                Assert.Empty(Phone.Store.CheckoutForms);
+            }
+        }
+
+        [Fact]
+        public void PayNowWithoutACheckoutUrlSaysNotAvailable()
+        {
+            Phone.Start();
+            Phone.Store.RepayAppToken = "revoked";
+            Phone.LogInAnn();
+            Screen.Tap("Pay Now");
+            Screen.Answer("New Card");
+            Phone.Shows("Pay Now is not available");
+            Screen.Answer("Ok");
+            Phone.Shows("My Account", "Loan #1001001");
+            Assert.Empty(Phone.Store.Payments);
+        }
+    }
+}
