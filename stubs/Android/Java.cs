@@ -27,8 +27,8 @@ namespace Java.Util
     public class Locale : Java.Lang.Object
     {
         readonly string name;
-        Locale(string name) { this.name = name; }
-        public static Locale Default { get; } = new Locale("en_US");
+        public Locale(string name) { this.name = name; }
+        public static Locale Default { get; set; } = new Locale("en_US");
         public override string ToString() => name;
     }
 }

@@ -232,8 +232,10 @@ namespace GarnoVel.AndroidHost
                 var spans = label.FormattedText.Spans.SelectMany(s => s.GestureRecognizers).OfType<TapGestureRecognizer>().ToList();
                 if (spans.Count > 0) { spans.ForEach(g => g.SendTapped(label)); return; }
             }
-            // A finger on a label lands on a button laid over the label's grid cell (a button added after it)
-            if (spot.View is Label over && over.Parent is Grid grid && grid.Children.Skip(grid.Children.IndexOf(over) + 1).OfType<Button>().FirstOrDefault(b => b.IsVisible && Covers(b, over)) is Button cover) { cover.SendClicked(); return; }
+            // A finger on a label lands on a button laid over the grid cell of the label or of the layout holding it (a button added after it)
+            var over = spot.View as View;
+            while (over is Label && over.Parent is StackLayout || over is StackLayout && over.Parent is StackLayout) over = (View)over.Parent;
+            if (spot.View is Label && over?.Parent is Grid grid && grid.Children.Skip(grid.Children.IndexOf(over) + 1).OfType<Button>().FirstOrDefault(b => b.IsVisible && Covers(b, over)) is Button cover) { cover.SendClicked(); return; }
             for (var e = spot.View; e != null && !(e is Page); e = e.Parent)
             {
                 if (e is VisualElement v && !v.IsEnabled) throw new InvalidOperationException($"'{spot.Text}' is disabled");

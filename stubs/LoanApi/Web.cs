@@ -161,7 +161,7 @@ public static class Web
             var m = o.Model;
             s.Documents.Add(new Document { UserId = o.UserId, BranchId = (string)m["TargetedBranchId"], AccountId = (int)m["TargetedAccountId"], Name = $"Loan Agreement {code}", CreatedOn = DateTime.Now, EnvelopeId = envelope,
                                            Html = $"<p>Loan agreement {E(code)} signed by {E(m["BorrowerName"])} on {DateTime.Now.ToString("d", Inv)}.</p>" });
-            return Results.Redirect($"/esign/{code}/signed", false);
+            return Results.Redirect($"/esign/{code}/signed?event=signing_complete", false);
         });
         app.MapGet("/esign/{code}/signed", (string code) => Page("Signing complete", "<p>Thank you. Your documents are signed.</p>" + Bridge("signing_complete")));
         app.MapGet("/esign/doc/{envelopeId}", (string envelopeId) =>

@@ -29,7 +29,13 @@ namespace GarnoVel.Tests
         /// <summary>Fresh server data, a device with nothing stored, and the app started up to its login page.</summary>
         public static void Start()
         {
-            server?.Dispose();
+            if (server != null)
+            {
+                // The app's open requests may need the device's main thread (this one) to end.
+                var old = server;
+                var stop = System.Threading.Tasks.Task.Run(old.Dispose);
+                DeviceScreen.RunUntil(() => stop.IsCompleted, 30000);
+            }
             server = LoanServer.Start(Url);
             DeviceScreen.Reset();
             Screen.Start();

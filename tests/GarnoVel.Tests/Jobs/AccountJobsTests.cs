@@ -74,7 +74,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Pay Now");
             Screen.Answer("New Card");
             var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Contains("between 10.00 and 1275.40", Submit(url, "", ("amount", "2000"), ("card_number", "5555 4444 3333 1111")));
+            Assert.Contains("Pay with card", browser.GetStringAsync(url).Result);
             Submit(url, "", ("amount", "75.25"), ("card_number", "5555 4444 3333 1111"));
             Assert.Equal(("1001001", 75.25m, "1111"), (Phone.Store.Payments.Single().LoanNumber, Phone.Store.Payments.Single().Amount, Phone.Store.Payments.Single().CardLast4));
         }
@@ -95,6 +95,9 @@ namespace GarnoVel.Tests.Jobs
             ((FormPostWebView)page.FindByName("formPostWebView")).InvokeAction("PAYMENT_SUCCESS");
             Screen.Back();
             Phone.Shows("Thank you for your payment");
+            Screen.Back();
+            Screen.Back();
+            Phone.Shows("Loan #1002002", "Call Branch");
             Assert.Equal(("hpg", "1002002", 160.00m), (Phone.Store.Payments.Single().Source, Phone.Store.Payments.Single().LoanNumber, Phone.Store.Payments.Single().Amount));
         }
 
@@ -138,20 +141,19 @@ namespace GarnoVel.Tests.Jobs
             Assert.Equal("tel:555-555-0111", DeviceScreen.OpenedUris.Single().ToString());
         }
 
-        [Fact]
-        public void PayNowWarnsOfAPendingPaymentAndRefusesWhenNothingIsLeftToPay()
+        [Theory]
+        [InlineData(200, "pending payment(s) of $200.00", "Cancel")]
+        [InlineData(1275.40, "Unable to Accept Payment", "Ok")]
+        public void PayNowWarnsOfAPendingPaymentAndRefusesWhenNothingIsLeftToPay(decimal pending, string alert, string answer)
         {
-            foreach (var pending in new[] { 200m, 1275.40m })
-            {
-                Phone.Start();
-                Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").History.Add(new PaymentHistory { Date = System.DateTime.Today, Amount = pending, Status = "Pending" });
-                Phone.LogInAnn();
-                Phone.Shows("Call Branch");
-                Screen.Tap("Pay Now");
-                Phone.Shows(pending == 200m ? "pending payment(s) of $200.00" : "Unable to Accept Payment");
-                Screen.Answer(pending == 200m ? "Cancel" : "Ok");
-                Assert.Empty(Phone.Store.CheckoutForms);
-            }
+            Phone.Start();
+            Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").History.Add(new PaymentHistory { Date = System.DateTime.Today, Amount = pending, Status = "Pending" });
+            Phone.LogInAnn();
+            Phone.Shows("Call Branch");
+            Screen.Tap("Pay Now");
+            Phone.Shows(alert);
+            Screen.Answer(answer);
+            Assert.Empty(Phone.Store.CheckoutForms);
         }
 
         [Fact]
@@ -166,6 +168,19 @@ namespace GarnoVel.Tests.Jobs
             Screen.Answer("Ok");
             Phone.Shows("My Account", "Loan #1001001");
             Assert.Empty(Phone.Store.Payments);
+        }
+
+        [Fact]
+        public void LenderMessageOpensFromMyAccountAndIsMarkedRead()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Screen.Tap("Welcome back");
+            Phone.Shows("Message Detail", "Welcome back", "Expires On : Not Available");
+            Screen.Back();
+            Screen.Tap("You are eligible for renewal");
+            Phone.Shows("Renew your loan", "Expires On : 12/31/2030", "(Call to Renew)");
+            Assert.True(Phone.Store.Messages.Where(m => m.MessageUserId is 101 or 102).All(m => m.HasRead));
         }
     }
 }

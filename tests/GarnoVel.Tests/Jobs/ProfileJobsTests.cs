@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Android.App;
 using GarnoVel.AndroidHost;
+using GarnoVel.LoanTracker.ViewModels;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -40,7 +42,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Type("New Password", "N3w#Passw0rd");
             Screen.Type("Confirm Password", "N3w#Passw0rd");
             Screen.Tap("Submit");
-            Phone.Shows("[ChangePasswordPage]", "*** ");
+            Phone.Shows("[ChangePasswordPage]", "*** Failed", "There was an error changing your password.");
             Screen.Answer("Ok");
             Assert.Equal("Passw0rd!", Phone.Store.Users[0].Password);
             Screen.Type("Current Password", "Passw0rd!");
@@ -60,13 +62,17 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Text Alerts");
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0101");
             Screen.Tap("Edit Settings");
-            Screen.Type("Phone #", "5555550177");
+            Screen.Type("Phone #", "5555550177"); // a new number clears the Yes/No answers
             Screen.Tap("Yes");
             Screen.Check("I agree to receive Text Alerts as described above.");
             Screen.Tap("I Agree");
+            Phone.Shows("Please choose Yes or No for each type of text alert.");
+            Screen.Answer("alertOK");
+            ((TextSetupViewModel)DeviceScreen.CurrentPage.BindingContext).MarketingYesCommand.Execute(null); // the second "Yes" on the page
+            Screen.Tap("I Agree");
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0177");
             var alert = Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").TextAlert;
-            Assert.Equal(("5555550177", true), (alert.PhoneNumber, alert.DisclaimerAccepted));
+            Assert.Equal(("5555550177", true, true, true), (alert.PhoneNumber, alert.DisclaimerAccepted, alert.AccountAlertsEnabled, alert.MarketingAlertsEnabled));
         }
 
         [Fact]
@@ -86,9 +92,8 @@ namespace GarnoVel.Tests.Jobs
             Screen.Pause();
             Phone.Store.Notifications.Add(new GarnoVel.LoanApi.Notification { Id = 9, Subject = "Paid", Message = "Thanks", Date = DateTime.Today, UserId = 1 });
             Screen.Resume();
-            Phone.OpenFromMenu("Communication");
-            Phone.Shows("Notifications\n2");
-            Screen.Menu();
+            Phone.OpenFromMenu("Communication", "Notifications");
+            Phone.Shows("- Paid");
             Screen.Pause();
             App.Instance.BackgroundTime = App.Instance.BackgroundTime.Value.AddMinutes(-6);
             Screen.Resume();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using GarnoVel.LoanTracker.Enums;
@@ -89,7 +90,8 @@ namespace GarnoVel.LoanTracker.ViewModels
             SendWebErrorAnalytics();
            var currentPage= Navigation.CurrentPage();
             await Navigation.PushAsync(new WebErrorViewModel(), true);
-            Navigation.RemovePage(currentPage);
+            // A menu page is the root of its stack and still shown there under the modal error page: it cannot be removed.
+            if (currentPage.Navigation.NavigationStack.LastOrDefault() != currentPage) Navigation.RemovePage(currentPage);
         }
 
         string GetSaveCardPostData()

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using Android.App;
+using Core;
+using Core.Views;
+using Firebase.Messaging;
+using GarnoVel.AndroidHost;
+using GarnoVel.LoanTracker.ViewModels;
+using Notifications;
+using Xam.Forms.Labs.Mvvm;
+using Xamarin.Forms;
+using Xunit;
+
+namespace GarnoVel.Tests.Jobs
+{
+    [Collection("Device")]
+    public class MenuJobsTests
+    {
+        static T Vm<T>() => (T)DeviceScreen.CurrentPage.BindingContext;
+        static string Opened() => DeviceScreen.OpenedUris.Last().AbsoluteUri;
+
+        [Fact]
+        public void PushRegistersTagsAndAForegroundPushAlertsAndRefreshes()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            var tags = DeviceScreen.PushRegistrations.Last().Value;
+            Assert.Subset(tags.ToHashSet(), new HashSet<string> { "User:1", "DROID", "All", "BranchId:101", "1001001", "1002002" });
+            Phone.Store.Notifications.Add(new LoanApi.Notification { Id = 9, Subject = "Payment posted", Message = "Thanks", Date = DateTime.Today, UserId = 1 });
+            new SelriniaFirebaseNotificationService().OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { { "data.title", "Payment posted" }, { "message", "Thanks" } }));
+            Assert.True(DeviceScreen.RunUntil(() => DeviceScreen.OpenDialog != null));
+            Phone.Shows("*** Notification", "Thanks");
+            Screen.Answer("OK");
+            Phone.OpenFromMenu("Communication", "Notifications");
+            Phone.Shows("- Payment posted");
+        }
+
+        [Fact]
+        public void MyBranchShowsHoursAndOpensDirectionsAndDialler()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Phone.OpenFromMenu("My Branch");
+            Phone.Shows("[BranchPage]", "Springfield Main", "100 Capitol Ave", "(555) 555-0111", "Sunday\nClosed\nMonday\n9:00");
+            Screen.Tap("Get Directions");
+            Assert.Equal("http://maps.google.com/maps?saddr=Current%20Location&daddr=39.7990,-89.6440", Opened());
+            Screen.Tap("(555) 555-0111");
+            Screen.Answer("Yes");
+            Assert.Equal("tel:(555)%20555-0111", Opened());
+        }
+
+        static FindABranchViewModel branches;
+
+        static void Search(string zip, Func<bool> done = null)
+        {
+            Screen.Type("Search city", zip);
+            ((ISearchBarController)DeviceScreen.CurrentPage.FindByName<SearchBar>("searchBar")).OnSearchButtonPressed(); // the keyboard's search key
+            Assert.True(DeviceScreen.RunUntil(done ?? (() => DeviceScreen.OpenDialog != null)));
+        }
+
+        static string Found() => string.Join(",", branches.Locations.Select(b => b.PinTitle));
+
+        [Fact]
+        public void FindABranchNearMeAndByZipThenOpenOne()
+        {
+            Phone.Start();
+            Screen.Tap("Continue as Guest");
+            Screen.Tap("Find a Branch");
+            branches = Vm<FindABranchViewModel>();
+            DeviceScreen.SetLocation(39.80, -89.64);
+            Assert.True(DeviceScreen.RunUntil(() => branches.Locations.Count > 0));
+            Assert.Equal("Springfield Main,Chatham,Decatur", Found());
+            Search("61602", () => Found() == "Peoria");
+            Assert.Equal((40.6936, -89.5890), (branches.Location.Latitude, branches.Location.Longitude));
+            branches.Locations.Single().OnSelected();
+            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[BranchPage]", "Peoria", "Monday");
+        }
+
+        [Fact]
+        public void FindABranchRefusesBadZipAndReportsNoBranchesOrUnknownArea()
+        {
+            Phone.Start();
+            Screen.Tap("Continue as Guest");
+            Screen.Tap("Find a Branch");
+            branches = Vm<FindABranchViewModel>();
+            Search("1234");
+            Phone.Shows("Invalid Zip Code Format");
+            Screen.Answer("alertOK");
+            Search("60601");
+            Phone.Shows("Can't find any nearby branches.");
+            Screen.Answer("Ok");
+            Search("99999");
+            Phone.Shows("Can't find a good area for branch location");
+            Assert.Empty(branches.Locations);
+        }
+
+        [Fact]
+        public void InfoPagesShowTheirContentAndLinks()
+        {
+            Phone.Start();
+            Screen.Tap("Continue as Guest");
+            Phone.Shows("[CommunityPage]", "Throughout 60 years of operation, GarnoVel");
+            Screen.Tap("Taxes");
+            Assert.Equal(Phone.Url + "/pages/taxes", Vm<TaxesViewModel>().SourceUrl);
+            Phone.OpenFromMenu("Additional Information", "Education");
+            Screen.Tap("Please be sure to go to equifax");
+            Phone.Shows("[GetCreditReportPage]", "AnnualCreditReport.com");
+            Screen.Back();
+            Screen.Tap("https://www.consumerfinance.gov");
+            Assert.Equal(("MoneySKILL", "https://www.moneyskill.org"), (Vm<WebBrowserViewModel>().Title, Vm<WebBrowserViewModel>().SourceUrl));
+            Phone.OpenFromMenu("Privacy and Terms");
+            Phone.Shows("[PrivacyPage]", "- Privacy Notice", "- Privacy Policy", "- Terms of Use");
+            Screen.Tap("Terms of Use");
+            Assert.Equal(LoanTracker.Constants.TermsOfUseUrl, Vm<WebBrowserViewModel>().SourceUrl);
+            Phone.OpenFromMenu("State Disclosures");
+            Screen.Tap("South Carolina");
+            Assert.Equal("https://www.lender.example/state-disclosures/sc", Vm<WebBrowserViewModel>().SourceUrl);
+            Phone.OpenFromMenu("Contact Us");
+            Screen.Tap("Submit a Complaint");
+            Assert.Equal("https://www.garnovel.example/contact-us/", Opened());
+            Phone.OpenFromMenu("Website");
+            Assert.Equal("http://www.lender.example/", Opened());
+        }
+
+        [Fact]
+        public void PaymentMethodsPostsToTheSavedCardPageAndAFailedLoadShowsTheWebErrorPage()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Phone.OpenFromMenu("Payment Methods");
+            var form = Vm<FormPostViewModel>();
+            var html = new HttpClient().PostAsync(form.SourceUrl, new StringContent(form.PostData, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("Visa ending in 4242", html);
+            ((FormPostWebView)DeviceScreen.CurrentPage.FindByName("formPostWebView")).DoSendWebError(); // as its renderer does when the page fails to load
+            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[WebErrorPage]", "Oops!!!", "1.0");
+            Screen.Tap("Contact your branch");
+            Screen.Answer("Yes");
+            Assert.Equal("tel:555-555-0100", Opened());
+        }
+
+        [Fact]
+        public void LogViewerShowsLoggedEntriesAndClearEmptiesIt()
+        {
+            Phone.Start();
+            global::Core.Logging.Logger.Trace("hello from the test");
+            ViewFactory.Register<LogViewerPage, LogViewerViewModel>();
+            Xamarin.Forms.Application.Current.MainPage.Navigation.PushModalAsync(ViewFactory.CreatePage<LogViewerViewModel>());
+            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[LogViewerPage]", "hello from the test", "Logging Page Opened");
+            Screen.Tap("Copy");
+            Assert.Contains("hello from the test", DeviceScreen.Shares.Single().Value);
+            Screen.Tap("Clear");
+            Screen.Answer("Yes");
+            Assert.Equal("Logs Manually Cleared.", Vm<LogViewerViewModel>().LogData.Single().Message);
+            Screen.Tap("Close");
+            Phone.Shows("[LoginPage]");
+        }
+        [Fact]
+        public void UploadDocumentFromTheMenuAndRefuseOneOverTheSizeLimit()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Phone.OpenFromMenu("Documents", "Upload Documents");
+            void Pick(string name, int kb)
+            {
+                File.WriteAllBytes(DeviceScreen.PickedFile = Path.Combine(Path.GetTempPath(), name), new byte[kb * 1024]);
+                Screen.Tap("Upload Documents");
+                Screen.Answer("Choose from Files");
+                Screen.Tap("Proof of Income");
+                Screen.Tap("Upload and Send");
+            }
+            Pick("big.pdf", 6000);
+            Phone.Shows("*** Upload Failed");
+            Screen.Answer("Ok");
+            Assert.Empty(Phone.Store.Uploads);
+            Pick("paystub.pdf", 10);
+            Phone.Shows("*** Success");
+            var sent = Phone.Store.Uploads.Single().Request;
+            Assert.Equal(("paystub.pdf", 1L, 5001, 101, 10240), (sent.Name, sent.TypeId, sent.AccountId, sent.BranchId, Convert.FromBase64String(sent.Content).Length));
+        }
+    }
+}
