@@ -58,7 +58,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Pay Now");
             Screen.Answer("Visa ending in 4242");
             var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Contains("Visa ending in 4242", browser.GetStringAsync(url).Result);
+            Assert.Matches("value=\"150.00\"[\\s\\S]*Visa ending in 4242", browser.GetStringAsync(url).Result);
             Assert.Contains("Payment received", Submit(url, "", ("amount", "150.00")));
             Screen.Back();
             Phone.Shows("My Account", "Loan #1001001");
@@ -74,9 +74,10 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Pay Now");
             Screen.Answer("New Card");
             var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Contains("Pay with card", browser.GetStringAsync(url).Result);
+            Assert.Contains("(from 10.00 to 1275.40)", browser.GetStringAsync(url).Result);
             Submit(url, "", ("amount", "75.25"), ("card_number", "5555 4444 3333 1111"));
-            Assert.Equal(("1001001", 75.25m, "1111"), (Phone.Store.Payments.Single().LoanNumber, Phone.Store.Payments.Single().Amount, Phone.Store.Payments.Single().CardLast4));
+            var paid = Phone.Store.Payments.Single();
+            Assert.Equal(("1001001", 75.25m, "1111"), (paid.LoanNumber, paid.Amount, paid.CardLast4));
         }
 
         [Fact]

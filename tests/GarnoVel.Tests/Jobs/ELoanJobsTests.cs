@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
@@ -28,12 +29,10 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Next");
             Screen.Tap("Next");
             var page = DeviceScreen.CurrentPage;
-            var html = browser.PostAsync(((ChooseDisbursementViewModel)page.BindingContext).HpgUrl, new FormUrlEncodedContent(new[] { KeyValuePair("offerCode", "EL1001"), KeyValuePair("Fm", method) })).Result.Content.ReadAsStringAsync().Result;
+            var html = browser.PostAsync(((ChooseDisbursementViewModel)page.BindingContext).HpgUrl, new FormUrlEncodedContent(new Dictionary<string, string> { ["offerCode"] = "EL1001", ["Fm"] = method })).Result.Content.ReadAsStringAsync().Result;
             ((DisbursementWebView)page.FindByName("disbursementWebView")).InvokeAction(JsonSerializer.Deserialize<string>(Regex.Match(html, @"invokeCSharpAction\((.*?)\);").Groups[1].Value));
             DeviceScreen.RunUntilIdle();
         }
-
-        static System.Collections.Generic.KeyValuePair<string, string> KeyValuePair(string k, string v) => new(k, v);
 
         // Signs in the e-sign page; the browser's return to the signing service's "complete" address reaches the web view.
         static void Sign()

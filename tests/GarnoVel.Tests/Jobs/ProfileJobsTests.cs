@@ -29,6 +29,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Answer("Ok");
             Phone.Shows("[LoginPage]");
             Assert.Equal("ann.new@example.com", Phone.Store.Users[0].Email);
+            Assert.Contains(Phone.Store.Mails, m => m.To == "ann.new@example.com");
             Phone.LogIn("ann.new@example.com", "Passw0rd!");
             Phone.Shows("[LoginMessagesPage]", "ann.new@example.com");
         }
@@ -61,6 +62,8 @@ namespace GarnoVel.Tests.Jobs
             Phone.OpenFromMenu("Settings");
             Screen.Tap("Text Alerts");
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0101");
+            Screen.Tap("View Text Alert Consent");
+            Assert.Contains("Text alert consent: account 5001, phone 5555550101", System.IO.File.ReadAllText(DeviceScreen.OpenedUris.Single().LocalPath));
             Screen.Tap("Edit Settings");
             Screen.Type("Phone #", "5555550177"); // a new number clears the Yes/No answers
             Screen.Tap("Yes");
@@ -73,6 +76,18 @@ namespace GarnoVel.Tests.Jobs
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0177");
             var alert = Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").TextAlert;
             Assert.Equal(("5555550177", true, true, true), (alert.PhoneNumber, alert.DisclaimerAccepted, alert.AccountAlertsEnabled, alert.MarketingAlertsEnabled));
+        }
+
+        [Fact]
+        public void TextAlertChangeBranchOpensSetupForThatBranchsLoan()
+        {
+            Phone.Start();
+            Phone.LogInAnn();
+            Phone.OpenFromMenu("Settings");
+            Screen.Tap("Text Alerts");
+            Screen.Tap("Change Branch");
+            Screen.Answer("Chatham, IL (102)");
+            Phone.Shows("[TextSetupPage]", "Chatham, IL (#102)", "[Phone #: (555) 555-0101]", "[ ] I agree to receive Text Alerts", "(I Agree) disabled");
         }
 
         [Fact]
