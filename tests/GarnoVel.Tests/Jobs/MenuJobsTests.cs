@@ -89,7 +89,7 @@ namespace GarnoVel.Tests.Jobs
             branches = Vm<FindABranchViewModel>();
             Search("1234");
             Phone.Shows("Invalid Zip Code Format");
-            Screen.Answer("alertOK");
+            Screen.Answer("OK");
             Search("60601");
             Phone.Shows("Can't find any nearby branches.");
             Screen.Answer("Ok");

@@ -70,7 +70,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Check("I agree to receive Text Alerts as described above.");
             Screen.Tap("I Agree");
             Phone.Shows("Please choose Yes or No for each type of text alert.");
-            Screen.Answer("alertOK");
+            Screen.Answer("OK");
             ((TextSetupViewModel)DeviceScreen.CurrentPage.BindingContext).MarketingYesCommand.Execute(null); // the second "Yes" on the page
             Screen.Tap("I Agree");
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0177");
