@@ -41,12 +41,18 @@ namespace GarnoVel.Tests
             Screen.Start();
         }
 
-        /// <summary>Logs in from the login page and declines the offer of biometric login.</summary>
-        public static void LogIn(string user, string password)
+        /// <summary>Types user name and password on the login page and taps Log In.</summary>
+        public static void Enter(string user, string password)
         {
             Screen.Type("Email Address", user);
             Screen.Type("Password", password);
             Screen.Tap("Log In");
+        }
+
+        /// <summary>Logs in from the login page and declines the offer of biometric login.</summary>
+        public static void LogIn(string user, string password)
+        {
+            Enter(user, password);
             if (DeviceScreen.OpenDialog?.Title == "Biometric Login") Screen.Answer("No");
         }
 

@@ -9,8 +9,6 @@ namespace GarnoVel.Tests.Jobs
     [Collection("Device")]
     public class LoginJobsTests
     {
-        static void Enter(string user, string password) { Screen.Type("Email Address", user); Screen.Type("Password", password); Screen.Tap("Log In"); }
-
         [Fact]
         public void LaunchRefillsSavedUserName()
         {
@@ -26,7 +24,7 @@ namespace GarnoVel.Tests.Jobs
         {
             Phone.Start();
             Phone.Store.Availability.LatestVersion = 99;
-            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Enter("ann.borrower@example.com", "Passw0rd!");
             Phone.Shows("*** Upgrade Notice", "A new version of the app is available.");
             Screen.Answer("Cancel");
             Screen.Answer("No");
@@ -46,7 +44,7 @@ namespace GarnoVel.Tests.Jobs
         public void BiometricLogInAfterAcceptingTheOffer()
         {
             Phone.Start();
-            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Enter("ann.borrower@example.com", "Passw0rd!");
             Phone.Shows("*** Biometric Login", "Do you want to enable Biometric for your next login?");
             Screen.Answer("Yes");
             Screen.Stop();
@@ -65,7 +63,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Start();
             Assert.Null(DeviceScreen.Biometric);
             Screen.Check("Set up Biometric");
-            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Enter("ann.borrower@example.com", "Passw0rd!");
             Screen.Stop();
             Screen.Start();
             Phone.Shows("*** Biometric Sign-in");
@@ -98,7 +96,7 @@ namespace GarnoVel.Tests.Jobs
         public void CredentialsChangedElsewhereNotice()
         {
             Phone.Start();
-            Enter("ann.borrower@example.com", "Passw0rd!");
+            Phone.Enter("ann.borrower@example.com", "Passw0rd!");
             Screen.Answer("Yes");
             Screen.Stop();
             Phone.Store.Users[0].PasswordChanged = true;
@@ -133,15 +131,43 @@ namespace GarnoVel.Tests.Jobs
             Assert.Contains(Phone.Store.Mails, m => m.To == "new.user@example.com");
         }
 
-        static void OpenAssociateLoan()
+        /// <summary>Logs in cara, who has no loan, with the login-without-loan feature off; the biometric offer stays open.</summary>
+        internal static void EnterCaraWithoutLoanFeature()
         {
             Phone.Start();
             Phone.Store.AppFeatures["LoginWithoutLoanFeature"]["IsAvailable"] = false;
             Screen.Stop();
             Screen.Start();
-            Phone.LogIn("cara.noloan@example.com", "N0Loan$yet");
+            Phone.Enter("cara.noloan@example.com", "N0Loan$yet");
+        }
+
+        static void OpenAssociateLoan()
+        {
+            EnterCaraWithoutLoanFeature();
+            Screen.Answer("No");
             Phone.Shows("[AssociateLoanMessagePage]", "Associate Your Loan");
             Screen.Tap("I Have My Information, Proceed");
+        }
+
+        internal static void SubmitLoan(string branch, string loan, string ssn4, string birthDate)
+        {
+            Screen.Type("Branch Number", branch);
+            Screen.Type("Loan Number", loan);
+            Screen.Type("Last 4 Digits of SSN", ssn4);
+            Screen.Type("Date of Birth", birthDate);
+            Screen.Tap("Submit");
+        }
+
+        /// <summary>From the login page, associates loan application 7001, which opens the document upload page.</summary>
+        internal static void SubmitApplicationId()
+        {
+            Phone.Start();
+            Screen.Tap("Associate by Application ID");
+            Screen.Type("Branch Number", "101");
+            Screen.Type("Application Number", "7001");
+            Screen.Type("Last 4 Digits of SSN", "5678");
+            Screen.Type("Date of Birth", "1990-07-04");
+            Screen.Tap("Submit");
         }
 
         [Fact]
@@ -164,11 +190,7 @@ namespace GarnoVel.Tests.Jobs
         public void LinkExistingLoanShowsItsAccount()
         {
             OpenAssociateLoan();
-            Screen.Type("Branch Number", "102");
-            Screen.Type("Loan Number", "3001001");
-            Screen.Type("Last 4 Digits of SSN", "4321");
-            Screen.Type("Date of Birth", "1985-03-12");
-            Screen.Tap("Submit");
+            SubmitLoan("102", "3001001", "4321", "1985-03-12");
             Phone.Shows("My Account", "Loan #3001001");
             Assert.Equal(3, Phone.Store.Loans.Single(l => l.LoanNumber == "3001001").OwnerId);
         }
@@ -207,13 +229,7 @@ namespace GarnoVel.Tests.Jobs
         [Fact]
         public void ContinueWithApplicationIdOpensDocumentUpload()
         {
-            Phone.Start();
-            Screen.Tap("Associate by Application ID");
-            Screen.Type("Branch Number", "101");
-            Screen.Type("Application Number", "7001");
-            Screen.Type("Last 4 Digits of SSN", "5678");
-            Screen.Type("Date of Birth", "1990-07-04");
-            Screen.Tap("Submit");
+            SubmitApplicationId();
             Phone.Shows("[DocumentUploadPage]", "- ( ) Proof of Income", "(Upload and Send) disabled");
         }
     }
