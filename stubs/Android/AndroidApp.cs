@@ -25,6 +25,7 @@ namespace Android.App
         protected virtual void OnResume() => Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity = this;
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
         public virtual void OnBackPressed() => Finish();
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Permission[] grantResults) { }
         public void Finish() => IsFinishing = true;
@@ -36,6 +37,7 @@ namespace Android.App
         public void PerformResume() => OnResume();
         public void PerformPause() => OnPause();
         public void PerformStop() => OnStop();
+        public void PerformDestroy() => OnDestroy();
     }
 
     public abstract class Service : Context { }

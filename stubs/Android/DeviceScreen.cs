@@ -1,12 +1,15 @@
-// Stand-in for the device itself: the main thread, the screen (pages, alerts, action sheets, biometric prompt) and the answers of its hardware, chosen by the host or a test.
+// Stand-in for the device itself: the main thread, the screen (pages and their renderers, alerts, action sheets, biometric
+// prompt, map pins), the app's process (start, restart, push messages) and the answers of its hardware, chosen by the host or a test.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
 using Rg.Plugins.Popup.Pages;
 using XPage = Xamarin.Forms.Page;
 
@@ -40,6 +43,7 @@ namespace Android.App
             PickedFile = null;
             tokenGiven = null;
             looper.Clear();
+            Platform.ReleaseAllBut(new XPage[0]);
         }
 
         // ---- Lifecycle: the host starts the activity and sends it to the background and back, as Android does.
@@ -64,6 +68,26 @@ namespace Android.App
         }
 
         public static void Background() { Activity.PerformPause(); Activity.PerformStop(); RunUntilIdle(); }
+
+        /// <summary>Ends the app's process as Android does (pause, stop, destroy; its pending work is dropped) and starts it
+        /// again; what the app stored on the device stays.</summary>
+        public static T Restart<T>() where T : Activity, new()
+        {
+            Activity.PerformPause();
+            Activity.PerformStop();
+            Activity.PerformDestroy();
+            looper.Clear();
+            dialogs.Clear();
+            Biometric = null;
+            return Launch<T>();
+        }
+
+        /// <summary>A push message from Firebase with this data reaches the app's messaging service.</summary>
+        public static void Push(IDictionary<string, string> data)
+        {
+            Firebase.Messaging.FirebaseMessagingService.Deliver(Activity.GetType().Assembly, data);
+            RunUntilIdle(1500);
+        }
         public static void Foreground() { Activity.PerformRestart(); Activity.PerformStart(); Activity.PerformResume(); RunUntilIdle(); }
         public static void Back() { Activity.OnBackPressed(); RunUntilIdle(); }
 
@@ -99,12 +123,21 @@ namespace Android.App
             return true;
         }
 
-        /// <summary>Runs the main thread's work until none has come for quietMs.</summary>
+        /// <summary>Runs the main thread's work until none has come for quietMs and no device work is running in the background.</summary>
         public static void RunUntilIdle(int quietMs = 300, int timeoutMs = 10000)
         {
             var clock = Stopwatch.StartNew();
             Refresh();
-            while (clock.ElapsedMilliseconds < timeoutMs && looper.RunOne(quietMs)) Refresh();
+            while (clock.ElapsedMilliseconds < timeoutMs && (looper.RunOne(quietMs) || Volatile.Read(ref background) > 0)) Refresh();
+        }
+
+        static int background;
+
+        /// <summary>Device work off the main thread (a web view's loads, its bridge calls), which RunUntilIdle waits for.</summary>
+        internal static void InBackground(Func<Task> work)
+        {
+            Interlocked.Increment(ref background);
+            Task.Run(work).ContinueWith(_ => Interlocked.Decrement(ref background));
         }
 
         sealed class MainLooper : SynchronizationContext
@@ -168,6 +201,7 @@ namespace Android.App
 
         internal static void Show(Xamarin.Forms.Application app)
         {
+            Platform.ReleaseAllBut(new XPage[0]);
             visible.Clear();
             dialogs.Clear();
             Mark(app.MainPage);
@@ -240,7 +274,27 @@ namespace Android.App
             visible = now;
             gone.ForEach(p => p.SendDisappearing());
             now.ForEach(p => p.SendAppearing());
+            var pages = new List<XPage>();
+            if (main != null) foreach (var root in new[] { main }.Concat(main.Navigation.ModalStack)) All(root, pages);
+            Platform.ReleaseAllBut(pages);
+            foreach (var p in now.Where(pages.Contains)) Platform.Render(p, Activity);
             return true;
+        }
+
+        static void All(XPage p, List<XPage> into)
+        {
+            into.Add(p);
+            foreach (var c in Inner(p)) All(c, into);
+        }
+
+        // ---- Maps: the pins the app's map renderer put on a map, and a finger on one.
+        public static IReadOnlyList<Android.Gms.Maps.Model.Marker> Markers(Xamarin.Forms.Maps.Map map) =>
+            (Platform.GetRenderer(map) as Xamarin.Forms.Maps.Android.MapRenderer)?.Control?.Map.Markers.ToList() ?? new List<Android.Gms.Maps.Model.Marker>();
+
+        public static void TapMarker(Xamarin.Forms.Maps.Map map, Android.Gms.Maps.Model.Marker marker)
+        {
+            ((Xamarin.Forms.Maps.Android.MapRenderer)Platform.GetRenderer(map)).Control.Map.Tap(marker);
+            RunUntilIdle();
         }
 
         // ---- Biometric prompt: open until the host or a test answers it.

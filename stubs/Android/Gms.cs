@@ -64,15 +64,46 @@ namespace Android.Gms.Maps
         public static CameraUpdate NewLatLng(LatLng latLng) => new CameraUpdate { Target = latLng };
     }
 
+    public class MapView : Android.Views.ViewGroup
+    {
+        internal readonly GoogleMap Map = new GoogleMap();
+        public MapView(Context context) : base(context) { }
+        /// <summary>The map is handed over on the main thread once it is ready, as Play services does.</summary>
+        public void GetMapAsync(IOnMapReadyCallback callback) => DeviceScreen.Post(() => callback.OnMapReady(Map));
+    }
+
+    /// <summary>Keeps its markers; a tap on one (DeviceScreen.TapMarker) goes to the marker click listener, and unless that
+    /// takes it, opens the info window and taps it (the info-window click listener, or the InfoWindowClick event).</summary>
     public class GoogleMap : Java.Lang.Object
     {
+        internal readonly List<Marker> Markers = new List<Marker>();
+        IOnMarkerClickListener markerClick;
+        Action<Marker> infoWindowClick;
+        EventHandler<InfoWindowClickEventArgs> infoWindowClicked;
+
         public CameraPosition CameraPosition { get; private set; } = new CameraPosition(new LatLng(0, 0));
-        public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick;
+        public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick
+        {
+            add { infoWindowClicked += value; infoWindowClick = m => infoWindowClicked?.Invoke(this, new InfoWindowClickEventArgs { Marker = m }); }
+            remove => infoWindowClicked -= value;
+        }
 
         public void AnimateCamera(CameraUpdate update) => CameraPosition = new CameraPosition(update.Target);
-        public void SetOnInfoWindowClickListener(IOnInfoWindowClickListener listener) { }
-        public void Clear() { }
-        public Marker AddMarker(MarkerOptions options) => new Marker { Position = options.Position, Title = options.Title };
+        public void SetOnInfoWindowClickListener(IOnInfoWindowClickListener listener) => infoWindowClick = listener == null ? null : listener.OnInfoWindowClick;
+        public void SetOnMarkerClickListener(IOnMarkerClickListener listener) => markerClick = listener;
+        public void Clear() => Markers.Clear();
+        public Marker AddMarker(MarkerOptions options)
+        {
+            var marker = new Marker { Position = options.Position, Title = options.Title, Snippet = options.Snippet };
+            Markers.Add(marker);
+            return marker;
+        }
+
+        internal void Tap(Marker marker)
+        {
+            if (markerClick?.OnMarkerClick(marker) == true) return;
+            infoWindowClick?.Invoke(marker);
+        }
 
         public class InfoWindowClickEventArgs : EventArgs
         {
@@ -116,6 +147,7 @@ namespace Android.Gms.Maps.Model
     {
         public LatLng Position { get; set; }
         public string Title { get; set; }
+        public string Snippet { get; set; }
     }
 
     public class BitmapDescriptor : Java.Lang.Object { }
@@ -128,10 +160,10 @@ namespace Android.Gms.Maps.Model
     public class MarkerOptions : Java.Lang.Object
     {
         internal LatLng Position;
-        internal string Title;
+        internal string Title, Snippet;
         public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
-        public MarkerOptions SetSnippet(string snippet) => this;
+        public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions Anchor(float u, float v) => this;
         public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
     }
@@ -153,9 +185,17 @@ namespace Firebase.Messaging
         /// <summary>As Firebase does at start, gives a token the app has not had yet to the app's messaging services.</summary>
         internal static void DeliverNewToken(System.Reflection.Assembly app, string token)
         {
-            foreach (var type in app.GetTypes().Where(t => t.IsSubclassOf(typeof(FirebaseMessagingService)) && !t.IsAbstract))
-                ((FirebaseMessagingService)Activator.CreateInstance(type)).OnNewToken(token);
+            foreach (var service in Services(app)) service.OnNewToken(token);
         }
+
+        /// <summary>A data message reaches the app's messaging services, in foreground or background.</summary>
+        internal static void Deliver(System.Reflection.Assembly app, IDictionary<string, string> data)
+        {
+            foreach (var service in Services(app)) service.OnMessageReceived(new RemoteMessage(data));
+        }
+
+        static IEnumerable<FirebaseMessagingService> Services(System.Reflection.Assembly app) =>
+            app.GetTypes().Where(t => t.IsSubclassOf(typeof(FirebaseMessagingService)) && !t.IsAbstract).Select(t => (FirebaseMessagingService)Activator.CreateInstance(t));
     }
 
     public class FirebaseMessaging : Java.Lang.Object

@@ -44,7 +44,9 @@ namespace Java.Interop
     public sealed class ExportAttribute : Attribute
     {
         public ExportAttribute() { }
-        public ExportAttribute(string name) { }
+        public ExportAttribute(string name) { Name = name; }
+        /// <summary>The name page script calls the method by (the method's own name when not given).</summary>
+        public string Name { get; }
     }
 }
 

@@ -1,6 +1,9 @@
-// Stand-in for the Android parts of the plugins: Xamarin.Essentials.Platform, Plugin.CurrentActivity, UserDialogs.Init, Rg Popup, XCT.Init, XLabs' AndroidDevice and Geolocator.
+// Stand-in for the Android parts of the plugins: Xamarin.Essentials.Platform, Plugin.CurrentActivity, UserDialogs.Init, Rg Popup, XCT.Init, XLabs' AndroidDevice and Geolocator, Plugin.Media's camera.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
@@ -118,5 +121,21 @@ namespace Xam.Forms.Labs.Droid.Services.Geolocation
             foreach (var g in all)
                 if (g.IsGeolocationEnabled) DeviceScreen.Post(() => g.PositionChanged?.Invoke(g, new PositionEventArgs(position)));
         }
+    }
+}
+
+namespace Plugin.Media
+{
+    /// <summary>The device's camera: the photo it takes is the file at DeviceScreen.PickedFile (null: the user cancels).</summary>
+    sealed class AndroidCamera : Abstractions.IMedia
+    {
+        [ModuleInitializer]
+        internal static void OnThisDevice() => CrossMedia.Current = new AndroidCamera();
+
+        public bool IsCameraAvailable => true;
+        public bool IsTakePhotoSupported => true;
+        public Task<bool> Initialize() => Task.FromResult(true);
+        public Task<Abstractions.MediaFile> TakePhotoAsync(Abstractions.StoreCameraMediaOptions options, CancellationToken token = default) =>
+            Task.FromResult(DeviceScreen.PickedFile is string path ? new Abstractions.MediaFile(path, () => File.OpenRead(path)) : null);
     }
 }

@@ -1,5 +1,6 @@
 // The start: Android's part only. Launches MainActivity, shows the screen as text and takes each input line as a touch (README.md).
 using System;
+using System.Globalization;
 using GarnoVel.AndroidHost;
 
 Screen.Start();
@@ -16,9 +17,14 @@ for (string line; (line = Console.ReadLine()) != null;)
         switch (verb)
         {
             case "type":
+            case "search":
+            case "push":
                 var colon = rest.IndexOf(':');
-                if (colon < 0) throw new InvalidOperationException("type <field>: <text>");
-                Screen.Type(rest.Substring(0, colon), rest.Substring(colon + 1).Trim());
+                if (colon < 0) throw new InvalidOperationException(verb == "push" ? "push <title>: <message>" : verb + " <field>: <text>");
+                var (before, after) = (rest.Substring(0, colon), rest.Substring(colon + 1).Trim());
+                if (verb == "type") Screen.Type(before, after);
+                else if (verb == "search") Screen.Search(before, after);
+                else Screen.Push(before.Trim(), after);
                 break;
             case "tap": Screen.Tap(rest); break;
             case "check": Screen.Check(rest); break;
@@ -27,8 +33,15 @@ for (string line; (line = Console.ReadLine()) != null;)
             case "back": Screen.Back(); break;
             case "pause": Screen.Pause(); break;
             case "resume": Screen.Resume(); break;
+            case "restart": Screen.Restart(); break;
             case "biometric": Screen.Biometric(rest == "ok" ? true : rest == "fail" ? false : (bool?)null); break;
-            default: throw new InvalidOperationException("lines: type <field>: <text> | tap <text> | check <label> | answer <button> | menu | back | pause | resume | biometric ok|fail|cancel");
+            case "location":
+                var at = rest.Split(',');
+                if (at.Length != 2) throw new InvalidOperationException("location <lat>,<lng>");
+                Screen.Location(double.Parse(at[0], CultureInfo.InvariantCulture), double.Parse(at[1], CultureInfo.InvariantCulture));
+                break;
+            case "pick": Screen.Pick(rest); break;
+            default: throw new InvalidOperationException("lines: type <field>: <text> | tap <text> [#<n>] | check <label> | answer <button> | menu | back | pause | resume | restart | biometric ok|fail|cancel | location <lat>,<lng> | search <field>: <text> | pick <file> | push <title>: <message>");
         }
     }
     catch (Exception e)

@@ -1,22 +1,33 @@
-// The phone's screen as a person meets it: the page shown as text, and typing, taps, dialog answers, back, pause and resume.
+// The phone's screen as a person meets it: the page shown as text (with its web pages and map pins), what the app opened
+// outside itself, and typing, taps, searches, dialog answers, back, pause and resume, restart, the location, a picked file
+// and push messages.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Android.App;
+using AngleSharp.Dom;
+using AngleSharp.Html.Dom;
 using GarnoVel.LoanTracker.Droid;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Application = Xamarin.Forms.Application;
+using Element = Xamarin.Forms.Element;
+using Map = Xamarin.Forms.Maps.Map;
+using Marker = Android.Gms.Maps.Model.Marker;
 using Switch = Xamarin.Forms.Switch;
 
 namespace GarnoVel.AndroidHost
 {
     public static class Screen
     {
-        // One thing shown: a label, button, entry, toggle, toolbar item or list row (Row holds the row's list and place).
+        // One thing shown: a label, button, entry, toggle, toolbar item, list row, map pin or a web page's text, field or
+        // button (Row holds the row's list and place; Web and Node the page and its element).
         sealed class Spot
         {
             public Element View, Root;
@@ -27,10 +38,14 @@ namespace GarnoVel.AndroidHost
             public object Item;
             public int Index;
             public bool Joined;
+            public Android.Webkit.WebView Web;
+            public IElement Node;
+            public Marker Pin;
         }
 
         static readonly Dictionary<(ItemsView, object), View> madeRows = new Dictionary<(ItemsView, object), View>();
         static bool watching;
+        static int openedShown, notificationsShown;
 
         /// <summary>Creates MainActivity, runs OnCreate, OnStart and OnResume, and waits until the app's first page shows.</summary>
         public static void Start()
@@ -49,6 +64,32 @@ namespace GarnoVel.AndroidHost
         public static void Resume() { DeviceScreen.Foreground(); Settle(); }
 
         public static void Back() { DeviceScreen.Back(); Settle(); }
+
+        /// <summary>Android ends the app's process and starts it again; what the app stored on the device stays.</summary>
+        public static void Restart() { DeviceScreen.Restart<MainActivity>(); Settle(); }
+
+        /// <summary>The location the device reports.</summary>
+        public static void Location(double latitude, double longitude) { DeviceScreen.SetLocation(latitude, longitude); Settle(); }
+
+        /// <summary>The file that the next file or photo picker, or the camera, returns.</summary>
+        public static void Pick(string file) =>
+            DeviceScreen.PickedFile = File.Exists(file) ? Path.GetFullPath(file) : throw new InvalidOperationException($"no file '{file}'");
+
+        /// <summary>A push message from Firebase with this title and message.</summary>
+        public static void Push(string title, string message)
+        {
+            DeviceScreen.Push(new Dictionary<string, string> { ["title"] = title, ["message"] = message });
+            Settle();
+        }
+
+        /// <summary>Types into the search field and presses the keyboard's search key.</summary>
+        public static void Search(string field, string text)
+        {
+            var bar = Input(field).View as SearchBar ?? throw new InvalidOperationException($"'{field}' is no search field");
+            Type(field, text);
+            ((ISearchBarController)bar).OnSearchButtonPressed();
+            Settle();
+        }
 
         /// <summary>Opens or closes the flyout menu.</summary>
         public static void Menu()
@@ -73,16 +114,12 @@ namespace GarnoVel.AndroidHost
             Settle();
         }
 
-        /// <summary>Types into the entry found by its placeholder or by the label before it, focusing and leaving it as a finger does.</summary>
+        /// <summary>Types into the entry (or web page field) found by its placeholder or by the label before it, focusing and leaving it as a finger does.</summary>
         public static void Type(string field, string text)
         {
-            var spots = Touchable();
-            var input = Match(spots.Where(s => IsInput(s.View)), field);
-            if (input == null)
-            {
-                var label = Match(spots.Where(s => !IsInput(s.View)), field) ?? throw new InvalidOperationException($"no entry '{field}' on the screen");
-                input = spots.Skip(spots.IndexOf(label) + 1).FirstOrDefault(s => IsInput(s.View)) ?? throw new InvalidOperationException($"no entry after '{field}'");
-            }
+            var input = Input(field);
+            if (input.Node is IHtmlInputElement html) { html.Value = text; return; }
+            if (input.Node is IHtmlTextAreaElement area) { area.Value = text; return; }
             var view = (VisualElement)input.View;
             ((IElementController)view).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             if (view is DatePicker date) date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
@@ -91,11 +128,14 @@ namespace GarnoVel.AndroidHost
             Settle();
         }
 
-        /// <summary>Taps the button, menu item, toolbar item, list row or tappable label showing this text.</summary>
+        /// <summary>Taps the button, menu item, toolbar item, list row, tappable label, map pin or web page button showing this
+        /// text; "text #n" taps the n-th control showing it (when none shows all of "text #n").</summary>
         public static void Tap(string text)
         {
-            var spot = Match(Touchable(), text) ?? throw new InvalidOperationException(Flyout() == null ? $"nothing shows '{text}'" : $"the open menu shows no '{text}'");
-            Touch(spot);
+            var nth = Regex.Match(text, @"^(.*\S)\s+#(\d+)$");
+            var spots = Touchable();
+            var spot = Match(spots, text) ?? (nth.Success ? Matches(spots, nth.Groups[1].Value).Skip(int.Parse(nth.Groups[2].Value) - 1).FirstOrDefault() : null);
+            Touch(spot ?? throw new InvalidOperationException(Flyout() == null ? $"nothing shows '{text}'" : $"the open menu shows no '{text}'"));
             Settle();
         }
 
@@ -114,6 +154,11 @@ namespace GarnoVel.AndroidHost
             var text = new StringBuilder($"== {page?.Title} [{page?.GetType().Name}] ==\n");
             Write(text, Spots(page));
             if (Flyout() is Page menu) Write(text.Append("== menu ==\n"), Spots(menu));
+            lock (DeviceScreen.OpenedUris)
+                foreach (var uri in DeviceScreen.OpenedUris.Skip(openedShown)) text.Append($"[opened {uri}]\n");
+            lock (DeviceScreen.Notifications)
+                foreach (var n in DeviceScreen.Notifications.Skip(notificationsShown)) text.Append($"[notification {n.Title}: {n.Text}]\n");
+            (openedShown, notificationsShown) = (DeviceScreen.OpenedUris.Count, DeviceScreen.Notifications.Count);
             if (DeviceScreen.OpenDialog is DeviceScreen.Dialog d)
                 text.Append($"*** {d.Title}\n{(string.IsNullOrEmpty(d.Message) ? "" : d.Message + "\n")}{string.Concat(d.Buttons.Select(b => $"({b}) "))}\n");
             if (DeviceScreen.Biometric != null) text.Append($"*** {DeviceScreen.Biometric} (biometric ok|fail|cancel)\n");
@@ -165,8 +210,16 @@ namespace GarnoVel.AndroidHost
                     break;
                 case Button b:
                     text = Clean(b.Text);
+                    if (text == "" && b.Text?.Length > 0) text = "icon " + ((int)b.Text.Trim()[0]).ToString("x");
                     line = text == "" ? "" : $"({text})" + (b.IsEnabled ? "" : " disabled");
                     break;
+                case WebView w:
+                    WebPage(w, spots);
+                    return;
+                case Map m:
+                    foreach (var pin in DeviceScreen.Markers(m))
+                        spots.Add(new Spot { View = m, Pin = pin, Text = pin.Title, Line = $"{Clean(pin.Title)} | {Clean(pin.Snippet)}", Row = new Spot() });
+                    return;
                 case SearchBar s:
                     text = Clean(s.Placeholder);
                     line = $"[{text}: {s.Text}]";
@@ -214,6 +267,55 @@ namespace GarnoVel.AndroidHost
                 Walk(child, spots, rows ? new Spot { Root = child } : row);
         }
 
+        // A web page as its view shows it: its address, then its text in blocks, its fields as entries and its buttons.
+        static void WebPage(WebView view, List<Spot> spots)
+        {
+            var web = (Platform.GetRenderer(view) as WebViewRenderer)?.Control;
+            if (web?.Error != null) spots.Add(new Spot { View = view, Text = "", Line = $"[web {web.Url}] not loaded: {web.Error.Description}" });
+            if (web?.Document?.Body == null || web.Error != null) return;
+            spots.Add(new Spot { View = view, Text = "", Line = $"[web {web.Url}]" });
+            var words = new StringBuilder();
+            void Add(string text, string line, IElement node = null)
+            {
+                if (line != "") spots.Add(new Spot { View = view, Web = web, Node = node, Text = text, Line = line });
+            }
+            void Flush() { var t = Clean(words.ToString()); words.Clear(); Add(t, t); }
+            void Visit(INode n)
+            {
+                switch (n)
+                {
+                    case IText t:
+                        if (!(t.ParentElement?.Closest("label") is IElement labelling && (labelling.HasAttribute("for") || labelling.QuerySelector("input, textarea") != null))) words.Append(t.Data);
+                        return;
+                    case IHtmlScriptElement _:
+                    case IHtmlStyleElement _:
+                    case IHtmlInputElement { Type: "hidden" }:
+                        return;
+                    case IHtmlButtonElement _:
+                    case IHtmlInputElement { Type: "submit" or "button" }:
+                        Flush();
+                        var label = Clean(n is IHtmlInputElement i ? i.Value : n.TextContent);
+                        Add(label, $"({label})", (IElement)n);
+                        return;
+                    case IHtmlInputElement _:
+                    case IHtmlTextAreaElement _:
+                        Flush();
+                        var field = (IElement)n;
+                        var name = Clean((field.Closest("label") ?? (field.Id == null ? null : field.Owner.QuerySelector($"label[for='{field.Id}']")))?.TextContent);
+                        var value = (field as IHtmlInputElement)?.Value ?? ((IHtmlTextAreaElement)field).Value;
+                        name = name == "" ? field.GetAttribute("name") : name;
+                        Add(name, $"[{name}: {((field as IHtmlInputElement)?.Type == "password" ? new string('*', value.Length) : value)}]", field);
+                        return;
+                }
+                var block = n is IElement e && e.LocalName is "p" or "div" or "form" or "h1" or "h2" or "h3" or "h4" or "li" or "tr" or "br" or "table" or "ul";
+                if (block) Flush();
+                foreach (var child in n.ChildNodes) Visit(child);
+                if (block) Flush();
+            }
+            Visit(web.Document.Body);
+            Flush();
+        }
+
         static View MadeRow(ItemsView items, object item)
         {
             if (madeRows.TryGetValue((items, item), out var view)) return view;
@@ -227,6 +329,14 @@ namespace GarnoVel.AndroidHost
         static void Touch(Spot spot)
         {
             if (spot.View is ToolbarItem item) { ((IMenuItemController)item).Activate(); return; }
+            if (spot.Pin != null) { DeviceScreen.TapMarker((Map)spot.View, spot.Pin); return; }
+            if (spot.Web != null)
+            {
+                var form = (spot.Node as IHtmlButtonElement)?.Form ?? (spot.Node as IHtmlInputElement)?.Form;
+                if (form == null || spot.Node is IHtmlInputElement { Type: not ("submit" or "button") }) throw new InvalidOperationException($"'{spot.Text}' does not answer a tap");
+                spot.Web.Submit(form, (IHtmlElement)spot.Node);
+                return;
+            }
             if (spot.View is Label label && label.FormattedText != null)
             {
                 var spans = label.FormattedText.Spans.SelectMany(s => s.GestureRecognizers).OfType<TapGestureRecognizer>().ToList();
@@ -258,10 +368,26 @@ namespace GarnoVel.AndroidHost
         static bool Covers(View b, View v) => Grid.GetColumn(b) <= Grid.GetColumn(v) && Grid.GetColumn(v) < Grid.GetColumn(b) + Grid.GetColumnSpan(b)
                                               && Grid.GetRow(b) <= Grid.GetRow(v) && Grid.GetRow(v) < Grid.GetRow(b) + Grid.GetRowSpan(b);
 
-        static bool IsInput(Element e) => e is InputView || e is DatePicker;
+        static bool IsInput(Spot s) => s.Web == null ? s.View is InputView || s.View is DatePicker : s.Node is IHtmlInputElement { Type: not ("submit" or "button") } || s.Node is IHtmlTextAreaElement;
 
-        static Spot Match(IEnumerable<Spot> spots, string text) =>
-            spots.FirstOrDefault(s => Same(s.Text, text)) ?? spots.FirstOrDefault(s => !string.IsNullOrEmpty(s.Text) && s.Text.StartsWith(text.Trim(), StringComparison.OrdinalIgnoreCase));
+        // The entry found by its placeholder (a web field by its label), else the first one after a label with that text.
+        static Spot Input(string field)
+        {
+            var spots = Touchable();
+            var input = Match(spots.Where(IsInput), field);
+            if (input != null) return input;
+            var label = Match(spots.Where(s => !IsInput(s)), field) ?? throw new InvalidOperationException($"no entry '{field}' on the screen");
+            return spots.Skip(spots.IndexOf(label) + 1).FirstOrDefault(IsInput) ?? throw new InvalidOperationException($"no entry after '{field}'");
+        }
+
+        static Spot Match(IEnumerable<Spot> spots, string text) => Matches(spots, text).FirstOrDefault();
+
+        // The spots showing exactly this text, else those whose text starts with it.
+        static List<Spot> Matches(IEnumerable<Spot> spots, string text)
+        {
+            var same = spots.Where(s => Same(s.Text, text)).ToList();
+            return same.Count > 0 ? same : spots.Where(s => !string.IsNullOrEmpty(s.Text) && s.Text.StartsWith(text.Trim(), StringComparison.OrdinalIgnoreCase)).ToList();
+        }
 
         static bool Same(string a, string b) => string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 

@@ -37,7 +37,7 @@ public static class Api
         void SendConfirmation(HttpContext c, User u)
         {
             u.ConfirmCode = Guid.NewGuid().ToString("N");
-            s.Mails.Add(new Mail(u.Email, "Confirm your e-mail", $"Confirm your e-mail address: {Srv(c)}/confirm/{u.ConfirmCode}"));
+            s.Send(new Mail(u.Email, "Confirm your e-mail", $"Confirm your e-mail address: {Srv(c)}/confirm/{u.ConfirmCode}"));
         }
         double Miles(double lat1, double lon1, BranchInfo b)
         {
@@ -123,7 +123,7 @@ public static class Api
             if (u == null) return Err(404, "USER_NOT_FOUND");
             u.Password = "Tmp#" + Random.Shared.Next(100000, 999999) + "x";
             u.PasswordChanged = true;
-            s.Mails.Add(new Mail(u.Email, "Password reset", $"Your temporary password: {u.Password}"));
+            s.Send(new Mail(u.Email, "Password reset", $"Your temporary password: {u.Password}"));
             return Ok();
         });
         anon.MapPost("/account/create", (HttpContext c, CreateUserRequest r) =>

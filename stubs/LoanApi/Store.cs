@@ -38,6 +38,13 @@ public class Store
     /// <summary>Held while a request runs; take it to read the lists while the app is still calling.</summary>
     public readonly SemaphoreSlim Gate = new(1, 1);
 
+    /// <summary>Sends a mail: kept in Mails and written to the console, where the user reads it.</summary>
+    public void Send(Mail mail)
+    {
+        Mails.Add(mail);
+        Console.WriteLine($"mail to {mail.To}: {mail.Subject}: {mail.Body}");
+    }
+
     public static readonly JsonSerializerOptions DataOptions = new(JsonSerializerDefaults.Web) { IncludeFields = true, PropertyNamingPolicy = null };
 
     public static Store Load(string json) => JsonSerializer.Deserialize<Store>(json, DataOptions);

@@ -14,8 +14,9 @@ public static class Web
     static string E(object v) => WebUtility.HtmlEncode(v?.ToString());
     static IResult Page(string title, string body, int status = 200) =>
         Results.Content($"<!DOCTYPE html><html><head><meta name=\"viewport\" content=\"width=device-width\"><title>{E(title)}</title></head><body><h2>{E(title)}</h2>{body}</body></html>", "text/html", Encoding.UTF8, status);
-    /// <summary>Script that passes a message to the app's web view bridge.</summary>
-    static string Bridge(string message) => $"<script>if (typeof invokeCSharpAction === 'function') invokeCSharpAction({JsonSerializer.Serialize(message)});</script>";
+    /// <summary>Script that passes a message to the app's web view bridge, once the app has defined the bridge (after the page loaded).</summary>
+    static string Bridge(string message) =>
+        $"<script>(function send(tries) {{ if (typeof invokeCSharpAction === 'function') invokeCSharpAction({JsonSerializer.Serialize(message)}); else if (tries > 0) setTimeout(function () {{ send(tries - 1); }}, 100); }})(50);</script>";
     static string Hidden(string name, object value) => $"<input type=\"hidden\" name=\"{name}\" value=\"{E(value)}\">";
     static string Last4(string card) { var d = new string((card ?? "").Where(char.IsDigit).ToArray()); return d.Length is >= 13 and <= 19 ? d[^4..] : null; }
 

@@ -1,8 +1,16 @@
-// Stand-in for the renderer bases of Xamarin.Forms.Platform.Android and Xamarin.Forms.Maps.Android; SetElement runs a renderer as the platform would.
+// Stand-in for the renderers of Xamarin.Forms.Platform.Android and Xamarin.Forms.Maps.Android: Platform creates the renderer
+// registered for each element of a page shown and releases them when the page leaves; the web view and map renderers do the
+// platform's part (loading the source, the navigation events, the map's markers).
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using global::Android.Content;
+using global::Android.Gms.Maps;
+using Xamarin.Forms.Internals;
 using AView = global::Android.Views.View;
+using AWebView = global::Android.Webkit.WebView;
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -13,12 +21,68 @@ namespace Xamarin.Forms.Platform.Android
         public TElement NewElement { get; }
     }
 
-    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.ViewGroup where TView : View where TNativeView : AView
+    public interface IVisualElementRenderer
+    {
+        VisualElement Element { get; }
+        void SetElement(VisualElement element);
+    }
+
+    /// <summary>The renderers of the pages shown: created as a page shows, released (disposed) once it has left the app's pages.</summary>
+    public static class Platform
+    {
+        static readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
+        static readonly Dictionary<Page, List<IVisualElementRenderer>> rendered = new Dictionary<Page, List<IVisualElementRenderer>>();
+
+        public static IVisualElementRenderer GetRenderer(VisualElement element) => element != null && renderers.TryGetValue(element, out var r) ? r : null;
+
+        /// <summary>Gives each element of the page without a renderer the one registered for its type or nearest base type (a web
+        /// view with none gets the platform's WebViewRenderer) and sets its element.</summary>
+        internal static void Render(Page page, Context context)
+        {
+            if (!rendered.TryGetValue(page, out var list)) rendered[page] = list = new List<IVisualElementRenderer>();
+            foreach (var element in Tree(page).OfType<VisualElement>().Where(e => !(e is Page)).ToList())
+            {
+                if (renderers.TryGetValue(element, out _)) continue;
+                var type = Registrar.Registered.GetHandlerType(element.GetType()) ?? (element is WebView ? typeof(WebViewRenderer) : null);
+                if (type == null || !typeof(IVisualElementRenderer).IsAssignableFrom(type)) continue;
+                var renderer = (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type));
+                renderers.Add(element, renderer);
+                list.Add(renderer);
+                renderer.SetElement(element);
+            }
+        }
+
+        /// <summary>Releases the renderers of the pages rendered that are not among these.</summary>
+        internal static void ReleaseAllBut(ICollection<Page> pages)
+        {
+            foreach (var page in rendered.Keys.Where(p => !pages.Contains(p)).ToList())
+            {
+                foreach (var renderer in rendered[page])
+                {
+                    renderers.Remove(renderer.Element);
+                    ((IDisposable)renderer).Dispose();
+                }
+                rendered.Remove(page);
+            }
+        }
+
+        static IEnumerable<Element> Tree(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Tree));
+    }
+
+    public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.ViewGroup, IVisualElementRenderer where TView : View where TNativeView : AView
     {
         protected ViewRenderer(Context context) : base(context) { }
 
         public TView Element { get; private set; }
         public TNativeView Control { get; private set; }
+        VisualElement IVisualElementRenderer.Element => Element;
+        void IVisualElementRenderer.SetElement(VisualElement element) => SetElement((TView)element);
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Element != null) Element.PropertyChanged -= ElementPropertyChanged;
+            Control?.Dispose();
+        }
 
         public void SetElement(TView element)
         {
@@ -87,15 +151,85 @@ namespace Xamarin.Forms.Platform.Android
         internal override global::Android.Widget.Switch CreateNativeControl() => new global::Android.Widget.Switch(Context);
     }
 
-    public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>
+    /// <summary>Loads the element's source (a URL, or HTML) and loads it again when it changes; its FormsWebViewClient raises
+    /// the element's Navigating and Navigated.</summary>
+    public class WebViewRenderer : ViewRenderer<WebView, AWebView>
     {
         public WebViewRenderer(Context context) : base(context) { }
-        internal override global::Android.Webkit.WebView CreateNativeControl() => new global::Android.Webkit.WebView(Context);
+        internal bool IgnoreSourceChanges;
+
+        internal override AWebView CreateNativeControl()
+        {
+            var web = new AWebView(Context);
+            web.SetWebViewClient(new FormsWebViewClient(this));
+            return web;
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement != null) Load();
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == WebView.SourceProperty.PropertyName && !IgnoreSourceChanges) Load();
+        }
+
+        void Load()
+        {
+            if (Element.Source is UrlWebViewSource url && url.Url != null) Control.LoadUrl(url.Url);
+            else if (Element.Source is HtmlWebViewSource html && html.Html != null) Control.LoadData(html.Html, "text/html", "UTF-8");
+        }
+
+        /// <summary>Raises Navigating; true when a handler cancelled the navigation.</summary>
+        internal bool SendNavigatingCanceled(string url)
+        {
+            if (Element == null) return true;
+            var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url);
+            ((IWebViewController)Element).SendNavigating(args);
+            return args.Cancel;
+        }
     }
 
+    /// <summary>Navigating before each navigation (a cancel stops it), Navigated after it with its result; HTML that the
+    /// renderer loads itself raises neither.</summary>
     public class FormsWebViewClient : global::Android.Webkit.WebViewClient
     {
-        public FormsWebViewClient(WebViewRenderer renderer) { }
+        readonly WebViewRenderer renderer;
+        WebNavigationResult result = WebNavigationResult.Success;
+
+        public FormsWebViewClient(WebViewRenderer renderer) { this.renderer = renderer; }
+
+        static bool Own(string url) => url.StartsWith("data:");
+
+        public override bool ShouldOverrideUrlLoading(AWebView view, global::Android.Webkit.IWebResourceRequest request) => renderer.SendNavigatingCanceled(request.Url.ToString());
+
+        public override void OnPageStarted(AWebView view, string url, global::Android.Graphics.Bitmap favicon)
+        {
+            if (renderer.Element == null || Own(url)) return;
+            result = WebNavigationResult.Success;
+            if (!renderer.SendNavigatingCanceled(url)) return;
+            result = WebNavigationResult.Cancel;
+            view.StopLoading();
+        }
+
+        public override void OnReceivedError(AWebView view, global::Android.Webkit.IWebResourceRequest request, global::Android.Webkit.WebResourceError error)
+        {
+            if (request.Url.ToString() == view.Url)
+                result = error.ErrorCode == ErrorTimeout ? WebNavigationResult.Timeout : WebNavigationResult.Failure;
+        }
+
+        public override void OnPageFinished(AWebView view, string url)
+        {
+            if (renderer.Element == null || Own(url)) return;
+            var source = new UrlWebViewSource { Url = url };
+            renderer.IgnoreSourceChanges = true;
+            ((IElementController)renderer.Element).SetValueFromRenderer(WebView.SourceProperty, source);
+            renderer.IgnoreSourceChanges = false;
+            ((IWebViewController)renderer.Element).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, result));
+        }
     }
 
     public static class ColorExtensions
@@ -107,8 +241,21 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Xamarin.Forms.Maps.Android
 {
-    public class MapRenderer : Xamarin.Forms.Platform.Android.ViewRenderer<Map, AView>
+    /// <summary>Shows the map in a MapView and, once its GoogleMap is ready, hands it to OnMapReady.</summary>
+    public class MapRenderer : Xamarin.Forms.Platform.Android.ViewRenderer<Map, MapView>, IOnMapReadyCallback
     {
         public MapRenderer(Context context) : base(context) { }
+
+        internal override MapView CreateNativeControl() => new MapView(Context);
+
+        protected override void OnElementChanged(Xamarin.Forms.Platform.Android.ElementChangedEventArgs<Map> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement != null) Control.GetMapAsync(this);
+        }
+
+        protected virtual void OnMapReady(GoogleMap map) { }
+
+        void IOnMapReadyCallback.OnMapReady(GoogleMap map) => OnMapReady(map);
     }
 }

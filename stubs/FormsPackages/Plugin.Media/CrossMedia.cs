@@ -1,4 +1,4 @@
-// Stand-in for Plugin.Media's CrossMedia: the device here has no camera.
+// Stand-in for Plugin.Media's CrossMedia: no camera, until the platform (the Android stand-in) gives its own.
 using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;

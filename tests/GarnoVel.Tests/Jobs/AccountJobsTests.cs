@@ -1,12 +1,7 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text.RegularExpressions;
 using Android.App;
-using Core.Views;
 using GarnoVel.AndroidHost;
 using GarnoVel.LoanApi;
-using GarnoVel.LoanTracker.ViewModels;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -14,13 +9,6 @@ namespace GarnoVel.Tests.Jobs
     [Collection("Device")]
     public class AccountJobsTests
     {
-        static readonly HttpClient browser = new HttpClient();
-
-        // What the in-app browser does with a hosted form: posts its fields (hidden ones as given) back to the server.
-        static string Submit(string url, string html, params (string, string)[] typed) =>
-            browser.PostAsync(url, new FormUrlEncodedContent(Regex.Matches(html, "type=\"hidden\" name=\"(\\w+)\" value=\"([^\"]*)\"").Select(m => KeyValuePair.Create(m.Groups[1].Value, m.Groups[2].Value))
-                .Concat(typed.Select(t => KeyValuePair.Create(t.Item1, t.Item2))))).Result.Content.ReadAsStringAsync().Result;
-
         [Fact]
         public void MyAccountShowsLoanSummaryAndMessages()
         {
@@ -57,9 +45,9 @@ namespace GarnoVel.Tests.Jobs
             Phone.LogInAnn();
             Screen.Tap("Pay Now");
             Screen.Answer("Visa ending in 4242");
-            var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Matches("value=\"150.00\"[\\s\\S]*Visa ending in 4242", browser.GetStringAsync(url).Result);
-            Assert.Contains("Payment received", Submit(url, "", ("amount", "150.00")));
+            Phone.Shows("[Amount: 150.00]", "Card: Visa ending in 4242");
+            Screen.Tap("Pay");
+            Phone.Shows("Payment received");
             Screen.Back();
             Phone.Shows("My Account", "Loan #1001001");
             var paid = Phone.Store.Payments.Single();
@@ -73,9 +61,10 @@ namespace GarnoVel.Tests.Jobs
             Phone.LogInAnn();
             Screen.Tap("Pay Now");
             Screen.Answer("New Card");
-            var url = ((WebBrowserViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Contains("(from 10.00 to 1275.40)", browser.GetStringAsync(url).Result);
-            Submit(url, "", ("amount", "75.25"), ("card_number", "5555 4444 3333 1111"));
+            Phone.Shows("(from 10.00 to 1275.40)");
+            Screen.Type("Amount", "75.25");
+            Screen.Type("Card number", "5555 4444 3333 1111");
+            Screen.Tap("Pay");
             var paid = Phone.Store.Payments.Single();
             Assert.Equal(("1001001", 75.25m, "1111"), (paid.LoanNumber, paid.Amount, paid.CardLast4));
         }
@@ -89,11 +78,9 @@ namespace GarnoVel.Tests.Jobs
             loans.RemoveAt(loans.FindLastIndex(l => l.LoanNumber == "1002002"));
             Phone.LogInAnn();
             Screen.Tap("Pay Now");
-            var page = DeviceScreen.CurrentPage;
-            var form = (FormPostViewModel)page.BindingContext;
-            var html = browser.PostAsync(form.SourceUrl, new StringContent(form.PostData, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
-            Assert.Contains("PAYMENT_SUCCESS", Submit(Phone.Url + "/hpg/checkout/pay", html, ("Amount", "160.00"), ("CardNumber", "4111111111111111")));
-            ((FormPostWebView)page.FindByName("formPostWebView")).InvokeAction("PAYMENT_SUCCESS");
+            Phone.Shows($"[web {Phone.Url}/hpg/checkout]", "Ann Borrower, loan 1002002", "[Amount: 160.00]");
+            Screen.Type("Card number", "4111111111111111");
+            Screen.Tap("Pay");
             Screen.Back();
             Phone.Shows("Thank you for your payment");
             Screen.Back();

@@ -1,13 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text.Json;
-using System.Text.RegularExpressions;
-using Android.App;
-using Core.Views;
 using GarnoVel.AndroidHost;
-using GarnoVel.LoanTracker.ViewModels;
-using Xamarin.Forms;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -15,10 +7,8 @@ namespace GarnoVel.Tests.Jobs
     [Collection("Device")]
     public class ELoanJobsTests
     {
-        static readonly HttpClient browser = new HttpClient();
-
         // Ann's offer from the e-loan banner (shown on loan 1002002, which has no renewal banner), then the method chosen
-        // in the hosted page as the in-app browser posts it; its bridge message goes to the page's web view.
+        // in the hosted page; its bridge message reaches the page's web view.
         static void ChooseDisbursement(string method)
         {
             Phone.Start();
@@ -28,20 +18,15 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("You have a loan offer");
             Screen.Tap("Next");
             Screen.Tap("Next");
-            var page = DeviceScreen.CurrentPage;
-            var html = browser.PostAsync(((ChooseDisbursementViewModel)page.BindingContext).HpgUrl, new FormUrlEncodedContent(new Dictionary<string, string> { ["offerCode"] = "EL1001", ["Fm"] = method })).Result.Content.ReadAsStringAsync().Result;
-            ((DisbursementWebView)page.FindByName("disbursementWebView")).InvokeAction(JsonSerializer.Deserialize<string>(Regex.Match(html, @"invokeCSharpAction\((.*?)\);").Groups[1].Value));
-            DeviceScreen.RunUntilIdle();
+            Phone.Shows("How would you like to receive your money?");
+            Screen.Tap(method);
         }
 
-        // Signs in the e-sign page; the browser's return to the signing service's "complete" address reaches the web view.
+        // Signs in the e-sign page; the signing service's redirect to its "complete" address reaches the web view.
         static void Sign()
         {
-            var page = DeviceScreen.CurrentPage;
-            var url = ((ELoanSignViewModel)page.BindingContext).ELoanSignUrl;
-            var done = browser.PostAsync(url, null).Result.RequestMessage.RequestUri.ToString();
-            ((IWebViewController)page.FindByName("eLoanSignWebView")).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, done));
-            DeviceScreen.RunUntilIdle();
+            Phone.Shows("[ELoanSignPage]", "Loan agreement for Ann Borrower: amount financed $1000.00");
+            Screen.Tap("Sign");
         }
 
         [Fact]
@@ -59,7 +44,7 @@ namespace GarnoVel.Tests.Jobs
         [Fact]
         public void ChooseBranchDisbursementShowsThankYou()
         {
-            ChooseDisbursement("branch");
+            ChooseDisbursement("Pick up a check at the branch");
             Phone.Shows("Thank You", "Your local branch will complete your loan.", "Springfield Main Branch #101");
             Assert.Equal(("FundingSelected", "branch"), ((string)Phone.Store.Offers.Single().Model["OfferStatus"], (string)Phone.Store.Offers.Single().Model["DisbursementMethod"]));
         }
@@ -67,7 +52,7 @@ namespace GarnoVel.Tests.Jobs
         [Fact]
         public void ESignThenFundedShowsThankYou()
         {
-            ChooseDisbursement("debit");
+            ChooseDisbursement("Debit card");
             Sign();
             Phone.Shows("Thank You", "Your request has been received and is under review.");
             Assert.Equal("Funded", (string)Phone.Store.Offers.Single().Model["OfferStatus"]);
@@ -79,7 +64,7 @@ namespace GarnoVel.Tests.Jobs
         [InlineData("funding-failed-2nd", "can no longer be completed in the app", "(My Account)")]
         public void FundingFailureShowsDisbursementErrorAndOnlyTheFirstAllowsARetry(string outcome, string text, string button)
         {
-            ChooseDisbursement("debit");
+            ChooseDisbursement("Debit card");
             Phone.Store.Offers.Single().FundingOutcome = outcome;
             Sign();
             Phone.Shows("We were unable to send your loan funds", text, button);
@@ -95,9 +80,7 @@ namespace GarnoVel.Tests.Jobs
             Phone.OpenFromMenu("Documents", "My Documents");
             Phone.Shows("- Loan Agreement 1001001 | 03/10/2026");
             Screen.Tap("Loan Agreement 1001001");
-            Phone.Shows("Loan Agreement 1001001 3/10/2026");
-            var url = ((DocusignWebViewViewModel)DeviceScreen.CurrentPage.BindingContext).SourceUrl;
-            Assert.Contains("Loan agreement 1001001 between the lender and Ann Borrower", browser.GetStringAsync(url).Result);
+            Phone.Shows("Loan Agreement 1001001 3/10/2026", "Loan agreement 1001001 between the lender and Ann Borrower");
         }
     }
 }

@@ -14,8 +14,7 @@ namespace GarnoVel.Tests.Jobs
         {
             Phone.Start();
             Phone.LogInAnn();
-            Screen.Stop();
-            Screen.Start();
+            Screen.Restart();
             Phone.Shows("[LoginPage]", "[Email Address: ann.borrower@example.com]", "[Password: ]", "(Associate by Application ID)");
         }
 
@@ -47,8 +46,7 @@ namespace GarnoVel.Tests.Jobs
             Phone.Enter("ann.borrower@example.com", "Passw0rd!");
             Phone.Shows("*** Biometric Login", "Do you want to enable Biometric for your next login?");
             Screen.Answer("Yes");
-            Screen.Stop();
-            Screen.Start();
+            Screen.Restart();
             Phone.Shows("Sign in with Biometric", "*** Biometric Sign-in");
             Screen.Biometric(true);
             Phone.Shows("My Account", "Loan #1001001");
@@ -59,13 +57,11 @@ namespace GarnoVel.Tests.Jobs
         {
             Phone.Start();
             Phone.LogInAnn();
-            Screen.Stop();
-            Screen.Start();
+            Screen.Restart();
             Assert.Null(DeviceScreen.Biometric);
             Screen.Check("Set up Biometric");
             Phone.Enter("ann.borrower@example.com", "Passw0rd!");
-            Screen.Stop();
-            Screen.Start();
+            Screen.Restart();
             Phone.Shows("*** Biometric Sign-in");
         }
 
@@ -136,8 +132,7 @@ namespace GarnoVel.Tests.Jobs
         {
             Phone.Start();
             Phone.Store.AppFeatures["LoginWithoutLoanFeature"]["IsAvailable"] = false;
-            Screen.Stop();
-            Screen.Start();
+            Screen.Restart();
             Phone.Enter("cara.noloan@example.com", "N0Loan$yet");
         }
 
@@ -174,13 +169,10 @@ namespace GarnoVel.Tests.Jobs
         public void HelpPagesForBranchAndAccountNumber()
         {
             OpenAssociateLoan();
-            var vm = (AssociateLoanViewModel)DeviceScreen.CurrentPage.BindingContext; // the "?" buttons show only an icon glyph
-            vm.ShowBranchHelpCommand.Execute(null);
-            DeviceScreen.RunUntilIdle();
+            Screen.Tap("icon f059");
             Phone.Shows("[HelpBranchNumberPage]", "- Swipe Left to see more examples.");
             Screen.Tap("Close");
-            vm.ShowAccountHelpCommand.Execute(null);
-            DeviceScreen.RunUntilIdle();
+            Screen.Tap("icon f059 #2");
             Phone.Shows("[HelpAccountNumberPage]");
             Screen.Tap("Close");
             Phone.Shows("[AssociateLoanPage]");

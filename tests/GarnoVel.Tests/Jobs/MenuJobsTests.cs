@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using Android.App;
 using Core;
 using Core.Views;
-using Firebase.Messaging;
 using GarnoVel.AndroidHost;
 using GarnoVel.LoanTracker.ViewModels;
-using Notifications;
 using Xam.Forms.Labs.Mvvm;
-using Xamarin.Forms;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -30,12 +26,14 @@ namespace GarnoVel.Tests.Jobs
             var tags = DeviceScreen.PushRegistrations.Last().Value;
             Assert.Subset(tags.ToHashSet(), new HashSet<string> { "User:1", "DROID", "All", "BranchId:101", "1001001", "1002002" });
             Phone.Store.Notifications.Add(new LoanApi.Notification { Id = 9, Subject = "Payment posted", Message = "Thanks", Date = DateTime.Today, UserId = 1 });
-            new SelriniaFirebaseNotificationService().OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { { "data.title", "Payment posted" }, { "message", "Thanks" } }));
-            Assert.True(DeviceScreen.RunUntil(() => DeviceScreen.OpenDialog != null));
+            Screen.Push("Payment posted", "Thanks");
             Phone.Shows("*** Notification", "Thanks");
             Screen.Answer("OK");
             Phone.OpenFromMenu("Communication", "Notifications");
             Phone.Shows("- Payment posted");
+            Screen.Pause();
+            Screen.Push("Late", "Due Friday");
+            Assert.Equal(("Late", "Due Friday"), (DeviceScreen.Notifications.Single().Title, DeviceScreen.Notifications.Single().Text));
         }
 
         [Fact]
@@ -52,31 +50,18 @@ namespace GarnoVel.Tests.Jobs
             Assert.Equal("tel:(555)%20555-0111", Opened());
         }
 
-        static FindABranchViewModel branches;
-
-        static void Search(string zip, Func<bool> done = null)
-        {
-            Screen.Type("Search city", zip);
-            ((ISearchBarController)DeviceScreen.CurrentPage.FindByName<SearchBar>("searchBar")).OnSearchButtonPressed(); // the keyboard's search key
-            Assert.True(DeviceScreen.RunUntil(done ?? (() => DeviceScreen.OpenDialog != null)));
-        }
-
-        static string Found() => string.Join(",", branches.Locations.Select(b => b.PinTitle));
-
         [Fact]
         public void FindABranchNearMeAndByZipThenOpenOne()
         {
             Phone.Start();
             Screen.Tap("Continue as Guest");
             Screen.Tap("Find a Branch");
-            branches = Vm<FindABranchViewModel>();
-            DeviceScreen.SetLocation(39.80, -89.64);
-            Assert.True(DeviceScreen.RunUntil(() => branches.Locations.Count > 0));
-            Assert.Equal("Springfield Main,Chatham,Decatur", Found());
-            Search("61602", () => Found() == "Peoria");
-            Assert.Equal((40.6936, -89.5890), (branches.Location.Latitude, branches.Location.Longitude));
-            branches.Locations.Single().OnSelected();
-            DeviceScreen.RunUntilIdle();
+            Screen.Location(39.80, -89.64);
+            Phone.Shows("- Springfield Main | 100 Capitol Ave\n- Chatham | 20 Main St\n- Decatur | 300 N Water St\n");
+            Screen.Search("Search city", "61602");
+            Phone.Shows("- Peoria | 500 Main St\n");
+            Assert.DoesNotContain("Springfield Main", Screen.Text());
+            Screen.Tap("Peoria");
             Phone.Shows("[BranchPage]", "Peoria", "Monday");
         }
 
@@ -86,16 +71,15 @@ namespace GarnoVel.Tests.Jobs
             Phone.Start();
             Screen.Tap("Continue as Guest");
             Screen.Tap("Find a Branch");
-            branches = Vm<FindABranchViewModel>();
-            Search("1234");
+            Screen.Search("Search city", "1234");
             Phone.Shows("Invalid Zip Code Format");
             Screen.Answer("OK");
-            Search("60601");
+            Screen.Search("Search city", "60601");
             Phone.Shows("Can't find any nearby branches.");
             Screen.Answer("Ok");
-            Search("99999");
+            Screen.Search("Search city", "99999");
             Phone.Shows("Can't find a good area for branch location");
-            Assert.Empty(branches.Locations);
+            Assert.Empty(Vm<FindABranchViewModel>().Locations);
         }
 
         [Fact]
@@ -127,16 +111,25 @@ namespace GarnoVel.Tests.Jobs
         }
 
         [Fact]
-        public void PaymentMethodsPostsToTheSavedCardPageAndAFailedLoadShowsTheWebErrorPage()
+        public void PaymentMethodsShowsTheSavedCardAndSavesANewOne()
         {
             Phone.Start();
             Phone.LogInAnn();
             Phone.OpenFromMenu("Payment Methods");
-            var form = Vm<FormPostViewModel>();
-            var html = new HttpClient().PostAsync(form.SourceUrl, new StringContent(form.PostData, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
-            Assert.Contains("Visa ending in 4242", html);
-            ((FormPostWebView)DeviceScreen.CurrentPage.FindByName("formPostWebView")).DoSendWebError(); // as its renderer does when the page fails to load
-            DeviceScreen.RunUntilIdle();
+            Phone.Shows($"[web {Phone.Url}/hpg/cards]", "Visa ending in 4242");
+            Screen.Type("Card number", "5555 4444 3333 1111");
+            Screen.Tap("Save card");
+            Phone.Shows("Mastercard ending in 1111");
+            Assert.Equal("1111", Phone.Store.Users[0].Card.CardLast4);
+        }
+
+        [Fact]
+        public void HostedPageThatFailsToLoadShowsTheWebErrorPage()
+        {
+            Phone.Start();
+            Phone.Store.LoanFeatures["HpgFeature"]["SavedCardUrl"] = "http://127.0.0.1:9/hpg/cards"; // nothing listens there
+            Phone.LogInAnn();
+            Phone.OpenFromMenu("Payment Methods");
             Phone.Shows("[WebErrorPage]", "Oops!!!", "1.0");
             Screen.Tap("Contact your branch");
             Screen.Answer("Yes");
@@ -168,7 +161,8 @@ namespace GarnoVel.Tests.Jobs
             Phone.OpenFromMenu("Documents", "Upload Documents");
             void Pick(string name, int kb)
             {
-                File.WriteAllBytes(DeviceScreen.PickedFile = Path.Combine(Path.GetTempPath(), name), new byte[kb * 1024]);
+                File.WriteAllBytes(Path.Combine(Path.GetTempPath(), name), new byte[kb * 1024]);
+                Screen.Pick(Path.Combine(Path.GetTempPath(), name));
                 Screen.Tap("Upload Documents");
                 Screen.Answer("Choose from Files");
                 Screen.Tap("Proof of Income");

@@ -71,7 +71,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("I Agree");
             Phone.Shows("Please choose Yes or No for each type of text alert.");
             Screen.Answer("OK");
-            ((TextSetupViewModel)DeviceScreen.CurrentPage.BindingContext).MarketingYesCommand.Execute(null); // the second "Yes" on the page
+            Screen.Tap("Yes #2");
             Screen.Tap("I Agree");
             Phone.Shows("[TextAlertDetailsPage]", "(555) 555-0177");
             var alert = Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").TextAlert;

@@ -15,7 +15,9 @@ using Core;
 using AndroidX.Fragment.App;
 using Core.Logging;
 using GarnoVel.LoanTracker.Droid;
+using GarnoVel.Droid.Map;
 
+[assembly: ExportRenderer(typeof(ExtendedMapView), typeof(FlagMapRenderer))]
 namespace GarnoVel.Droid.Map
 {
     /// <summary>
