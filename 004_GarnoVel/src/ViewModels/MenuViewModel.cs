@@ -108,6 +108,8 @@ namespace GarnoVel.LoanTracker.ViewModels
 		public MenuViewModel(MasterDetailPage master)
         {
 			this.master = master;
+			// The loan and features may have changed since the menu last showed, so it reads them again as it opens.
+			master.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(master.IsPresented) && master.IsPresented) raisePropertyChanged(string.Empty); };
 
 			string firstName = string.Empty;
 			// Guests have no user information, so the welcome text is formatted with an empty
@@ -175,6 +177,8 @@ namespace GarnoVel.LoanTracker.ViewModels
 			raisePropertyChanged(string.Empty);
 			// Without a loan, My Account is the page of loan options.
 			if (menupage == Pages.MyAccount && UserWithoutLoan) menupage = Pages.UserLoanOptions;
+			// The offer's flow replaces or covers the offer page, so the offer is built anew each time.
+			if (menupage == Pages.ELoanOffer) cachedPages.Remove(menupage);
 			// A cached page is shown again as it was left, and only its top page's view model is
 			// refreshed.
 			if(cachedPages.ContainsKey(menupage))

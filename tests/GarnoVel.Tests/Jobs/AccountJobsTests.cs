@@ -39,6 +39,9 @@ namespace GarnoVel.Tests.Jobs
             Screen.Answer("1002002");
             Phone.Shows("Loan #1002002", "$480.00", "Due Now", "$80.00", "You have a loan offer for $1,000.00!");
             Assert.DoesNotContain("Welcome back", Screen.Text());
+            Phone.OpenFromMenu("Documents");
+            Phone.Shows("My Documents");
+            Assert.DoesNotContain("Upload Documents", Screen.Text()); // branch 102 takes no uploads
         }
 
         [Fact]

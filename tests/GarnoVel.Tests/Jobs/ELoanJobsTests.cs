@@ -54,6 +54,9 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("You have a loan offer for $1,000.00!");
             Phone.Shows("$1,000.00", "$95.50", "(Next)");
             Assert.Equal(3, Phone.Store.Offers.Single().StatusId);
+            Screen.Tap("Back to Home");
+            Phone.OpenFromMenu("Loan Offer");
+            Phone.Shows("[ELoanOfferPage]", "(Next)");
         }
 
         [Fact]
@@ -62,6 +65,8 @@ namespace GarnoVel.Tests.Jobs
             ChooseDisbursement("branch");
             Phone.Shows("Thank You", "Your local branch will complete your loan.", "Springfield Main Branch #101");
             Assert.Equal(("FundingSelected", "branch"), ((string)Phone.Store.Offers.Single().Model["OfferStatus"], (string)Phone.Store.Offers.Single().Model["DisbursementMethod"]));
+            Screen.Tap("It is not too late"); // its "click here." returns to the offer
+            Phone.Shows("[ELoanOfferPage]");
         }
 
         [Fact]
@@ -72,19 +77,23 @@ namespace GarnoVel.Tests.Jobs
             Phone.Shows("Thank You", "Your request has been received and is under review.");
             Assert.Equal("Funded", (string)Phone.Store.Offers.Single().Model["OfferStatus"]);
             Assert.Contains(Phone.Store.Documents, d => d.Name == "Loan Agreement EL1001");
+            Screen.Tap("Return");
+            Phone.Shows("[ELoanOfferPage]");
         }
 
         [Theory]
-        [InlineData("funding-failed-1st", "Your loan offer is still valid.", "(My Offer)")]
-        [InlineData("funding-failed-2nd", "can no longer be completed in the app", "(My Account)")]
-        public void FundingFailureShowsDisbursementErrorAndOnlyTheFirstAllowsARetry(string outcome, string text, string button)
+        [InlineData("funding-failed-1st", "Your loan offer is still valid.", "My Offer", "[ELoanOfferPage]")]
+        [InlineData("funding-failed-2nd", "can no longer be completed in the app", "My Account", "[MyAccountPage]")]
+        public void FundingFailureShowsDisbursementErrorAndOnlyTheFirstAllowsARetry(string outcome, string text, string button, string then)
         {
             ChooseDisbursement("debit");
             Phone.Store.Offers.Single().FundingOutcome = outcome;
             Sign();
-            Phone.Shows("We were unable to send your loan funds", text, button);
+            Phone.Shows("We were unable to send your loan funds", text, $"({button})");
             Assert.Equal(outcome.EndsWith("1st"), GarnoVel.App.Instance.ELoanOffer != null);
             Assert.Equal(1, (int)Phone.Store.Offers.Single().Model["DisbursementFailures"]);
+            Screen.Tap(button);
+            Phone.Shows(then);
         }
 
         [Fact]
@@ -92,7 +101,14 @@ namespace GarnoVel.Tests.Jobs
         {
             Phone.Start();
             Phone.LogInAnn();
+            Screen.Tap("Loan #1001001");
+            Screen.Answer("1002002");
             Phone.OpenFromMenu("Documents", "My Documents");
+            Phone.Shows("You have no documents.");
+            Phone.OpenFromMenu("My Account");
+            Screen.Tap("Loan #1002002");
+            Screen.Answer("1001001");
+            Phone.OpenFromMenu("My Documents");
             Phone.Shows("- Loan Agreement 1001001 | 03/10/2026");
             Screen.Tap("Loan Agreement 1001001");
             Phone.Shows("Loan Agreement 1001001 3/10/2026");

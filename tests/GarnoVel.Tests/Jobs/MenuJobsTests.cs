@@ -50,6 +50,11 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("(555) 555-0111");
             Screen.Answer("Yes");
             Assert.Equal("tel:(555)%20555-0111", Opened());
+            Phone.OpenFromMenu("My Account");
+            Screen.Tap("Loan #1001001");
+            Screen.Answer("1002002");
+            Phone.OpenFromMenu("My Branch");
+            Phone.Shows("Chatham", "20 Main St", "(555) 555-0121", "Monday\n8:30", "Saturday\nClosed");
         }
 
         static FindABranchViewModel branches;

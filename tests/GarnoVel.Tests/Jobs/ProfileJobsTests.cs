@@ -32,6 +32,9 @@ namespace GarnoVel.Tests.Jobs
             Assert.Contains(Phone.Store.Mails, m => m.To == "ann.new@example.com");
             Phone.LogIn("ann.new@example.com", "Passw0rd!");
             Phone.Shows("[LoginMessagesPage]", "ann.new@example.com");
+            Screen.Tap("Update");
+            Screen.Tap("Cancel");
+            Phone.Shows("My Account", "Loan #1001001");
         }
 
         [Fact]

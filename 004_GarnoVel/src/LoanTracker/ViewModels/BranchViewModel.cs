@@ -287,6 +287,7 @@ namespace GarnoVel.LoanTracker.ViewModels
                 {
                     branchInfo = App.Instance.BranchLocation;
                     LoadMyBranchInfo();
+                    PopulateBranchDetails();
                 }
             }
         }

@@ -118,10 +118,13 @@ namespace GarnoVel.LoanTracker.ViewModels
 
         async void OnCancel()
         {
-            // In the verification flow this page was reached from the menu, not pushed, so cancel
-            // resets to My Account instead of popping.
+            // In the verification flow this page was pushed over the login messages, before the
+            // loan data was loaded, so cancel also loads it and resets to My Account.
             if (IsVerificationFlow)
             {
+                await Navigation.PopAsync(true);
+                using (UserDialogs.Instance.Loading())
+                    await LoanInfoService.Instance.ProcessAfterLoginAggregationAsync();
                 App.Instance.SetMenuPage(Pages.MyAccount);
             }
             else

@@ -105,9 +105,7 @@ namespace GarnoVel.LoanTracker.ViewModels
                 }
             }
 
-            // The empty flag is only ever set to true here and never reset to false.
-            if (!MyDocuments.Any())
-                IsDocumentsEmpty = true;
+            IsDocumentsEmpty = !MyDocuments.Any();
         }
 
         public override bool HandleBackPressed(Page page)
