@@ -122,7 +122,6 @@ namespace GarnoVel.LoanTracker.ViewModels
             // loan data was loaded, so cancel also loads it and resets to My Account.
             if (IsVerificationFlow)
             {
-                await Navigation.PopAsync(true);
                 using (UserDialogs.Instance.Loading())
                     await LoanInfoService.Instance.ProcessAfterLoginAggregationAsync();
                 App.Instance.SetMenuPage(Pages.MyAccount);
