@@ -52,6 +52,7 @@ namespace GarnoVel.AndroidHost
         {
             if (!watching) DiagnosticListener.AllListeners.Subscribe(new Requests());
             watching = true;
+            openedShown = notificationsShown = 0;
             DeviceScreen.Launch<MainActivity>();
             Settle();
         }
