@@ -43,7 +43,6 @@ namespace Android.App
             PickedFile = null;
             tokenGiven = null;
             looper.Clear();
-            Platform.ReleaseAllBut(new XPage[0]);
         }
 
         // ---- Lifecycle: the host starts the activity and sends it to the background and back, as Android does.
@@ -77,7 +76,6 @@ namespace Android.App
             Activity.PerformStop();
             Activity.PerformDestroy();
             looper.Clear();
-            dialogs.Clear();
             Biometric = null;
             return Launch<T>();
         }
@@ -234,11 +232,13 @@ namespace Android.App
             _ => null,
         };
 
-        static void Mark(XPage p)
+        // Marks the page and those inside it as shown by the platform; collects them into the list when one is given.
+        static void Mark(XPage p, List<XPage> into = null)
         {
             if (p == null) return;
             p.IsPlatformEnabled = true;
-            foreach (var c in Inner(p).ToList()) Mark(c);
+            into?.Add(p);
+            foreach (var c in Inner(p).ToList()) Mark(c, into);
         }
 
         static void Chain(XPage p, List<XPage> into)
@@ -261,11 +261,12 @@ namespace Android.App
         {
             var main = Xamarin.Forms.Application.Current?.MainPage;
             var now = new List<XPage>();
+            var pages = new List<XPage>();
             if (main != null)
             {
                 var modal = main.Navigation.ModalStack;
-                Mark(main);
-                foreach (var m in modal) Mark(m);
+                Mark(main, pages);
+                foreach (var m in modal) Mark(m, pages);
                 Chain(modal.LastOrDefault(m => !(m is PopupPage)) ?? main, now);
                 foreach (var popup in modal.OfType<PopupPage>()) Chain(popup, now);
             }
@@ -274,17 +275,9 @@ namespace Android.App
             visible = now;
             gone.ForEach(p => p.SendDisappearing());
             now.ForEach(p => p.SendAppearing());
-            var pages = new List<XPage>();
-            if (main != null) foreach (var root in new[] { main }.Concat(main.Navigation.ModalStack)) All(root, pages);
             Platform.ReleaseAllBut(pages);
-            foreach (var p in now.Where(pages.Contains)) Platform.Render(p, Activity);
+            now.ForEach(p => Platform.Render(p, Activity));
             return true;
-        }
-
-        static void All(XPage p, List<XPage> into)
-        {
-            into.Add(p);
-            foreach (var c in Inner(p)) All(c, into);
         }
 
         // ---- Maps: the pins the app's map renderer put on a map, and a finger on one.

@@ -273,7 +273,7 @@ namespace GarnoVel.AndroidHost
         {
             var web = (Platform.GetRenderer(view) as WebViewRenderer)?.Control;
             if (web?.Error != null) spots.Add(new Spot { View = view, Text = "", Line = $"[web {web.Url}] not loaded: {web.Error.Description}" });
-            if (web?.Document?.Body == null || web.Error != null) return;
+            if (web?.Document?.Body == null) return;
             spots.Add(new Spot { View = view, Text = "", Line = $"[web {web.Url}]" });
             var words = new StringBuilder();
             void Add(string text, string line, IElement node = null)
@@ -292,8 +292,7 @@ namespace GarnoVel.AndroidHost
                     case IHtmlStyleElement _:
                     case IHtmlInputElement { Type: "hidden" }:
                         return;
-                    case IHtmlButtonElement _:
-                    case IHtmlInputElement { Type: "submit" or "button" }:
+                    case IElement button when IsButton(button):
                         Flush();
                         var label = Clean(n is IHtmlInputElement i ? i.Value : n.TextContent);
                         Add(label, $"({label})", (IElement)n);
@@ -334,7 +333,7 @@ namespace GarnoVel.AndroidHost
             if (spot.Web != null)
             {
                 var form = (spot.Node as IHtmlButtonElement)?.Form ?? (spot.Node as IHtmlInputElement)?.Form;
-                if (form == null || spot.Node is IHtmlInputElement { Type: not ("submit" or "button") }) throw new InvalidOperationException($"'{spot.Text}' does not answer a tap");
+                if (form == null || !IsButton(spot.Node)) throw new InvalidOperationException($"'{spot.Text}' does not answer a tap");
                 spot.Web.Submit(form, (IHtmlElement)spot.Node);
                 return;
             }
@@ -369,7 +368,9 @@ namespace GarnoVel.AndroidHost
         static bool Covers(View b, View v) => Grid.GetColumn(b) <= Grid.GetColumn(v) && Grid.GetColumn(v) < Grid.GetColumn(b) + Grid.GetColumnSpan(b)
                                               && Grid.GetRow(b) <= Grid.GetRow(v) && Grid.GetRow(v) < Grid.GetRow(b) + Grid.GetRowSpan(b);
 
-        static bool IsInput(Spot s) => s.Web == null ? s.View is InputView || s.View is DatePicker : s.Node is IHtmlInputElement { Type: not ("submit" or "button") } || s.Node is IHtmlTextAreaElement;
+        static bool IsInput(Spot s) => s.Web == null ? s.View is InputView || s.View is DatePicker : s.Node is IHtmlInputElement && !IsButton(s.Node) || s.Node is IHtmlTextAreaElement;
+
+        static bool IsButton(IElement e) => e is IHtmlButtonElement || e is IHtmlInputElement { Type: "submit" or "button" };
 
         // The entry found by its placeholder (a web field by its label), else the first one after a label with that text.
         static Spot Input(string field)
