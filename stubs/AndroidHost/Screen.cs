@@ -1,5 +1,5 @@
 // The phone's screen as a person meets it: the page shown as text (with its web pages and map pins), what the app opened
-// outside itself, and typing, taps, searches, dialog answers, back, pause and resume, restart, the location, a picked file
+// outside itself or shared, and typing, taps, searches, dialog answers, back, pause and resume, restart, the location, a picked file
 // and push messages.
 using System;
 using System.Collections.Generic;
@@ -45,14 +45,14 @@ namespace GarnoVel.AndroidHost
 
         static readonly Dictionary<(ItemsView, object), View> madeRows = new Dictionary<(ItemsView, object), View>();
         static bool watching;
-        static int openedShown, notificationsShown;
+        static int openedShown, notificationsShown, sharesShown;
 
         /// <summary>Creates MainActivity, runs OnCreate, OnStart and OnResume, and waits until the app's first page shows.</summary>
         public static void Start()
         {
             if (!watching) DiagnosticListener.AllListeners.Subscribe(new Requests());
             watching = true;
-            openedShown = notificationsShown = 0;
+            openedShown = notificationsShown = sharesShown = 0;
             DeviceScreen.Launch<MainActivity>();
             Settle();
         }
@@ -159,7 +159,9 @@ namespace GarnoVel.AndroidHost
                 foreach (var uri in DeviceScreen.OpenedUris.Skip(openedShown)) text.Append($"[opened {uri}]\n");
             lock (DeviceScreen.Notifications)
                 foreach (var n in DeviceScreen.Notifications.Skip(notificationsShown)) text.Append($"[notification {n.Title}: {n.Text}]\n");
-            (openedShown, notificationsShown) = (DeviceScreen.OpenedUris.Count, DeviceScreen.Notifications.Count);
+            lock (DeviceScreen.Shares)
+                foreach (var share in DeviceScreen.Shares.Skip(sharesShown)) text.Append($"[shared {share.Key}] {share.Value}\n");
+            (openedShown, notificationsShown, sharesShown) = (DeviceScreen.OpenedUris.Count, DeviceScreen.Notifications.Count, DeviceScreen.Shares.Count);
             if (DeviceScreen.OpenDialog is DeviceScreen.Dialog d)
                 text.Append($"*** {d.Title}\n{(string.IsNullOrEmpty(d.Message) ? "" : d.Message + "\n")}{string.Concat(d.Buttons.Select(b => $"({b}) "))}\n");
             if (DeviceScreen.Biometric != null) text.Append($"*** {DeviceScreen.Biometric} (biometric ok|fail|cancel)\n");
