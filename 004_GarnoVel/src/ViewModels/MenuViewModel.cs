@@ -109,7 +109,7 @@ namespace GarnoVel.LoanTracker.ViewModels
         {
 			this.master = master;
 			// The loan and features may have changed since the menu last showed, so it reads them again as it opens.
-			master.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(master.IsPresented) && master.IsPresented) raisePropertyChanged(string.Empty); };
+			master.PropertyChanged += OnMasterPropertyChanged;
 
 			string firstName = string.Empty;
 			// Guests have no user information, so the welcome text is formatted with an empty
@@ -161,6 +161,12 @@ namespace GarnoVel.LoanTracker.ViewModels
 		void CloseMenu()
 		{
 			master.IsPresented = false;
+		}
+
+		void OnMasterPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName == nameof(master.IsPresented) && master.IsPresented)
+				raisePropertyChanged(string.Empty);
 		}
 
 	    

@@ -30,6 +30,11 @@ namespace GarnoVel.Tests.Jobs
             Phone.OpenFromMenu("Documents");
             Phone.Shows("My Documents");
             Assert.DoesNotContain("Upload Documents", Screen.Text()); // branch 102 takes no uploads
+            Screen.Tap("My Account");
+            Screen.Tap("Loan #1002002");
+            Screen.Answer("1001001");
+            Phone.Shows("Loan #1001001", "You are eligible for renewal");
+            Assert.DoesNotContain("loan offer", Screen.Text());
         }
 
         [Fact]
@@ -116,16 +121,19 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Set Safe Card as Default");
             Assert.DoesNotContain("Set Safe Card as Default", Screen.Text());
             var dan = Phone.Store.Users.Single(u => u.Id == 4);
-            Assert.True(dan.StCardDefault && dan.StCardDisplayCount > 0);
+            Assert.True(dan.StCardDefault && dan.StCardDisplayCount == 1);
         }
 
-        [Fact]
-        public void CallToPayShowsForAHardshipLoan()
+        [Theory]
+        [InlineData(2, 1, "Hardship")]
+        [InlineData(0, 3, "Active")] // at a branch whose Pay Now is call-to-pay
+        public void CallToPayShowsForAHardshipLoanOrAtACallToPayBranch(int status, int payNow, string statusText)
         {
             Phone.Start();
-            Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").Status = 2;
+            Phone.Store.Loans.Single(l => l.LoanNumber == "1001001").Status = status;
+            Phone.Store.Branch("101").PayNow = payNow;
             Phone.LogInAnn();
-            Phone.Shows("Hardship");
+            Phone.Shows(statusText);
             Assert.DoesNotContain("(Pay Now)", Screen.Text());
             Screen.Tap("Call to Pay Over the Phone");
             Screen.Answer("Yes");

@@ -125,6 +125,12 @@ namespace GarnoVel.Tests.Jobs
             Phone.LogIn("new.user@example.com", "N3w#Passw");
             Phone.Shows("[TermsOfUsePage]");
             Assert.Contains(Phone.Store.Mails, m => m.To == "new.user@example.com");
+            // Without a loan, leaving the e-mail update goes on as the login messages' OK does.
+            Screen.Check("I have read and accept the Terms of Use.");
+            Screen.Tap("I Agree");
+            Screen.Tap("Update");
+            Screen.Tap("Cancel");
+            Phone.Shows("[AssociateLoanMessagePage]");
         }
 
         /// <summary>Logs in cara, who has no loan, with the login-without-loan feature off; the biometric offer stays open.</summary>

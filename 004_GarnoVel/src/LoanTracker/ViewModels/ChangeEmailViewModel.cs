@@ -119,12 +119,11 @@ namespace GarnoVel.LoanTracker.ViewModels
         async void OnCancel()
         {
             // In the verification flow this page was pushed over the login messages, before the
-            // loan data was loaded, so cancel also loads it and resets to My Account.
+            // loan data was loaded, so cancel goes back to them and goes on as their OK does.
             if (IsVerificationFlow)
             {
-                using (UserDialogs.Instance.Loading())
-                    await LoanInfoService.Instance.ProcessAfterLoginAggregationAsync();
-                App.Instance.SetMenuPage(Pages.MyAccount);
+                await Navigation.PopAsync(false);
+                ((LoginMessagesViewModel)Navigation.CurrentPage().BindingContext).OkCommand.Execute(null);
             }
             else
             {

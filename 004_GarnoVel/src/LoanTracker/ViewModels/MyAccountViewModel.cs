@@ -483,10 +483,8 @@ namespace GarnoVel.LoanTracker.ViewModels
                 PushNotificationsEnabled = this.PushNotificationsEnabled()
             };
 
-            // Client info is posted before the popup check, and each await finishes before the
-            // next starts.
+            // The popup check runs in RefreshOnAppearing, which follows this on every appearing.
             await SecurityAPI.Instance.PostAfterLoginUpdateClientInfoAsync(request);
-            await this.ShowStCardPopUp();
         }
 
         private async void StCardYesButton()
@@ -552,9 +550,8 @@ namespace GarnoVel.LoanTracker.ViewModels
             this.IsNotActiveOrNotBankruptAccount = !IsActiveAccount && !IsBankruptAccount;
 
             this.IsPayNowVisible = IsActiveAccount;
-            // Derived from IsPayNowVisible before the bankrupt override and before the PayNow
-            // feature switch below. Those later changes don't update call-to-pay: the CallToPay
-            // case hides Pay Now but leaves this as set here.
+            // Derived from IsPayNowVisible before the bankrupt override, which hides both; the
+            // CallToPay case below shows call-to-pay wherever Pay Now would have shown.
             this.IsCallToPayVisible = !IsPayNowVisible;
             if (IsBankruptAccount)
             {
@@ -587,6 +584,7 @@ namespace GarnoVel.LoanTracker.ViewModels
                     PayNowCommand = GetCommand(() => payNow(PayNow.Hpg));
                     break;
                 case PayNow.CallToPay:
+                    this.IsCallToPayVisible |= this.IsPayNowVisible;
                     this.IsPayNowVisible = false;
                     break;
                 default:
@@ -621,6 +619,7 @@ namespace GarnoVel.LoanTracker.ViewModels
 
             // An eLoan offer banner is shown only when no message banner was found for this
             // account; when both exist, only a trace is written.
+            this.ShowELoanOfferBanner = false;
             if (App.Instance.AppFeatures?.ELoansFeature?.IsAvailable == true && App.Instance.ELoanOffer != null)
             {
                 if (this.IsBannerAvailable)
