@@ -7,6 +7,8 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -76,9 +78,11 @@ namespace GarnoVel.AndroidHost
         public static void Pick(string file) =>
             DeviceScreen.PickedFile = File.Exists(file) ? Path.GetFullPath(file) : throw new InvalidOperationException($"no file '{file}'");
 
-        /// <summary>A push message from Firebase with this title and message.</summary>
+        /// <summary>The lender's server (GARNOVEL_SERVER) pushes to all users: it keeps the notification, then Firebase delivers this title and message.</summary>
         public static void Push(string title, string message)
         {
+            using (var http = new HttpClient())
+                http.PostAsJsonAsync(Environment.GetEnvironmentVariable("GARNOVEL_SERVER") + "/v4/api/notification/push", new { Title = title, Message = message }).GetAwaiter().GetResult().EnsureSuccessStatusCode();
             DeviceScreen.Push(new Dictionary<string, string> { ["title"] = title, ["message"] = message });
             Settle();
         }

@@ -146,6 +146,7 @@ public static class Api
             var u = Me(c);
             var loans = LoansOf(u).ToList();
             if (loans.Count == 0) return Err(404, "NOT_FOUND");
+            foreach (var l in loans) l.IsDocumentUploadAvailableForBranch = s.Branch(l.BranchId).DocumentUpload;
             return Results.Json(new
             {
                 UserInformation = loans[0].Borrower with { TextAlertOptions = Alert(loans[0]) },
@@ -203,6 +204,13 @@ public static class Api
             var n = s.Notifications.FirstOrDefault(x => x.Id == id && x.UserId == Me(c).Id);
             if (n != null) n.Read = true;
             return Results.Json(new { Id = id, Success = n != null, ErrorCode = n == null ? "NOT_FOUND" : null });
+        });
+        // The lender's push to all users (the start's push line): the notification is stored for each, then Firebase delivers the message
+        anon.MapPost("/notification/push", (PushRequest r) =>
+        {
+            var id = s.Notifications.Max(n => n.Id);
+            s.Notifications.AddRange(s.Users.Select(u => new Notification { Id = ++id, UserId = u.Id, Subject = r.Title, Message = r.Message, Date = DateTime.Now }));
+            return Ok();
         });
         api.MapGet("/message/GetUserMessages", (HttpContext c) => Results.Json(s.Messages.Where(m => m.UserId == Me(c).Id && Active(m)).OrderBy(m => m.Priority)));
         api.MapGet("/message/GetAfterPaymentMessage/{accountId}/{branchId}", (HttpContext c, string accountId, string branchId) =>
@@ -331,7 +339,10 @@ public static class Api
                 o.Model["AmountFunded"] = o.Model["AmountFinanced"]?.DeepClone();
             }
             else o.Model["DisbursementFailures"] = ((int?)o.Model["DisbursementFailures"] ?? 0) + 1;
-            return Results.Json(o.FundingOutcome);
+            var outcome = o.FundingOutcome;
+            // After the first failure the offer can be taken again (disbursement, e-sign) and the retry funds it
+            if (outcome == "funding-failed-1st") { o.SetStatus(3, "Viewed"); o.FundingOutcome = "funded"; }
+            return Results.Json(outcome);
         });
         api.MapGet("/ELoan/GetSignedDocument", (HttpContext c, string envelopeId) =>
             s.Documents.Any(d => d.UserId == Me(c).Id && !string.IsNullOrEmpty(d.EnvelopeId) && string.Equals(d.EnvelopeId, envelopeId, StringComparison.OrdinalIgnoreCase))
@@ -349,4 +360,5 @@ public static class Api
     public record LoanApplicationRequest(int ApplicationId, int BranchId, string Last4Ssn, DateTime DateOfBirth);
     public record AcceptTermRequest(int TermId, string IpAddress);
     public record ViewedRequest(long OfferId, string Note);
+    public record PushRequest(string Title, string Message);
 }

@@ -149,7 +149,7 @@ public class Document { public string BranchId, Name, EnvelopeId; public int? Ac
 
 public record DocumentType { public int TypeId; public string TypeName; }
 
-/// <summary>An e-loan offer: Model is the ELoanOfferModel the app gets; FundingOutcome is what funding answers once signed.</summary>
+/// <summary>An e-loan offer: Model is the ELoanOfferModel the app gets; FundingOutcome is what funding answers once signed (funded, funding-failed-1st, funding-failed-2nd).</summary>
 public class Offer
 {
     public long UserId;

@@ -79,6 +79,13 @@ namespace GarnoVel.Tests.Jobs
             Assert.Equal(1, (int)Phone.Store.Offers.Single().Model["DisbursementFailures"]);
             Screen.Tap(button);
             Phone.Shows(then);
+            if (!outcome.EndsWith("1st")) return;
+            Screen.Tap("Next"); // the retry: disbursement and e-sign again, and the funding goes through
+            Screen.Tap("Next");
+            Screen.Tap("Debit card");
+            Sign();
+            Phone.Shows("Thank You", "Your request has been received and is under review.");
+            Assert.Equal("Funded", (string)Phone.Store.Offers.Single().Model["OfferStatus"]);
         }
 
         [Fact]

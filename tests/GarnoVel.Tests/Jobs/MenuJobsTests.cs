@@ -25,7 +25,6 @@ namespace GarnoVel.Tests.Jobs
             Phone.LogInAnn();
             var tags = DeviceScreen.PushRegistrations.Last().Value;
             Assert.Subset(tags.ToHashSet(), new HashSet<string> { "User:1", "DROID", "All", "BranchId:101", "1001001", "1002002" });
-            Phone.Store.Notifications.Add(new LoanApi.Notification { Id = 9, Subject = "Payment posted", Message = "Thanks", Date = DateTime.Today, UserId = 1 });
             Screen.Push("Payment posted", "Thanks");
             Phone.Shows("*** Notification", "Thanks");
             Screen.Answer("OK");
@@ -34,6 +33,8 @@ namespace GarnoVel.Tests.Jobs
             Screen.Pause();
             Screen.Push("Late", "Due Friday");
             Assert.Equal(("Late", "Due Friday"), (DeviceScreen.Notifications.Single().Title, DeviceScreen.Notifications.Single().Text));
+            Screen.Resume();
+            Phone.Shows("- Late");
         }
 
         [Fact]
