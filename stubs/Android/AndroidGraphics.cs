@@ -1,7 +1,8 @@
-// Stand-in for Android.Graphics and Android.Graphics.Drawables: colours, typefaces, bitmaps (bytes kept as given) and drawables.
+// Stand-in for Android.Graphics and Android.Graphics.Drawables: colours, typefaces, bitmaps (decoded, scaled and encoded by SkiaSharp) and drawables.
 using System;
 using System.Globalization;
 using System.IO;
+using SkiaSharp;
 
 namespace Android.Graphics
 {
@@ -58,23 +59,20 @@ namespace Android.Graphics
     public class Bitmap : Java.Lang.Object
     {
         public enum CompressFormat { Jpeg = 0 }
-        internal byte[] Data { get; set; }
+        internal SKBitmap Data { get; set; }
 
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap { Data = src.Data };
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
+            new Bitmap { Data = src.Data.Resize(src.Data.Info.WithSize(dstWidth, dstHeight), filter ? new SKSamplingOptions(SKFilterMode.Linear) : SKSamplingOptions.Default) };
 
-        public bool Compress(CompressFormat format, int quality, Stream stream)
-        {
-            stream.Write(Data, 0, Data.Length);
-            return true;
-        }
+        public bool Compress(CompressFormat format, int quality, Stream stream) => Data.Encode(stream, SKEncodedImageFormat.Jpeg, quality);
     }
 
     public static class BitmapFactory
     {
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length) =>
-            new Bitmap { Data = new ArraySegment<byte>(data, offset, length).ToArray() };
+            SKBitmap.Decode(new ReadOnlySpan<byte>(data, offset, length)) is { } b ? new Bitmap { Data = b } : null;
 
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => new Bitmap { Data = new byte[0] };
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => new Bitmap();
     }
 }
 

@@ -1,9 +1,7 @@
+using System.IO;
 using System.Linq;
-using System.Reflection;
 using Android.App;
-using Core.Services;
 using GarnoVel.AndroidHost;
-using GarnoVel.LoanTracker.ViewModels;
 using Xunit;
 
 namespace GarnoVel.Tests.Jobs
@@ -90,9 +88,10 @@ namespace GarnoVel.Tests.Jobs
         public void ExpiredApplicationSessionReturnsToAssociateApplication()
         {
             LoginJobsTests.SubmitApplicationId();
-            // The device stand-in cannot pick files (Xamarin.Essentials): the picked file is handed over as the picker returns it
-            typeof(DocumentUploadViewModel).GetMethod("UpdateDocumentObject", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(DeviceScreen.CurrentPage.BindingContext, new object[] { new MediaResult { ContentType = "application/pdf", Name = "id.pdf", Path = "id.pdf", Source = new byte[] { 37, 80, 68, 70 } } });
+            File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "id.pdf"), new byte[] { 37, 80, 68, 70 });
+            Screen.Pick(Path.Combine(Path.GetTempPath(), "id.pdf"));
+            Screen.Tap("Upload Documents");
+            Screen.Answer("Choose from Files");
             Screen.Tap("Photo ID");
             Phone.Store.Tokens.Clear();
             Screen.Tap("Upload and Send");

@@ -7,6 +7,7 @@ using Core;
 using Core.Views;
 using GarnoVel.AndroidHost;
 using GarnoVel.LoanTracker.ViewModels;
+using SkiaSharp;
 using Xam.Forms.Labs.Mvvm;
 using Xunit;
 
@@ -164,23 +165,33 @@ namespace GarnoVel.Tests.Jobs
             Phone.Start();
             Phone.LogInAnn();
             Phone.OpenFromMenu("Documents", "Upload Documents");
-            void Pick(string name, int kb)
+            void Pick(string name, byte[] content)
             {
-                File.WriteAllBytes(Path.Combine(Path.GetTempPath(), name), new byte[kb * 1024]);
+                File.WriteAllBytes(Path.Combine(Path.GetTempPath(), name), content);
                 Screen.Pick(Path.Combine(Path.GetTempPath(), name));
                 Screen.Tap("Upload Documents");
                 Screen.Answer("Choose from Files");
                 Screen.Tap("Proof of Income");
                 Screen.Tap("Upload and Send");
             }
-            Pick("big.pdf", 6000);
+            Pick("big.pdf", new byte[6000 * 1024]);
             Phone.Shows("*** Upload Failed");
             Screen.Answer("Ok");
             Assert.Empty(Phone.Store.Uploads);
-            Pick("paystub.pdf", 10);
+            Pick("paystub.pdf", new byte[10 * 1024]);
             Phone.Shows("*** Success");
             var sent = Phone.Store.Uploads.Single().Request;
             Assert.Equal(("paystub.pdf", 1L, 5001, 101, 10240), (sent.Name, sent.TypeId, sent.AccountId, sent.BranchId, Convert.FromBase64String(sent.Content).Length));
+            Screen.Answer("Ok");
+            // A photo over the 5,120 KB limit (a PNG of 1200 x 1200 pixels stored without compression) is sent as a JPEG under it
+            var photo = new SKBitmap(1200, 1200);
+            photo.Erase(SKColors.SteelBlue);
+            var png = photo.PeekPixels().Encode(new SKPngEncoderOptions(SKPngEncoderFilterFlags.NoFilters, 0)).ToArray();
+            Pick("photo.png", png);
+            Phone.Shows("*** Success");
+            sent = Phone.Store.Uploads.Last().Request;
+            var codec = SKCodec.Create(new MemoryStream(Convert.FromBase64String(sent.Content)));
+            Assert.Equal(("photo.jpeg", "image/jpeg", SKEncodedImageFormat.Jpeg, 1200, true), (sent.Name, sent.ContentType, codec.EncodedFormat, codec.Info.Width, png.Length > 5120 * 1024));
         }
     }
 }
