@@ -124,7 +124,7 @@ namespace Android.Webkit
             var url = request.RequestUri.AbsoluteUri;
             if (redirect != null)
             {
-                if (client.ShouldOverrideUrlLoading(this, new WebResourceRequest(redirect.AbsoluteUri, "GET", true))) StopLoading();
+                if (client.ShouldOverrideUrlLoading(this, new WebResourceRequest(redirect.AbsoluteUri))) StopLoading();
                 else Fetch(n, new HttpRequestMessage(HttpMethod.Get, redirect));
                 return;
             }
@@ -133,7 +133,7 @@ namespace Android.Webkit
                 Url = url;
                 Document = null;
                 Error = new WebResourceError { ErrorCode = WebViewClient.ErrorConnect, Description = (failed.InnerException ?? failed).Message };
-                client.OnReceivedError(this, new WebResourceRequest(url, request.Method.Method, false), Error);
+                client.OnReceivedError(this, new WebResourceRequest(url), Error);
                 client.OnPageFinished(this, url);
                 return;
             }
@@ -191,7 +191,7 @@ namespace Android.Webkit
 
     public class WebViewClient : Java.Lang.Object
     {
-        public const int ErrorConnect = -6, ErrorTimeout = -8;
+        public const int ErrorConnect = -6;
         public virtual void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon) { }
         public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => false;
         public virtual void OnPageFinished(WebView view, string url) { }
@@ -205,18 +205,12 @@ namespace Android.Webkit
     public interface IWebResourceRequest
     {
         Android.Net.Uri Url { get; }
-        string Method { get; }
-        bool IsRedirect { get; }
-        bool IsForMainFrame { get; }
     }
 
     sealed class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
     {
-        public WebResourceRequest(string url, string method, bool isRedirect) { Url = Android.Net.Uri.Parse(url); Method = method; IsRedirect = isRedirect; }
+        public WebResourceRequest(string url) { Url = Android.Net.Uri.Parse(url); }
         public Android.Net.Uri Url { get; }
-        public string Method { get; }
-        public bool IsRedirect { get; }
-        public bool IsForMainFrame => true;
     }
 
     public class WebResourceError : Java.Lang.Object

@@ -72,12 +72,11 @@ namespace Android.Gms.Maps
         public void GetMapAsync(IOnMapReadyCallback callback) => DeviceScreen.Post(() => callback.OnMapReady(Map));
     }
 
-    /// <summary>Keeps its markers; a tap on one (DeviceScreen.TapMarker) goes to the marker click listener, and unless that
-    /// takes it, opens the info window and taps it (the info-window click listener, or the InfoWindowClick event).</summary>
+    /// <summary>Keeps its markers; a tap on one (DeviceScreen.TapMarker) opens the info window and taps it (the info-window
+    /// click listener, or the InfoWindowClick event).</summary>
     public class GoogleMap : Java.Lang.Object
     {
         internal readonly List<Marker> Markers = new List<Marker>();
-        IOnMarkerClickListener markerClick;
         Action<Marker> infoWindowClick;
         EventHandler<InfoWindowClickEventArgs> infoWindowClicked;
 
@@ -90,7 +89,6 @@ namespace Android.Gms.Maps
 
         public void AnimateCamera(CameraUpdate update) => CameraPosition = new CameraPosition(update.Target);
         public void SetOnInfoWindowClickListener(IOnInfoWindowClickListener listener) => infoWindowClick = listener == null ? null : listener.OnInfoWindowClick;
-        public void SetOnMarkerClickListener(IOnMarkerClickListener listener) => markerClick = listener;
         public void Clear() => Markers.Clear();
         public Marker AddMarker(MarkerOptions options)
         {
@@ -99,11 +97,7 @@ namespace Android.Gms.Maps
             return marker;
         }
 
-        internal void Tap(Marker marker)
-        {
-            if (markerClick?.OnMarkerClick(marker) == true) return;
-            infoWindowClick?.Invoke(marker);
-        }
+        internal void Tap(Marker marker) => infoWindowClick?.Invoke(marker);
 
         public class InfoWindowClickEventArgs : EventArgs
         {

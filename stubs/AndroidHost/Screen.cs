@@ -27,7 +27,8 @@ namespace GarnoVel.AndroidHost
     public static class Screen
     {
         // One thing shown: a label, button, entry, toggle, toolbar item, list row, map pin or a web page's text, field or
-        // button (Row holds the row's list and place; Web and Node the page and its element).
+        // button (Row holds the row's list and place; Web and Node the page and its element); a tappable span of a label is
+        // one too, touched by its text and not shown apart.
         sealed class Spot
         {
             public Element View, Root;
@@ -41,6 +42,7 @@ namespace GarnoVel.AndroidHost
             public Android.Webkit.WebView Web;
             public IElement Node;
             public Marker Pin;
+            public Span Span;
         }
 
         static readonly Dictionary<(ItemsView, object), View> madeRows = new Dictionary<(ItemsView, object), View>();
@@ -120,7 +122,6 @@ namespace GarnoVel.AndroidHost
         {
             var input = Input(field);
             if (input.Node is IHtmlInputElement html) { html.Value = text; return; }
-            if (input.Node is IHtmlTextAreaElement area) { area.Value = text; return; }
             var view = (VisualElement)input.View;
             ((IElementController)view).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             if (view is DatePicker date) date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
@@ -129,7 +130,7 @@ namespace GarnoVel.AndroidHost
             Settle();
         }
 
-        /// <summary>Taps the button, menu item, toolbar item, list row, tappable label, map pin or web page button showing this
+        /// <summary>Taps the button, menu item, toolbar item, list row, tappable label or span, map pin or web page button showing this
         /// text; "text #n" taps the n-th control showing it (when none shows all of "text #n").</summary>
         public static void Tap(string text)
         {
@@ -209,7 +210,10 @@ namespace GarnoVel.AndroidHost
             switch (e)
             {
                 case Label l:
-                    text = line = Clean(l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text);
+                    text = line = Clean(l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text))
+                        : l.TextType == TextType.Html ? System.Net.WebUtility.HtmlDecode(Regex.Replace(l.Text ?? "", "<[^>]*>", "")) : l.Text);
+                    foreach (var s in l.FormattedText?.Spans.Where(s => s.GestureRecognizers.Count > 0) ?? Enumerable.Empty<Span>())
+                        spots.Add(new Spot { View = l, Span = s, Text = Clean(s.Text), Joined = true, Row = row });
                     break;
                 case Button b:
                     text = Clean(b.Text);
@@ -288,7 +292,7 @@ namespace GarnoVel.AndroidHost
                 switch (n)
                 {
                     case IText t:
-                        if (!(t.ParentElement?.Closest("label") is IElement labelling && (labelling.HasAttribute("for") || labelling.QuerySelector("input, textarea") != null))) words.Append(t.Data);
+                        if (t.ParentElement?.Closest("label")?.QuerySelector("input") == null) words.Append(t.Data);
                         return;
                     case IHtmlScriptElement _:
                     case IHtmlStyleElement _:
@@ -299,17 +303,14 @@ namespace GarnoVel.AndroidHost
                         var label = Clean(n is IHtmlInputElement i ? i.Value : n.TextContent);
                         Add(label, $"({label})", (IElement)n);
                         return;
-                    case IHtmlInputElement _:
-                    case IHtmlTextAreaElement _:
+                    case IHtmlInputElement field:
                         Flush();
-                        var field = (IElement)n;
-                        var name = Clean((field.Closest("label") ?? (field.Id == null ? null : field.Owner.QuerySelector($"label[for='{field.Id}']")))?.TextContent);
-                        var value = (field as IHtmlInputElement)?.Value ?? ((IHtmlTextAreaElement)field).Value;
+                        var name = Clean(field.Closest("label")?.TextContent);
                         name = name == "" ? field.GetAttribute("name") : name;
-                        Add(name, $"[{name}: {((field as IHtmlInputElement)?.Type == "password" ? new string('*', value.Length) : value)}]", field);
+                        Add(name, $"[{name}: {(field.Type == "password" ? new string('*', field.Value.Length) : field.Value)}]", field);
                         return;
                 }
-                var block = n is IElement e && e.LocalName is "p" or "div" or "form" or "h1" or "h2" or "h3" or "h4" or "li" or "tr" or "br" or "table" or "ul";
+                var block = n is IElement e && e.LocalName is "p" or "div" or "form" or "h1" or "h2" or "h3" or "h4" or "br";
                 if (block) Flush();
                 foreach (var child in n.ChildNodes) Visit(child);
                 if (block) Flush();
@@ -339,11 +340,7 @@ namespace GarnoVel.AndroidHost
                 spot.Web.Submit(form, (IHtmlElement)spot.Node);
                 return;
             }
-            if (spot.View is Label label && label.FormattedText != null)
-            {
-                var spans = label.FormattedText.Spans.SelectMany(s => s.GestureRecognizers).OfType<TapGestureRecognizer>().ToList();
-                if (spans.Count > 0) { spans.ForEach(g => g.SendTapped(label)); return; }
-            }
+            if (spot.Span != null) { spot.Span.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(g => g.SendTapped((View)spot.View)); return; }
             // A finger on a label lands on a button laid over the grid cell of the label or of the layout holding it (a button added after it)
             var over = spot.View as View;
             while (over is Label && over.Parent is StackLayout || over is StackLayout && over.Parent is StackLayout) over = (View)over.Parent;
@@ -370,7 +367,7 @@ namespace GarnoVel.AndroidHost
         static bool Covers(View b, View v) => Grid.GetColumn(b) <= Grid.GetColumn(v) && Grid.GetColumn(v) < Grid.GetColumn(b) + Grid.GetColumnSpan(b)
                                               && Grid.GetRow(b) <= Grid.GetRow(v) && Grid.GetRow(v) < Grid.GetRow(b) + Grid.GetRowSpan(b);
 
-        static bool IsInput(Spot s) => s.Web == null ? s.View is InputView || s.View is DatePicker : s.Node is IHtmlInputElement && !IsButton(s.Node) || s.Node is IHtmlTextAreaElement;
+        static bool IsInput(Spot s) => s.Web == null ? s.View is InputView || s.View is DatePicker : s.Node is IHtmlInputElement && !IsButton(s.Node);
 
         static bool IsButton(IElement e) => e is IHtmlButtonElement || e is IHtmlInputElement { Type: "submit" or "button" };
 

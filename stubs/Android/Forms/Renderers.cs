@@ -36,10 +36,10 @@ namespace Xamarin.Forms.Platform.Android
         public static IVisualElementRenderer GetRenderer(VisualElement element) => element != null && renderers.TryGetValue(element, out var r) ? r : null;
 
         /// <summary>Gives each element of the page without a renderer the one registered for its type or nearest base type (a web
-        /// view with none gets the platform's WebViewRenderer) and sets its element.</summary>
+        /// view with none gets the platform's WebViewRenderer) and sets its element. The renderer goes with the page nearest above
+        /// the element (a flyout's detail page, a page in a navigation stack), as on Android.</summary>
         internal static void Render(Page page, Context context)
         {
-            if (!rendered.TryGetValue(page, out var list)) rendered[page] = list = new List<IVisualElementRenderer>();
             foreach (var element in Tree(page).OfType<VisualElement>().Where(e => !(e is Page)).ToList())
             {
                 if (renderers.TryGetValue(element, out _)) continue;
@@ -47,6 +47,9 @@ namespace Xamarin.Forms.Platform.Android
                 if (type == null || !typeof(IVisualElementRenderer).IsAssignableFrom(type)) continue;
                 var renderer = (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, context) : Activator.CreateInstance(type));
                 renderers.Add(element, renderer);
+                var owner = element.Parent;
+                while (!(owner is Page)) owner = owner.Parent;
+                if (!rendered.TryGetValue((Page)owner, out var list)) rendered[(Page)owner] = list = new List<IVisualElementRenderer>();
                 list.Add(renderer);
                 renderer.SetElement(element);
             }
@@ -217,8 +220,7 @@ namespace Xamarin.Forms.Platform.Android
 
         public override void OnReceivedError(AWebView view, global::Android.Webkit.IWebResourceRequest request, global::Android.Webkit.WebResourceError error)
         {
-            if (request.Url.ToString() == view.Url)
-                result = error.ErrorCode == ErrorTimeout ? WebNavigationResult.Timeout : WebNavigationResult.Failure;
+            if (request.Url.ToString() == view.Url) result = WebNavigationResult.Failure;
         }
 
         public override void OnPageFinished(AWebView view, string url)

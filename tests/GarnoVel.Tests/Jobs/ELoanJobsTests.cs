@@ -50,7 +50,7 @@ namespace GarnoVel.Tests.Jobs
             ChooseDisbursement("Pick up a check at the branch");
             Phone.Shows("Thank You", "Your local branch will complete your loan.", "Springfield Main Branch #101");
             Assert.Equal(("FundingSelected", "branch"), ((string)Phone.Store.Offers.Single().Model["OfferStatus"], (string)Phone.Store.Offers.Single().Model["DisbursementMethod"]));
-            Screen.Tap("It is not too late"); // its "click here." returns to the offer
+            Screen.Tap("click here."); // the span after "It is not too late" returns to the offer
             Phone.Shows("[ELoanOfferPage]");
         }
 
@@ -62,8 +62,11 @@ namespace GarnoVel.Tests.Jobs
             Phone.Shows("Thank You", "Your request has been received and is under review.");
             Assert.Equal("Funded", (string)Phone.Store.Offers.Single().Model["OfferStatus"]);
             Assert.Contains(Phone.Store.Documents, d => d.Name == "Loan Agreement EL1001");
-            Screen.Tap("Return");
-            Phone.Shows("[ELoanOfferPage]");
+            Screen.Tap("Loan Documentation");
+            Phone.Shows("[MyDocumentsPage]");
+            Screen.Back();
+            Screen.Tap("Click here");
+            Phone.Shows("[MyAccountPage]");
         }
 
         [Theory]

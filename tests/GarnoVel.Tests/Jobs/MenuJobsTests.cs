@@ -6,7 +6,6 @@ using Android.App;
 using Core;
 using Core.Views;
 using GarnoVel.AndroidHost;
-using GarnoVel.LoanTracker.ViewModels;
 using Xam.Forms.Labs.Mvvm;
 using Xunit;
 
@@ -42,7 +41,7 @@ namespace GarnoVel.Tests.Jobs
             Phone.Start();
             Phone.LogInAnn();
             Phone.OpenFromMenu("My Branch");
-            Phone.Shows("[BranchPage]", "Springfield Main", "100 Capitol Ave", "(555) 555-0111", "Sunday\nClosed\nMonday\n9:00");
+            Phone.Shows("[BranchPage]", "- Springfield Main | My Branch", "100 Capitol Ave", "(555) 555-0111", "Sunday\nClosed\nMonday\n9:00");
             Screen.Tap("Get Directions");
             Assert.Equal("http://maps.google.com/maps?saddr=Current%20Location&daddr=39.7990,-89.6440", Opened());
             Screen.Tap("(555) 555-0111");
@@ -52,7 +51,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Loan #1001001");
             Screen.Answer("1002002");
             Phone.OpenFromMenu("My Branch");
-            Phone.Shows("Chatham", "20 Main St", "(555) 555-0121", "Monday\n8:30", "Saturday\nClosed");
+            Phone.Shows("- Chatham | My Branch", "20 Main St", "(555) 555-0121", "Monday\n8:30", "Saturday\nClosed");
         }
 
         [Fact]
@@ -84,7 +83,7 @@ namespace GarnoVel.Tests.Jobs
             Screen.Answer("Ok");
             Screen.Search("Search city", "99999");
             Phone.Shows("Can't find a good area for branch location");
-            Assert.Empty(Vm<FindABranchViewModel>().Locations);
+            Assert.DoesNotContain("\n- ", Screen.Text());
         }
 
         [Fact]
@@ -94,20 +93,20 @@ namespace GarnoVel.Tests.Jobs
             Screen.Tap("Continue as Guest");
             Phone.Shows("[CommunityPage]", "Throughout 60 years of operation, GarnoVel");
             Screen.Tap("Taxes");
-            Assert.Equal(Phone.Url + "/pages/taxes", Vm<TaxesViewModel>().SourceUrl);
+            Phone.Shows($"[web {Phone.Url}/pages/taxes]", "taxes page of the lender's web site.");
             Phone.OpenFromMenu("Additional Information", "Education");
             Screen.Tap("Please be sure to go to equifax");
             Phone.Shows("[GetCreditReportPage]", "AnnualCreditReport.com");
             Screen.Back();
             Screen.Tap("https://www.consumerfinance.gov");
-            Assert.Equal(("MoneySKILL", "https://www.moneyskill.org"), (Vm<WebBrowserViewModel>().Title, Vm<WebBrowserViewModel>().SourceUrl));
+            Phone.Shows("== MoneySKILL [WebBrowserPage] ==", "[web https://www.moneyskill.org/]");
             Phone.OpenFromMenu("Privacy and Terms");
             Phone.Shows("[PrivacyPage]", "- Privacy Notice", "- Privacy Policy", "- Terms of Use");
             Screen.Tap("Terms of Use");
-            Assert.Equal(LoanTracker.Constants.TermsOfUseUrl, Vm<WebBrowserViewModel>().SourceUrl);
+            Phone.Shows($"[web {LoanTracker.Constants.TermsOfUseUrl}]");
             Phone.OpenFromMenu("State Disclosures");
             Screen.Tap("South Carolina");
-            Assert.Equal("https://www.lender.example/state-disclosures/sc", Vm<WebBrowserViewModel>().SourceUrl);
+            Phone.Shows("[web https://www.lender.example/state-disclosures/sc]");
             Phone.OpenFromMenu("Contact Us");
             Screen.Tap("Submit a Complaint");
             Assert.Equal("https://www.garnovel.example/contact-us/", Opened());
