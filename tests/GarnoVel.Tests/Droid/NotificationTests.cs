@@ -1,5 +1,5 @@
+using System.Collections.Generic;
 using Android.App;
-using GarnoVel.AndroidHost;
 using Xunit;
 
 namespace GarnoVel.Tests.Droid
@@ -8,11 +8,12 @@ namespace GarnoVel.Tests.Droid
     public class NotificationTests
     {
         [Fact]
-        public void PushGoesToTheAppInForeground()
+        public void PushKeysSentWithTheDataPrefixAreReadWithoutIt()
         {
             Phone.Start();
             Phone.LogInAnn();
-            Screen.Push("Payment", "Due Friday");
+            DeviceScreen.Push(new Dictionary<string, string> { ["data.title"] = "Payment", ["data.message"] = "Due Friday" });
+            DeviceScreen.RunUntil(() => DeviceScreen.OpenDialog != null);
             Phone.Shows("*** Notification", "Due Friday");
             Assert.Empty(DeviceScreen.Notifications);
         }
