@@ -23,14 +23,22 @@ namespace Xamarin.Forms
     {
         public static void SetFlags(params string[] flags) => Device.SetFlags(flags);
 
-        /// <summary>Makes the calling thread the main thread, gives every thread the device's locale, makes the app's
-        /// files folder its Personal folder (as Android does), loads the app's assemblies and registers their
+        /// <summary>Makes the calling thread the main thread, gives every thread the device's locale (the invariant culture
+        /// where .NET knows no culture of that name), makes the app's files folder its Personal folder (as Android does),
+        /// loads the app's assemblies and registers their
         /// [assembly: Dependency] types afresh for each interface they implement (as a new process would find them),
         /// and sets up Device as the Android platform does.</summary>
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             global::Android.App.DeviceScreen.BindMainThread();
-            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(Java.Util.Locale.Default.ToString().Replace('_', '-'));
+            try
+            {
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(Java.Util.Locale.Default.ToString().Replace('_', '-'));
+            }
+            catch (CultureNotFoundException)
+            {
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.InvariantCulture;
+            }
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", activity.FilesDir.AbsolutePath);
             foreach (var name in activity.GetType().Assembly.GetReferencedAssemblies())
                 Assembly.Load(name);

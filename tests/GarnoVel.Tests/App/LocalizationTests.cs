@@ -23,5 +23,20 @@ namespace GarnoVel.Tests
                 Locale.Default = new Locale("en_US");
             }
         }
+
+        [Fact]
+        public void AScriptTaggedDeviceLanguageStartsInEnglish()
+        {
+            Locale.Default = new Locale("zh_CN_#Hans");
+            try
+            {
+                Phone.Start();
+                Phone.Shows("(Log In)");
+            }
+            finally
+            {
+                Locale.Default = new Locale("en_US");
+            }
+        }
     }
 }

@@ -13,21 +13,36 @@ namespace Core.Localization
             var netLanguage = "en";
             var androidLocale = Java.Util.Locale.Default;
             // Java locales use an underscore, for example en_US, while .NET cultures expect en-US.
-            // The CultureInfo constructor throws for names .NET does not recognise.
+            // A name .NET does not recognise falls back to English.
             netLanguage = androidLocale.ToString().Replace("_", "-"); // turns pt_BR into pt-BR
             System.Console.WriteLine("android:" + androidLocale.ToString());
             System.Console.WriteLine("net:" + netLanguage);
             System.Console.WriteLine(Thread.CurrentThread.CurrentCulture);
             System.Console.WriteLine(Thread.CurrentThread.CurrentUICulture);
 
-            return new CultureInfo(netLanguage);
+            try
+            {
+                return new CultureInfo(netLanguage);
+            }
+            catch (CultureNotFoundException)
+            {
+                return new CultureInfo("en");
+            }
         }
         public void SetLocale()
         {
             var androidLocale = Java.Util.Locale.Default;
             var netLanguage = "en";
             netLanguage = androidLocale.ToString().Replace("_", "-");
-            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(netLanguage);
+            System.Globalization.CultureInfo ci;
+            try
+            {
+                ci = new System.Globalization.CultureInfo(netLanguage);
+            }
+            catch (CultureNotFoundException)
+            {
+                ci = new CultureInfo("en");
+            }
             // This changes only the calling thread's cultures; threads created later keep their
             // own defaults.
             Thread.CurrentThread.CurrentCulture = ci;
