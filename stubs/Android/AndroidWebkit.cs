@@ -205,12 +205,14 @@ namespace Android.Webkit
     public interface IWebResourceRequest
     {
         Android.Net.Uri Url { get; }
+        bool IsForMainFrame { get; }
     }
 
     sealed class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
     {
         public WebResourceRequest(string url) { Url = Android.Net.Uri.Parse(url); }
         public Android.Net.Uri Url { get; }
+        public bool IsForMainFrame => true;
     }
 
     public class WebResourceError : Java.Lang.Object

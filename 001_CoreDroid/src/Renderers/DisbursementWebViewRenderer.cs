@@ -23,7 +23,9 @@ namespace Core.Droid.Renderers
 
         public DisbursementWebViewRenderer(Context context) : base(context)
         {
+#if DEBUG
             Android.Webkit.WebView.SetWebContentsDebuggingEnabled(true);
+#endif
             _context = context;
         }
 
@@ -35,7 +37,7 @@ namespace Core.Droid.Renderers
             if (e.OldElement != null)
             {
                 Control.RemoveJavascriptInterface("jsBridge");
-                ((DisbursementWebView)Element).Cleanup();
+                ((DisbursementWebView)e.OldElement).Cleanup();
             }
 
             if (e.NewElement != null)
@@ -81,7 +83,8 @@ namespace Core.Droid.Renderers
                 Crashes.TrackError(new Exception($"Disbursement Web View ReceivedError Error Code:{error.ErrorCode} Description:{error.Description}"), new System.Collections.Generic.Dictionary<string, string>
                 { { "Time Received", System.DateTime.Now.ToString("M/d/yyyy h:mm:ss tt") } });
 
-                ((DisbursementWebView)_renderer.Element)?.DoSendWebError();
+                if (request.IsForMainFrame)
+                    ((DisbursementWebView)_renderer.Element)?.DoSendWebError();
             }
 
             public override void OnPageFinished(Android.Webkit.WebView view, string url)
