@@ -24,7 +24,9 @@ namespace Core.Droid.Renderers
 
         public FormPostWebViewRenderer(Context context) : base(context)
         {
+#if DEBUG
             Android.Webkit.WebView.SetWebContentsDebuggingEnabled(true);
+#endif
             _context = context;
         }
 
@@ -36,7 +38,7 @@ namespace Core.Droid.Renderers
             if (e.OldElement != null)
             {
                 Control.RemoveJavascriptInterface("jsBridge");
-                ((FormPostWebView)Element).Cleanup();
+                ((FormPostWebView)e.OldElement).Cleanup();
             }
 
             if (e.NewElement != null)
@@ -83,7 +85,8 @@ namespace Core.Droid.Renderers
                 Crashes.TrackError(new Exception($"FormPostWebView ReceivedError Error Code:{error.ErrorCode} Description:{error.Description}"), new System.Collections.Generic.Dictionary<string, string>
                 { { "Time Received", System.DateTime.Now.ToString("M/d/yyyy h:mm:ss tt") } });
 
-                ((FormPostWebView)_renderer.Element)?.DoSendWebError();
+                if (request.IsForMainFrame)
+                    ((FormPostWebView)_renderer.Element)?.DoSendWebError();
             }
 
             public override void OnPageFinished(Android.Webkit.WebView view, string url)
