@@ -18,7 +18,9 @@ namespace Core.Droid.Renderers
 
         public TermsOfUseWebViewRenderer(Context context) : base(context)
         {
+#if DEBUG
             Android.Webkit.WebView.SetWebContentsDebuggingEnabled(true);
+#endif
             _context = context;
         }
 
@@ -29,7 +31,7 @@ namespace Core.Droid.Renderers
             if (e.OldElement != null)
             {
                 Control.RemoveJavascriptInterface("jsBridge");
-                ((TermsOfUseWebView)Element).Cleanup();
+                ((TermsOfUseWebView)e.OldElement).Cleanup();
             }
 
             if (e.NewElement != null)
