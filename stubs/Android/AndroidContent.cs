@@ -74,7 +74,7 @@ namespace Android.Content
     {
         internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 
-        T Get<T>(string key, T defValue) { lock (Values) return Values.TryGetValue(key, out var v) ? (T)v : defValue; }
+        T Get<T>(string key, T defValue) { lock (Values) return !Values.TryGetValue(key, out var v) ? defValue : v is T t ? t : throw new Java.Lang.ClassCastException(); }
         public string GetString(string key, string defValue) => Get(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);

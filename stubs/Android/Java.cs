@@ -12,6 +12,8 @@ namespace Java.Lang
 
     public interface ICharSequence { }
 
+    public class ClassCastException : Exception { }
+
     internal sealed class CharSequence : Object, ICharSequence
     {
         readonly string value;

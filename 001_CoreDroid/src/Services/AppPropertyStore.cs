@@ -177,6 +177,11 @@ namespace Core.Droid.Services
                 {
                     ret = prefs.GetBoolean(key, false);
                 }
+                else if ((typeof(T) == typeof(long) || typeof(T) == typeof(float)) && TryGetJson(prefs, key, out T stored))
+                {
+                    // Save<long> and Save<float> write JSON text, so read it back from the string slot.
+                    return stored;
+                }
                 else if (typeof(T) == typeof(int) || typeof(T) == typeof(int) || typeof(T) == typeof(long))
                 {
                     // long is read from the int slot and widened, so the stored value must fit in
@@ -207,6 +212,25 @@ namespace Core.Droid.Services
             }
 
             return defaultValue;
+        }
+
+        static bool TryGetJson<T>(ISharedPreferences prefs, string key, out T value)
+        {
+            value = default(T);
+            try
+            {
+                var str = prefs.GetString(key, null);
+                if (string.IsNullOrWhiteSpace(str))
+                {
+                    return false;
+                }
+                value = JsonConvert.DeserializeObject<T>(str);
+                return true;
+            }
+            catch (Java.Lang.ClassCastException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
