@@ -65,6 +65,7 @@ namespace Android.Graphics
             new Bitmap { Data = src.Data.Resize(src.Data.Info.WithSize(dstWidth, dstHeight), filter ? new SKSamplingOptions(SKFilterMode.Linear) : SKSamplingOptions.Default) };
 
         public bool Compress(CompressFormat format, int quality, Stream stream) => Data.Encode(stream, SKEncodedImageFormat.Jpeg, quality);
+        public void Recycle() => Data.Dispose();
     }
 
     public static class BitmapFactory

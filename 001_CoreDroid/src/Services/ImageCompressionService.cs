@@ -49,12 +49,13 @@ namespace Core.Droid.Services
 
             try
             {
-                var src = BitmapFactory.DecodeByteArray(imageData, 0, imageData.Length);
+                using (var src = BitmapFactory.DecodeByteArray(imageData, 0, imageData.Length))
                 using (var ms = new System.IO.MemoryStream())
                 {
                     // Data that cannot be decoded gives an empty array, not null, so its size
                     // counts as 0 KB.
                     src?.Compress(Bitmap.CompressFormat.Jpeg, compressionPercentage, ms);
+                    src?.Recycle();
                     return ms.ToArray();
                 }
             }
