@@ -53,8 +53,9 @@ namespace GarnoVel.Droid.Map
 
             if (e.OldElement != null)
             {
-                // Assumes map was set by OnMapReady before the element is replaced.
-                map.InfoWindowClick -= Map_InfoWindowClick;
+                // The map is only set once OnMapReady has run.
+                if (map != null)
+                    map.InfoWindowClick -= Map_InfoWindowClick;
                 if (formsMap != null)
                 {
                     formsMap.OnSearch -= Map_OnSearch;
@@ -145,8 +146,8 @@ namespace GarnoVel.Droid.Map
 
         public void OnInfoWindowClick(Marker marker)
         {
-            // Expects a matching flag; when none matches, GetFlagForMarker returns null.
-            this.GetFlagForMarker(marker).OnSelected?.Invoke();
+            // When no flag matches, GetFlagForMarker returns null and nothing is selected.
+            this.GetFlagForMarker(marker)?.OnSelected?.Invoke();
         }
 
         /// <summary>
@@ -169,11 +170,11 @@ namespace GarnoVel.Droid.Map
             base.OnElementPropertyChanged(sender, e);
 
             Logger.Trace("Map property changed : " + e.PropertyName, "OnElementPropertyChanged");
-            // The first visible-region change draws the flags; later changes only report the
-            // camera center back to the Forms map.
+            // The first visible-region change with a source draws the flags; other changes only
+            // report the camera center back to the Forms map.
             if (e.PropertyName.Equals("VisibleRegion") && map != null)
             {
-                if (!isDrawn)
+                if (!isDrawn && formsMap.Source != null)
                 {
                     ShowFlags();
                     isDrawn = true;
