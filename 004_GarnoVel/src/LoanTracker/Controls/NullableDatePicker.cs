@@ -48,15 +48,19 @@ namespace GarnoVel.LoanTracker.Controls
                     // Puts the saved format back, since the empty branch overwrote Format with the
                     // quoted placeholder.
                     Format = _format;
+                    _format = null;
                 }
                 TextColor = Color.Black;
                 Date = NullableDate.Value;
             }
             else
             {
-                // Saved before Format is overwritten; if this runs twice while empty, the quoted
-                // placeholder is what gets saved.
-                _format = Format;
+                // Saved before Format is overwritten; only the first time while empty, so the
+                // quoted placeholder is never what gets saved.
+                if (_format == null)
+                {
+                    _format = Format;
+                }
                 TextColor = Color.DarkGray;
                 // Single quotes make the format treat the text as a literal, so it shows as is; a
                 // quote inside PlaceholderText would end the literal early.
