@@ -51,7 +51,9 @@ namespace GarnoVel.LoanTracker.Services
                 // The buffer is sized from the stream length, so the stream must report its
                 // length.
                 mediaResult.Source = new byte[stream.Length];
-                await stream.ReadAsync(mediaResult.Source, 0, (int)stream.Length);
+                int read, offset = 0;
+                while (offset < mediaResult.Source.Length && (read = await stream.ReadAsync(mediaResult.Source, offset, mediaResult.Source.Length - offset)) > 0)
+                    offset += read;
             }
 
             return mediaResult;
@@ -159,7 +161,9 @@ namespace GarnoVel.LoanTracker.Services
             using (var stream = await choosenFile.OpenReadAsync())
             {
                 mediaResult.Source = new byte[stream.Length];
-                await stream.ReadAsync(mediaResult.Source, 0, (int)stream.Length);
+                int read, offset = 0;
+                while (offset < mediaResult.Source.Length && (read = await stream.ReadAsync(mediaResult.Source, offset, mediaResult.Source.Length - offset)) > 0)
+                    offset += read;
                 Core.Logging.Logger.Trace("file to stream end", nameof(PickFileAsync));
             }
 
