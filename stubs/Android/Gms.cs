@@ -126,7 +126,12 @@ namespace Android.Gms.Maps.Model
 {
     public class LatLng : Java.Lang.Object
     {
-        public LatLng(double latitude, double longitude) { Latitude = latitude; Longitude = longitude; }
+        /// <summary>As on Android, the latitude is clamped to [-90, 90] and the longitude wrapped into [-180, 180).</summary>
+        public LatLng(double latitude, double longitude)
+        {
+            Latitude = Math.Max(-90, Math.Min(90, latitude));
+            Longitude = longitude >= -180 && longitude < 180 ? longitude : ((longitude + 180) % 360 + 360) % 360 - 180;
+        }
         public double Latitude { get; }
         public double Longitude { get; }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Input;
 using Core;
@@ -75,8 +76,8 @@ namespace GarnoVel.ViewModels
 		public BranchViewModel (BranchInformation place)
 		{
 			isMyBranch = false;
-			Latitude = double.Parse (place.Latitude);
-			Longitude = double.Parse (place.Longitude);
+			Latitude = double.Parse (place.Latitude, CultureInfo.InvariantCulture);
+			Longitude = double.Parse (place.Longitude, CultureInfo.InvariantCulture);
 			phoneDisplay = place.Phone;
 			PinTitle = place.Title ?? LabelResources.GarnoVel;
 			// The first address line falls back to Address when Address1 is null.
@@ -118,8 +119,8 @@ namespace GarnoVel.ViewModels
 		/// </summary>
 		void LoadMyBranchInfo ()
 		{
-			Latitude = double.Parse (App.Instance.BranchLocation.Latitude);
-			Longitude = double.Parse (App.Instance.BranchLocation.Longitude);
+			Latitude = double.Parse (App.Instance.BranchLocation.Latitude, CultureInfo.InvariantCulture);
+			Longitude = double.Parse (App.Instance.BranchLocation.Longitude, CultureInfo.InvariantCulture);
 			Location = new Core.Services.Location (Latitude, Longitude);
 			AddressLine1 = App.Instance.MyBranch.Address1;
 			AddressLine2 = App.Instance.MyBranch.Address2;
@@ -313,19 +314,19 @@ namespace GarnoVel.ViewModels
 			// change is raised.
 			if (branchInfo.Hours != null && branchInfo.Hours.Count > 0) {
 				Day1Name = L (DaysOfWeek [0]);
-				Day1Hours = GetHours (Day1Name);
+				Day1Hours = GetHours (DaysOfWeek [0]);
 				Day2Name = L (DaysOfWeek [1]);
-				Day2Hours = GetHours (Day2Name);
+				Day2Hours = GetHours (DaysOfWeek [1]);
 				Day3Name = L (DaysOfWeek [2]);
-				Day3Hours = GetHours (Day3Name);
+				Day3Hours = GetHours (DaysOfWeek [2]);
 				Day4Name = L (DaysOfWeek [3]);
-				Day4Hours = GetHours (Day4Name);
+				Day4Hours = GetHours (DaysOfWeek [3]);
 				Day5Name = L (DaysOfWeek [4]);
-				Day5Hours = GetHours (Day5Name);
+				Day5Hours = GetHours (DaysOfWeek [4]);
 				Day6Name = L (DaysOfWeek [5]);
-				Day6Hours = GetHours (Day6Name);
+				Day6Hours = GetHours (DaysOfWeek [5]);
 				Day7Name = L (DaysOfWeek [6]);
-				Day7Hours = GetHours (Day7Name);
+				Day7Hours = GetHours (DaysOfWeek [6]);
 				// The Day properties are plain auto-properties, so the bound view hears of them
 				// only through these explicit notifications.
 				for (int x = 1; x < 8; x++) {

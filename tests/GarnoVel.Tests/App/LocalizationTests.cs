@@ -1,9 +1,10 @@
+using GarnoVel.AndroidHost;
 using Java.Util;
 using Xunit;
 
 namespace GarnoVel.Tests
 {
-    /// <summary>App.SetLocalization sets the designers' culture from the device's language.</summary>
+    /// <summary>App.SetLocalization sets the designers' culture from the device's language; the app reads numbers the same under any language.</summary>
     [Collection("Device")]
     public class LocalizationTests
     {
@@ -32,6 +33,25 @@ namespace GarnoVel.Tests
             {
                 Phone.Start();
                 Phone.Shows("(Log In)");
+            }
+            finally
+            {
+                Locale.Default = new Locale("en_US");
+            }
+        }
+
+        [Fact]
+        public void BranchCoordinatesReadTheSameUnderACommaDecimalLanguage()
+        {
+            Locale.Default = new Locale("de_DE");
+            try
+            {
+                Phone.Start();
+                Screen.Tap("Continue as Guest");
+                Screen.Tap("Find a Branch");
+                Screen.Search("Search city", "61602");
+                Screen.Tap("Peoria");
+                Phone.Shows("[BranchPage]", "Peoria", "Monday");
             }
             finally
             {

@@ -4,6 +4,7 @@ using GarnoVel.LoanTracker.Enums;
 using GarnoVel.LoanTracker.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Input;
 
 using GarnoVel.LoanTracker.i18n;
@@ -212,10 +213,10 @@ namespace GarnoVel.LoanTracker.ViewModels
         {
             isMyBranch = false;
 
-            // Double.Parse uses the current culture, so under a culture with a comma decimal
-            // separator "34.05" does not parse as expected.
-            Latitude = Double.Parse(place.Latitude);
-            Longitude = Double.Parse(place.Longitude);
+            // Coordinates are parsed with the invariant culture, so "34.05" parses the same under
+            // any device culture.
+            Latitude = Double.Parse(place.Latitude, CultureInfo.InvariantCulture);
+            Longitude = Double.Parse(place.Longitude, CultureInfo.InvariantCulture);
 
             // Writes the backing field directly, so no change notification is raised for
             // PhoneDisplay.
@@ -315,8 +316,8 @@ namespace GarnoVel.LoanTracker.ViewModels
         {
             // Reads coordinates from BranchLocation but the address and phone from MyBranch; both
             // must be set.
-            Latitude = Double.Parse(App.Instance.BranchLocation.Latitude);
-            Longitude = Double.Parse(App.Instance.BranchLocation.Longitude);
+            Latitude = Double.Parse(App.Instance.BranchLocation.Latitude, CultureInfo.InvariantCulture);
+            Longitude = Double.Parse(App.Instance.BranchLocation.Longitude, CultureInfo.InvariantCulture);
             Location = new Location(Latitude, Longitude);
 
             AddressLine1 = App.Instance.MyBranch.Address1;
@@ -406,21 +407,21 @@ namespace GarnoVel.LoanTracker.ViewModels
             if (branchInfo.Hours != null && branchInfo.Hours.Count > 0)
             {
                 Day1Name = L(DaysOfWeek[0]);
-                // Hours are looked up by the localized day name, so they are found only when L
-                // returns a name that matches the DayofWeek values in the data.
-                Day1Hours = GetHours(Day1Name);
+                // Hours are looked up by the English day name, which matches the DayofWeek values
+                // in the data.
+                Day1Hours = GetHours(DaysOfWeek[0]);
                 Day2Name = L(DaysOfWeek[1]);
-                Day2Hours = GetHours(Day2Name);
+                Day2Hours = GetHours(DaysOfWeek[1]);
                 Day3Name = L(DaysOfWeek[2]);
-                Day3Hours = GetHours(Day3Name);
+                Day3Hours = GetHours(DaysOfWeek[2]);
                 Day4Name = L(DaysOfWeek[3]);
-                Day4Hours = GetHours(Day4Name);
+                Day4Hours = GetHours(DaysOfWeek[3]);
                 Day5Name = L(DaysOfWeek[4]);
-                Day5Hours = GetHours(Day5Name);
+                Day5Hours = GetHours(DaysOfWeek[4]);
                 Day6Name = L(DaysOfWeek[5]);
-                Day6Hours = GetHours(Day6Name);
+                Day6Hours = GetHours(DaysOfWeek[5]);
                 Day7Name = L(DaysOfWeek[6]);
-                Day7Hours = GetHours(Day7Name);
+                Day7Hours = GetHours(DaysOfWeek[6]);
 
                 // The DayN properties are plain auto-properties, so change notices are raised by
                 // hand here for all seven days.
