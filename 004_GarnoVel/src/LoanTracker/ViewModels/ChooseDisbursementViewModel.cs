@@ -136,7 +136,7 @@ namespace GarnoVel.LoanTracker.ViewModels
                 _disbursementBrowserMessage = null;
             }
 
-            if (_disbursementBrowserMessage == null)
+            if (_disbursementBrowserMessage == null || _disbursementBrowserMessage.EventType == null)
             {
                 ShowDisbursementWebViewError();
                 return;
