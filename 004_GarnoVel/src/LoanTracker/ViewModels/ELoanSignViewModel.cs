@@ -46,7 +46,7 @@ namespace GarnoVel.LoanTracker.ViewModels
         {
             // One spinner is created up front and shown and hidden by the navigation callbacks,
             // separate from the per-call loading dialogs.
-            _spinner = UserDialogs.Instance.Loading();
+            _spinner = UserDialogs.Instance.Loading(show: false);
             var eLoanOffer = App.Instance.ELoanOffer;
             if (eLoanOffer != null)
             {
@@ -142,6 +142,7 @@ namespace GarnoVel.LoanTracker.ViewModels
             finally
             {
                 _isPollingOn = false;
+                _spinner.Hide();
             }
         }
 
