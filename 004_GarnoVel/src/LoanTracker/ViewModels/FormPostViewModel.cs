@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using GarnoVel.LoanTracker.Enums;
@@ -102,8 +103,8 @@ namespace GarnoVel.LoanTracker.ViewModels
         }
 
         /// <summary>
-        /// Values are appended without URL encoding, so a name, email or description holding
-        /// '&amp;' or '=' will split or shift the fields the page receives.
+        /// Free-text values such as name, email, phone, city and description are URL encoded so
+        /// '&amp;', '=' or '+' cannot split or shift the fields the page receives.
         /// </summary>
         string GetPayNowPostData()
         {
@@ -115,15 +116,15 @@ namespace GarnoVel.LoanTracker.ViewModels
             data.Append("&AmountMax=" + _loanViewModel.AmountMax);
             data.Append("&AmountMin=" + _loanViewModel.AmountMin);
             data.Append("&CustomerId=" + App.Instance.UserLoanFeatures.HpgFeature.RepayCustomerId);
-            data.Append("&CustomerName=" + _loanViewModel.CustomerName);
+            data.Append("&CustomerName=" + WebUtility.UrlEncode(_loanViewModel.CustomerName));
             data.Append("&LoanNumber=" + _loanViewModel.LoanNumber);
             data.Append("&AccountId=" + _loanViewModel.AccountId);
             data.Append("&BranchId=" + _loanViewModel.BranchId);
-            data.Append("&Description=" + _loanViewModel.Description);
-            data.Append("&BranchCity=" + _loanViewModel.BranchCity);
+            data.Append("&Description=" + WebUtility.UrlEncode(_loanViewModel.Description));
+            data.Append("&BranchCity=" + WebUtility.UrlEncode(_loanViewModel.BranchCity));
             data.Append("&LoanBalance=" + _loanViewModel.LoanBalance);
-            data.Append("&CustomerPhone=" + App.Instance.UserInformationMobile.PhoneNumber);
-            data.Append("&CustomerEmail=" + App.Instance.UserInformationMobile.Email);
+            data.Append("&CustomerPhone=" + WebUtility.UrlEncode(App.Instance.UserInformationMobile.PhoneNumber));
+            data.Append("&CustomerEmail=" + WebUtility.UrlEncode(App.Instance.UserInformationMobile.Email));
             data.Append("&ServiceUserId=" + App.Instance.UserLoanFeatures.HpgFeature.ServiceUserId);
             data.Append("&PaymentSource=" + App.Instance.UserLoanFeatures.HpgFeature.PaymentSource);
             // A fresh GUID per build, so each page load is sent as a distinct request.
