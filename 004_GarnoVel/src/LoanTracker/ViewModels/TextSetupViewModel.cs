@@ -237,8 +237,12 @@ namespace GarnoVel.LoanTracker.ViewModels
                 return;
             }
 
-            // Reloads the options from the server after a successful save.
-            await Prepare(_loanViewModel);
+            // Reloads the options from the server after a successful save; if that fails, the saved
+            // options stay cached.
+            if (!await Prepare(_loanViewModel))
+            {
+                App.Instance.UserInformation.TextAlertOptions = options;
+            }
 
             if (newSetup)
             {
