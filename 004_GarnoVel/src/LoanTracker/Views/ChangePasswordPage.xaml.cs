@@ -32,7 +32,7 @@ namespace GarnoVel.LoanTracker.Views
             Regex upperRegex = new Regex(@"[A-Z]");
             // Tests the trimmed text against ASCII A-Z only. An accented capital such as "É" does
             // not tick this box.
-            if (upperRegex.IsMatch(args.NewTextValue.Trim()))
+            if (upperRegex.IsMatch((args.NewTextValue ?? string.Empty).Trim()))
             {
                 PwdRequirementsUpperLabel.Style = Styles.PasswordRequirementLabelValidStyle;
                 PwdRequirementsUpperIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -47,7 +47,7 @@ namespace GarnoVel.LoanTracker.Views
 
             //lower character check
             Regex lowerRegex = new Regex(@"[a-z]");
-            if (lowerRegex.IsMatch(args.NewTextValue.Trim()))
+            if (lowerRegex.IsMatch((args.NewTextValue ?? string.Empty).Trim()))
             {
                 PwdRequirementsLowerLabel.Style = Styles.PasswordRequirementLabelValidStyle;
                 PwdRequirementsLowerIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -60,7 +60,7 @@ namespace GarnoVel.LoanTracker.Views
 
             //Number check
             Regex numberRegex = new Regex(@"[0-9]");
-            if (numberRegex.IsMatch(args.NewTextValue.Trim()))
+            if (numberRegex.IsMatch((args.NewTextValue ?? string.Empty).Trim()))
             {
                 PwdRequirementsNumberLabel.Style = Styles.PasswordRequirementLabelValidStyle;
                 PwdRequirementsNumberIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -75,7 +75,7 @@ namespace GarnoVel.LoanTracker.Views
             //Special character check
             Regex specialRegex = new Regex(@"[!*@#$%^&+=]");
             // Only these nine characters count as special. "-", "_" or "?" do not tick this box.
-            if (specialRegex.IsMatch(args.NewTextValue.Trim()))
+            if (specialRegex.IsMatch((args.NewTextValue ?? string.Empty).Trim()))
             {
                 PwdRequirementsSpecialLabel.Style = Styles.PasswordRequirementLabelValidStyle;
                 PwdRequirementsSpecialIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -88,7 +88,7 @@ namespace GarnoVel.LoanTracker.Views
             }
 
             //Length check
-            if (args.NewTextValue.Trim().Length >= 8)
+            if ((args.NewTextValue ?? string.Empty).Trim().Length >= 8)
             {
                 // Length is counted after trimming, so "  abcdefg " has 7 characters and fails.
                 PwdRequirementsLengthLabel.Style = Styles.PasswordRequirementLabelValidStyle;
