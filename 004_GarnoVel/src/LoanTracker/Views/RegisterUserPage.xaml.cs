@@ -39,7 +39,7 @@ namespace GarnoVel.LoanTracker.Views
 			// Only ASCII A-Z counts; accented capitals such as "É" leave the row invalid.
 			var regexUpper = new Regex(@"[A-Z]");
 
-			if (regexUpper.IsMatch(args.NewTextValue.Trim()))
+			if (regexUpper.IsMatch((args.NewTextValue ?? String.Empty).Trim()))
 			{
 				this.PwdRequirementsUpperLabel.Style = Styles.PasswordRequirementLabelValidStyle;
 				this.PwdRequirementsUpperIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -52,7 +52,7 @@ namespace GarnoVel.LoanTracker.Views
 
 			var regexLower = new Regex(@"[a-z]");
 
-			if (regexLower.IsMatch(args.NewTextValue.Trim()))
+			if (regexLower.IsMatch((args.NewTextValue ?? String.Empty).Trim()))
 			{
 				this.PwdRequirementsLowerLabel.Style = Styles.PasswordRequirementLabelValidStyle;
 				this.PwdRequirementsLowerIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -65,7 +65,7 @@ namespace GarnoVel.LoanTracker.Views
 
 			var regexNumber = new Regex(@"[0-9]");
 
-			if (regexNumber.IsMatch(args.NewTextValue.Trim()))
+			if (regexNumber.IsMatch((args.NewTextValue ?? String.Empty).Trim()))
 			{
 				this.PwdRequirementsNumberLabel.Style = Styles.PasswordRequirementLabelValidStyle;
 				this.PwdRequirementsNumberIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -79,7 +79,7 @@ namespace GarnoVel.LoanTracker.Views
 			// Only these ten symbols count as special; "-", "_" or "?" leave the row invalid.
 			var regexSpecial = new Regex(@"[!*@#$%^&+=]");
 
-			if (regexSpecial.IsMatch(args.NewTextValue.Trim()))
+			if (regexSpecial.IsMatch((args.NewTextValue ?? String.Empty).Trim()))
 			{
 				this.PwdRequirementsSpecialLabel.Style = Styles.PasswordRequirementLabelValidStyle;
 				this.PwdRequirementsSpecialIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
@@ -92,7 +92,7 @@ namespace GarnoVel.LoanTracker.Views
 
 			// Length is counted after trimming, so "Abc1!xyz " (9 characters) passes but " Abc1!xy
 			// " (9 characters, 7 trimmed) does not.
-			if (args.NewTextValue.Trim().Length >= 8)
+			if ((args.NewTextValue ?? String.Empty).Trim().Length >= 8)
 			{
 				this.PwdRequirementsLengthLabel.Style = Styles.PasswordRequirementLabelValidStyle;
 				this.PwdRequirementsLengthIcon.Style = Styles.PasswordRequirementCheckIconValidStyle;
