@@ -294,8 +294,8 @@ namespace GarnoVel {
             menuButtonStyle.Add(Button.FontSizeProperty, FontLargeSize);
             menuButtonStyle.Add(View.VerticalOptionsProperty, LayoutOptions.Center);
 			menuButtonStyle.Add(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
-            // The value given to ContentLayoutProperty here is a LayoutOptions.
-            menuButtonStyle.Add(Button.ContentLayoutProperty, LayoutOptions.Start);
+            // The value given to ContentLayoutProperty here is the property's default ButtonContentLayout.
+            menuButtonStyle.Add(Button.ContentLayoutProperty, Button.ContentLayoutProperty.DefaultValue);
             // This targets ExtendedButton, so it only applies to that type and types derived from
             // it.
             MenuButtonStyle = CreateStyle<ExtendedButton>(menuButtonStyle);
