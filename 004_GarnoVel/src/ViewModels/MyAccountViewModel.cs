@@ -564,6 +564,12 @@ namespace GarnoVel.ViewModels
                 PaymentMethod = cardTokenExists && payTokenOption ? "card_token" : "card"
                 };
                 var formResponse = await RepayAPI.Instance.GetFormId(model);
+                if (formResponse.Data == null)
+                {
+                    await DisplayAlert(MessageResources.PayNow, MessageResources.PayNowNotAvailable, ButtonResources.Ok);
+                    await Navigation.PopAsync ();
+                    return;
+                }
 			
                 // The maximum allowed is the payoff minus payments still pending. For example, a
                 // 500.00 payoff with 120.00 pending allows up to 380.00, and the minimum is 0.01.
