@@ -42,15 +42,15 @@ namespace Core.Droid.Services
             {
                 editor.PutString(key, Value as string);
             }
-            else if (typeof(T) == typeof(bool) || typeof(T) == typeof(bool))
+            else if (typeof(T) == typeof(bool))
             {
                 editor.PutBoolean(key, Value as bool? ?? default(bool));
             }
-            else if (typeof(T) == typeof(int) || typeof(T) == typeof(int))
+            else if (typeof(T) == typeof(int))
             {
                 editor.PutInt(key, Value as int? ?? default(int));
             }
-            else if (typeof(T) == typeof(double) || typeof(T) == typeof(double))
+            else if (typeof(T) == typeof(double))
             {
                 editor.PutFloat(key, Value as float? ?? default(float));
             }
@@ -76,15 +76,15 @@ namespace Core.Droid.Services
             {
                 editor.PutString(key, Value as string);
             }
-            else if (typeof(T) == typeof(bool) || typeof(T) == typeof(bool))
+            else if (typeof(T) == typeof(bool))
             {
                 editor.PutBoolean(key, Value as bool? ?? default(bool));
             }
-            else if (typeof(T) == typeof(int) || typeof(T) == typeof(int))
+            else if (typeof(T) == typeof(int))
             {
                 editor.PutInt(key, Value as int? ?? default(int));
             }
-            else if (typeof(T) == typeof(double) || typeof(T) == typeof(double))
+            else if (typeof(T) == typeof(double))
             {
                 // SharedPreferences has no double, so the value is narrowed to float. For example,
                 // 0.1 reads back as about 0.100000001.
@@ -117,19 +117,19 @@ namespace Core.Droid.Services
                     return returnVal;
                 }
 
-                if (typeof(T) == typeof(bool) || typeof(T) == typeof(bool))
+                if (typeof(T) == typeof(bool))
                 {
                     returnVal = prefs.GetBoolean(key, false) as T;
                     return returnVal;
                 }
 
-                if (typeof(T) == typeof(int) || typeof(T) == typeof(int))
+                if (typeof(T) == typeof(int))
                 {
                     returnVal = prefs.GetInt(key, 0) as T;
                     return returnVal;
                 }
 
-                if (typeof(T) == typeof(double) || typeof(T) == typeof(double))
+                if (typeof(T) == typeof(double))
                 {
                     returnVal = prefs.GetFloat(key, 0) as T;
                     return returnVal;
@@ -153,7 +153,7 @@ namespace Core.Droid.Services
                 returnVal = default(T);
             }
 
-            return (T)returnVal;
+            return returnVal;
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace Core.Droid.Services
                 {
                     ret = prefs.GetString(key, Convert.ToString(defaultValue));
                 }
-                else if (typeof(T) == typeof(bool) || typeof(T) == typeof(bool))
+                else if (typeof(T) == typeof(bool))
                 {
                     ret = prefs.GetBoolean(key, false);
                 }
@@ -182,13 +182,13 @@ namespace Core.Droid.Services
                     // Save<long> and Save<float> write JSON text, so read it back from the string slot.
                     return stored;
                 }
-                else if (typeof(T) == typeof(int) || typeof(T) == typeof(int) || typeof(T) == typeof(long))
+                else if (typeof(T) == typeof(int) || typeof(T) == typeof(long))
                 {
                     // long is read from the int slot and widened, so the stored value must fit in
                     // 32 bits.
                     ret = Convert.ChangeType(prefs.GetInt(key, 0), typeof(T));
                 }
-                else if (typeof(T) == typeof(double) || typeof(T) == typeof(double) || typeof(T) == typeof(float))
+                else if (typeof(T) == typeof(double) || typeof(T) == typeof(float))
                 {
                     // Reads the float slot, so double results carry only float precision.
                     ret = Convert.ChangeType(prefs.GetFloat(key, 0), typeof(T));
