@@ -66,7 +66,7 @@ public static class Api
         var anon = v4.MapGroup("/api");
         var api = v4.MapGroup("/api").AddEndpointFilter(async (f, next) => Me(f.HttpContext) == null ? Results.Unauthorized() : await next(f));
 
-        // E1: password grant
+        // Password grant
         v4.MapPost("/auth/token", async (HttpContext c) =>
         {
             if (!c.Request.HasFormContentType) return Results.Json(new { error = "invalid_request" }, statusCode: 400);

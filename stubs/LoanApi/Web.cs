@@ -37,7 +37,7 @@ public static class Web
         Loan LoanOf(string accountId, string branchId) => s.Loans.FirstOrDefault(l => Store.Same(l.AccountId, accountId) && Store.Same(l.BranchId, branchId));
         decimal Dec(string v, decimal fallback) => decimal.TryParse(v, NumberStyles.Number, Inv, out var d) ? d : fallback;
 
-        // A1: availability, e.g. /api/availability/v41/selrinia-mobile/en?code=...
+        // Availability, e.g. /api/availability/v41/selrinia-mobile/en?code=...
         app.MapGet("/api/availability/v{version:int}/{name}/{language}", (int version, string name, string language) =>
         {
             var a = s.Availability;
@@ -47,7 +47,7 @@ public static class Web
                                       versionMessage = !allowed ? a.RequiredUpgradeMessage : version < a.LatestVersion ? a.OptionalUpgradeMessage : "" });
         });
 
-        // P1, P2: Repay checkout (Authorization: apptoken <RepayAppToken>)
+        // Repay checkout (Authorization: apptoken <RepayAppToken>)
         bool AppToken(HttpContext c) => c.Request.Headers.Authorization.ToString() == "apptoken " + s.RepayAppToken;
         IResult Fail(int status, string error) => Results.Json(new { error }, statusCode: status);
         app.MapPost("/checkout/merchant/api/v1/checkout", (HttpContext c, CheckoutRequest r) =>
@@ -94,7 +94,7 @@ public static class Web
             return Page("Payment received", $"<p>Thank you. Your payment of ${E(s.Payments[^1].Amount.ToString("0.00", Inv))} on loan {E(l.LoanNumber)} was received.</p>" + Bridge("PAYMENT_SUCCESS"));
         });
 
-        // W1: HPG checkout (form post from the app), W2: saved cards
+        // HPG checkout (form post from the app) and saved cards
         app.MapPost("/hpg/checkout", async (HttpContext c) =>
         {
             var f = await c.Request.ReadFormAsync();
@@ -123,7 +123,7 @@ public static class Web
             return Page("Payment methods", list + $"<form method=\"post\">{Hidden("GlobalUserId", u.Id)}{Hidden("Action", "add")}<p><label>Card number <input name=\"CardNumber\"></label></p><button type=\"submit\">Save card</button></form>");
         });
 
-        // W3: choose the disbursement method (query offerCode); the choice is passed to the app as an hpgexit message
+        // Choosing the disbursement method (query offerCode); the choice is passed to the app as an hpgexit message
         Offer OfferByCode(string code) => s.Offers.FirstOrDefault(o => o.Code == code);
         app.MapGet("/hpg/disbursement", (string offerCode) =>
         {
@@ -142,7 +142,7 @@ public static class Web
             return Page("Disbursement", $"<p>Selected: {E(f["Fm"])}</p>" + Bridge(JsonSerializer.Serialize(new { EventType = "hpgexit", Fm = f["Fm"].ToString(), Code = "", Msg = "" })));
         });
 
-        // W4: e-sign page from GenerateDocuSignUrl; signing ends on /esign/{code}/signed. W5: signed document
+        // E-sign page from GenerateDocuSignUrl (signing ends on /esign/{code}/signed) and the signed document
         app.MapGet("/esign/{code}", (string code) =>
         {
             var o = OfferByCode(code);
