@@ -31,18 +31,7 @@ namespace Core.Localization
         }
         public void SetLocale()
         {
-            var androidLocale = Java.Util.Locale.Default;
-            var netLanguage = "en";
-            netLanguage = androidLocale.ToString().Replace("_", "-");
-            System.Globalization.CultureInfo ci;
-            try
-            {
-                ci = new System.Globalization.CultureInfo(netLanguage);
-            }
-            catch (CultureNotFoundException)
-            {
-                ci = new CultureInfo("en");
-            }
+            System.Globalization.CultureInfo ci = GetCurrentCultureInfo();
             // This changes only the calling thread's cultures; threads created later keep their
             // own defaults.
             Thread.CurrentThread.CurrentCulture = ci;
