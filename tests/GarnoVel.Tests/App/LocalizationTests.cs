@@ -1,3 +1,4 @@
+using System;
 using GarnoVel.AndroidHost;
 using Java.Util;
 using Xunit;
@@ -13,38 +14,27 @@ namespace GarnoVel.Tests
         {
             Phone.Start();
             Phone.Shows("(Log In)");
-            Locale.Default = new Locale("es_ES");
-            try
+            UnderDeviceLanguage("es_ES", () =>
             {
                 Phone.Start();
                 Phone.Shows("(Iniciar Sesión)");
-            }
-            finally
-            {
-                Locale.Default = new Locale("en_US");
-            }
+            });
         }
 
         [Fact]
         public void AScriptTaggedDeviceLanguageStartsInEnglish()
         {
-            Locale.Default = new Locale("zh_CN_#Hans");
-            try
+            UnderDeviceLanguage("zh_CN_#Hans", () =>
             {
                 Phone.Start();
                 Phone.Shows("(Log In)");
-            }
-            finally
-            {
-                Locale.Default = new Locale("en_US");
-            }
+            });
         }
 
         [Fact]
         public void BranchCoordinatesReadTheSameUnderACommaDecimalLanguage()
         {
-            Locale.Default = new Locale("de_DE");
-            try
+            UnderDeviceLanguage("de_DE", () =>
             {
                 Phone.Start();
                 Screen.Tap("Continue as Guest");
@@ -52,6 +42,15 @@ namespace GarnoVel.Tests
                 Screen.Search("Search city", "61602");
                 Screen.Tap("Peoria");
                 Phone.Shows("[BranchPage]", "Peoria", "Monday");
+            });
+        }
+
+        static void UnderDeviceLanguage(string locale, Action steps)
+        {
+            Locale.Default = new Locale(locale);
+            try
+            {
+                steps();
             }
             finally
             {
