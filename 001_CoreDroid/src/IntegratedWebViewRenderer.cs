@@ -19,10 +19,10 @@ namespace Core.Droid
         }
 
         /// <summary>
-        /// Static, so the latest rendered IntegratedWebView is shared by every instance, and the
-        /// JavaScript helper reads its Command from here.
+        /// The IntegratedWebView this renderer shows; its JavaScript helper is given the same view
+        /// and reads its Command.
         /// </summary>
-        private static IntegratedWebView xview;
+        private IntegratedWebView xview;
 
         protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.WebView> e)
         {
@@ -36,13 +36,15 @@ namespace Core.Droid
                 return;
 
             var backgroundColor = xview.BackgroundColor.ToAndroid();
-            // Alpha is dropped; for example opaque red gives FF0000 and is written as #FF0000.
+            // Alpha is dropped; for example opaque red gives FF0000, the colour #FF0000.
             var webViewBackgroundColor = $"{backgroundColor.R.ToString("X2")}{backgroundColor.G.ToString("X2")}{backgroundColor.B.ToString("X2")}";
 
             // The blank page matches the element background, so the body has no children until
             // other content is loaded.
+            // LoadData reads the markup as a URL, so the colour's '#' is written as %23; a bare '#'
+            // would start a fragment and cut the page there.
             Control.LoadData($@"<html>
-                        <body style='background-color: #{webViewBackgroundColor};' />
+                        <body style='background-color: %23{webViewBackgroundColor};' />
                     </html>", "text/html", null);
 
             Control.LongClickable = false;
@@ -52,7 +54,7 @@ namespace Core.Droid
             Control.Settings.DomStorageEnabled = true;
             // The object is exposed to page script as "Android", the name the injected script
             // calls.
-            Control.AddJavascriptInterface(new JavascriptHelper(), "Android");
+            Control.AddJavascriptInterface(new JavascriptHelper(xview), "Android");
         }
 
         public bool OnTouch(Android.Views.View v, MotionEvent e)
@@ -72,6 +74,13 @@ namespace Core.Droid
 
         private class JavascriptHelper : Java.Lang.Object
         {
+            private readonly IntegratedWebView xview;
+
+            public JavascriptHelper(IntegratedWebView xview)
+            {
+                this.xview = xview;
+            }
+
             [JavascriptInterface]
             [Export]
             public void ExecuteCommand(string value)
