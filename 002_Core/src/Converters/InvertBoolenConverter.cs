@@ -17,11 +17,11 @@ namespace Core.Converters
         }
 
         /// <summary>
-        /// Returns the value unchanged, so a two-way binding writes back the un-inverted value.
+        /// Inverts back, so a two-way binding writes the value the user chose.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter,  CultureInfo culture)
         {
-            return value;
+            return Convert(value, targetType, parameter, culture);
         }
     }
 }
