@@ -131,7 +131,7 @@ namespace GarnoVel.LoanTracker.ViewModels
 
         public AccountStatus Status
         {
-            get => Current?.Status ?? AccountStatus.Active;
+            get => _loanSummary?.Status ?? AccountStatus.Active;
         }
     }
 }
