@@ -34,10 +34,8 @@ namespace GarnoVel.ViewModels
 		{
 			base.InitPage ();
 			var locationSvc = DependencyService.Get<ILocationService> ();
-			// The handler is subscribed before the null check, so a missing ILocationService
-			// throws here.
-			locationSvc.OnLocationUpdated += locationSvc_OnLocationUpdated;
 			if (locationSvc != null) {
+				locationSvc.OnLocationUpdated += locationSvc_OnLocationUpdated;
 				Location = locationSvc.GetLocation ();
 				LoadLocations ();
 			}
